@@ -858,7 +858,7 @@ public class DebugManager : Singleton<DebugManager>
 
 						GUILayout.Label ( "Hemisphere:" );
 
-						int gridVal = (int) 0;
+						int gridVal = (int) LightingManager.Instance.hemisphere;
 
 						string [] gridContent = { "Northern", "Southern" };
 

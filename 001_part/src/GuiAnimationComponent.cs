@@ -188,7 +188,7 @@ public class GuiAnimationComponent {
 					continue;
 				}
 				
-				float val = CalculateValue(value, transforms.Length, i);
+				float val = CalculateValue(value, widgets.Length, i);
 				if (preventUpdatesBefore && val <= 0) continue;
 				if (preventUpdatesAfter && val >= 1) continue;
 				

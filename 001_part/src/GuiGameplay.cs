@@ -80,7 +80,7 @@ public class GuiGameplay : Singleton<GuiGameplay> {
 		StopCoroutine("Countdown");
 		if (Singleton<GameStateManager>.Instance.currentGameState == GameState.Gameplay &&
 			Singleton<GuiGameplay>.Instance.gameObject.activeInHierarchy) {
-			StartCoroutine(Countdown(resumeCountdownTime));
+			StartCoroutine("Countdown", resumeCountdownTime);
 		} else {
 			Singleton<GameStateManager>.Instance.PauseGame(false);
 		}

@@ -737,7 +737,7 @@ public class LightingManager : Singleton<LightingManager>
 		int schemeCount = schemes.Length;
 		for (int i = 0; i < schemeCount; i++)
 		{
-			int prev = (i - 1) > 0 ? (i - 1) : (schemeCount - 1);
+			int prev = (i - 1) >= 0 ? (i - 1) : (schemeCount - 1);
 			int next = (i + 1) >= schemeCount ? 0 : (i + 1);
 			float lastEnd = schemes[prev].endTime;
 			float startStart = schemes[i].startTime;

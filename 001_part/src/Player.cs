@@ -217,7 +217,7 @@ void Update () {
   sonicBoomActive = sonicBoomSprite.colorTint.a >= 0.1f;
 
   // IN CHASM TRACKER
-  inChasm = TerrainManager.InChasm(terrainBelow.x, 0);
+  inChasm = TerrainManager.InChasm(terrainBelow.position.x, 0);
   // Over a chasm the terrain height is measured from the chasm floor, so the mesh height is taken
   // off.
   heightFromTerrain = terrainBelow.height - (inChasm ? Singleton<MeshGenerator>.Instance.meshHeight : 0);

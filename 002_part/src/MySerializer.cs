@@ -739,7 +739,7 @@ public sealed class MySerializer : TypeModel {
     /// This dispatches by key to the typed writer. For any key other than 0 it writes nothing and
     /// returns normally, so no bytes are produced for that value.
     /// </summary>
-    protected internal override void Serialize(int key, object value, ProtoBuf.ProtoWriter dest) {
+    protected override void Serialize(int key, object value, ProtoBuf.ProtoWriter dest) {
         switch(key) {
             case 0: Write((SerializableClasses.StatProfile)value, dest); break;
             default: break;
@@ -750,7 +750,7 @@ public sealed class MySerializer : TypeModel {
     /// instance when value is null. For any key other than 0 the input value is returned untouched
     /// and nothing is consumed from source.
     /// </summary>
-    protected internal override object Deserialize(int key, object value, ProtoBuf.ProtoReader source) {
+    protected override object Deserialize(int key, object value, ProtoBuf.ProtoReader source) {
         switch(key) {
             case 0: return Read((SerializableClasses.StatProfile)value, source);
             default: return value;

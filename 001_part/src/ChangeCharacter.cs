@@ -1,0 +1,15 @@
+using UnityEngine;
+
+/// <summary>
+/// The select button of a character select module: a tap switches to newCharacter and refreshes
+/// every module, so the outline moves to the new choice.
+/// </summary>
+public class ChangeCharacter : MonoBehaviour {
+
+    public Character.Type newCharacter;
+
+    public void OnClick() {
+        Singleton<CharacterManager>.Instance.currentCharacter = newCharacter;
+        Singleton<GuiCharacterSelect>.Instance.UpdateModules();
+    }
+}

@@ -1,0 +1,5 @@
+using UnityEngine;
+
+// Marks a string field that holds a localisation key.
+public class LocalizeAttribute : PropertyAttribute {
+}

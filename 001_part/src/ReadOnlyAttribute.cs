@@ -1,0 +1,5 @@
+using UnityEngine;
+
+// Shows a field in the inspector without allowing edits.
+public class ReadOnlyAttribute : PropertyAttribute {
+}

@@ -1,0 +1,157 @@
+using System.IO;
+using UnityEngine;
+
+/// <summary>
+/// The game's scene, built in code as the scene file would hold it: the managers, the player and
+/// the screens, with plain inspector values and blank art. As when Unity loads a scene, every object
+/// is made and filled in first, then all wake together (Awake and OnEnable, in the order made), so
+/// that each manager finds the others from its Awake.
+/// </summary>
+public static partial class GameScene {
+	// Layers and tags the game's code and data use.
+	const int terrainLayer = 8;
+	const int grindLayer = 9;
+	const int uiLayer = 20;
+
+	// Where the rider sits at the start: just past the first keypoint, on its flat start.
+	static readonly Vector2 terrainStart = new Vector2(-60, 0);
+	static readonly Vector3 riderStart = new Vector3(-59.5f, 1, 0);
+
+	static Transform loading;   // holds the new objects, inactive, until they all wake
+
+	public static void Build(int level) {
+		GameObject holder = new GameObject("(loading)");
+		holder.SetActive(false);
+		loading = holder.transform;
+
+		Managers();
+		Rider();
+		Items();
+		Screens();
+
+		// Unity's loader fills every serialized field (empty strings, arrays and lists, plain
+		// classes) before the scripts wake.
+		foreach (MonoBehaviour b in holder.GetComponentsInChildren<MonoBehaviour>(true)) {
+			SceneValues.Fill(b);
+		}
+		foreach (MonoBehaviour b in prefabs.GetComponentsInChildren<MonoBehaviour>(true)) {
+			SceneValues.Fill(b);
+		}
+
+		holder.SetActive(true);
+		foreach (Transform root in holder.transform) {
+			root.parent = null;
+		}
+		Object.DestroyImmediate(holder);
+	}
+
+	/// <summary>
+	/// Prints what is on screen: the active labels (but those faded out to nothing) and buttons,
+	/// and the debug menu's lines.
+	/// </summary>
+	public static void Print(TextWriter output) {
+		foreach (UILabel label in Object.FindObjectsOfType(typeof(UILabel))) {
+			if (label.gameObject.activeInHierarchy && label.enabled && label.alpha > 0) output.WriteLine("label " + label.name + ": " + label.text);
+		}
+		foreach (UIButton button in Object.FindObjectsOfType(typeof(UIButton))) {
+			if (button.gameObject.activeInHierarchy) output.WriteLine("button " + button.name);
+		}
+		foreach (string line in Host.guiLines) output.WriteLine("debug " + line);
+	}
+
+	// A new object under parent (or at the scene's top).
+	static GameObject Obj(string name, Transform parent = null) {
+		GameObject go = new GameObject(name);
+		go.transform.parent = parent != null ? parent : loading;
+		if (parent != null) go.layer = parent.gameObject.layer;
+		return go;
+	}
+
+	static GameObject Obj(string name, Transform parent, Vector3 localPosition) {
+		GameObject go = Obj(name, parent);
+		go.transform.localPosition = localPosition;
+		return go;
+	}
+
+	// An object holding one component, named after it.
+	static T Manager<T>() where T : Component {
+		return Obj(typeof(T).Name).AddComponent<T>();
+	}
+
+	static Material Blank(string name) {
+		Material m = new Material(Shader.Find(name));
+		m.name = name;
+		return m;
+	}
+
+	static void Managers() {
+		GameObject cameraObj = Obj("Main Camera");
+		cameraObj.tag = "MainCamera";
+		cameraObj.transform.position = riderStart + new Vector3(6, 2, -30);
+		cameraObj.AddComponent<Camera>();
+		CameraScript cameraScript = cameraObj.AddComponent<CameraScript>();
+		cameraScript.blur = cameraObj.AddComponent<Blur>();
+		cameraScript.blur.enabled = false;
+		cameraScript.trackingTrans = Obj("Tracking Point").transform;
+
+		Manager<GameStateManager>();
+		Manager<TimeManager>();
+		Manager<GraphicsManager>();
+		Manager<TutorialManager>();
+		Manager<StatsManager>();
+		Manager<ScoreManager>();
+		Manager<GoalManager>();
+		Manager<LocalisationManager>().availableLanguages = new System.Collections.Generic.List<SystemLanguage> {
+			SystemLanguage.English, SystemLanguage.French, SystemLanguage.Spanish, SystemLanguage.Italian, SystemLanguage.German
+		};
+		iCloudSyncManager sync = Manager<iCloudSyncManager>();
+		sync.autoSync = true;
+		sync.serializer = iCloudSyncManager.Serializer.ProtoBuf;
+		DebugManager debug = Manager<DebugManager>();
+		debug.totalPages = 14;
+		debug.skin = new GUISkin();
+		ElderManager elders = Manager<ElderManager>();
+		elders.eldersEnabled = false;
+		Manager<CollectableManager>();
+
+		// The sounds the code plays by name, each on its own source.
+		AudioManager audio = Manager<AudioManager>();
+		string[] names = { "Jump", "Ramp Hit", "HoverJump", "HoverLand", "CrashLand", "Boost", "BoostDecay", "RocketBoostStart", "Crash Rock", "CrashChasm", "RockCrash", "WingsuitFill", "Board Thrum", "Land", "Thunder", "CountdownTick", "CountdownEnd", "UI Tap", "MagnetHum", "Flag Rip", "TrickLandLarge", "Coin" };
+		audio.sounds = new AudioManager.Sound[names.Length];
+		for (int i = 0; i < names.Length; i++) {
+			audio.sounds[i] = new AudioManager.Sound();
+			audio.sounds[i].name = names[i];
+			audio.sounds[i].source = Obj(names[i], audio.transform).AddComponent<AudioSource>();
+		}
+		audio.music = Obj("Music", audio.transform).AddComponent<AudioSource>();
+
+		// Sheet 0 the rider, 1 the items, 2 the shadows.
+		SpriteManager sprites = Manager<SpriteManager>();
+		sprites.sheets = new SpriteController[3];
+		for (int i = 0; i < 3; i++) {
+			sprites.sheets[i] = Obj("Sprite Sheet " + i, sprites.transform).AddComponent<SpriteController>();
+			sprites.sheets[i].material = Blank("Sprite Sheet " + i);
+		}
+
+		// The hill: TerrainManager lays it out, MeshGenerator makes its mesh and collider.
+		TerrainManager terrain = Manager<TerrainManager>();
+		terrain.startPoint = terrainStart;
+		TerrainManager.TerrainZone zone = new TerrainManager.TerrainZone();
+		// Hills that start and end flat, so the rider leaves the ground only by a jump, a ramp or
+		// a chasm.
+		zone.shapes = new HillShape[] { HillShape.SineInOut, HillShape.QuadInOut };
+		zone.hillWidth = new MinMaxFloat(40, 80);
+		zone.hillDrop = new MinMaxFloat(8, 24);
+		zone.chasmChance = 0.3f;
+		zone.chasmWidth = new MinMaxFloat(8, 14);
+		zone.chasmDrop = new MinMaxFloat(1, 3);
+		zone.iceChance = 0;
+		zone.patternChance = 0;
+		terrain.terrainZones = new TerrainManager.TerrainZone[] { zone };
+		GameObject ground = Obj("Terrain");
+		ground.tag = "Terrain";
+		ground.layer = terrainLayer;
+		ground.AddComponent<MeshRenderer>().sharedMaterial = Blank("Terrain");
+		ground.AddComponent<MeshGenerator>();
+	}
+}

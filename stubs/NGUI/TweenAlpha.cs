@@ -1,0 +1,38 @@
+// Stand-in for NGUI's TweenAlpha (NGUI 3.x): tweens the alpha of the object's widget or panel.
+using UnityEngine;
+
+public class TweenAlpha : UITweener {
+    public float from = 1f;
+    public float to = 1f;
+
+    UIRect mRect;
+
+    UIRect rect {
+        get {
+            if (mRect == null) mRect = GetComponent<UIRect>();
+            if (mRect == null) mRect = GetComponentInChildren<UIRect>();
+            return mRect;
+        }
+    }
+
+    public float value {
+        get { return rect != null ? rect.alpha : 1f; }
+        set { if (rect != null) rect.alpha = value; }
+    }
+
+    protected override void OnUpdate(float factor) {
+        value = Mathf.Lerp(from, to, factor);
+    }
+
+    // From the current alpha to the given one; a duration of 0 sets it at once.
+    public static TweenAlpha Begin(GameObject go, float duration, float alpha) {
+        TweenAlpha comp = UITweener.Begin<TweenAlpha>(go, duration);
+        comp.from = comp.value;
+        comp.to = alpha;
+        if (duration <= 0f) {
+            comp.Sample(1f);
+            comp.enabled = false;
+        }
+        return comp;
+    }
+}

@@ -1,0 +1,21 @@
+// Stand-in for UnityEngine.LayerMask (Unity engine): a set of layers as bits, usable as an int.
+namespace UnityEngine {
+    public struct LayerMask {
+        int mask;
+
+        public int value {
+            get { return mask; }
+            set { mask = value; }
+        }
+
+        public static implicit operator int(LayerMask m) {
+            return m.mask;
+        }
+
+        public static implicit operator LayerMask(int bits) {
+            LayerMask m;
+            m.mask = bits;
+            return m;
+        }
+    }
+}

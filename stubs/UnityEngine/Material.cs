@@ -1,0 +1,36 @@
+// Stand-in for UnityEngine.Material (Unity engine): draws nothing; keeps the shader properties the
+// game sets, by name.
+using System.Collections.Generic;
+
+namespace UnityEngine {
+    public class Material : Object {
+        public Shader shader;
+        Dictionary<string, Color> colors = new Dictionary<string, Color>();
+        Dictionary<string, float> floats = new Dictionary<string, float>();
+
+        public Material(Shader shader) {
+            this.shader = shader;
+        }
+
+        public Material(Material source) {
+            name = source.name;
+            shader = source.shader;
+            colors = new Dictionary<string, Color>(source.colors);
+            floats = new Dictionary<string, float>(source.floats);
+        }
+
+        public void SetColor(string propertyName, Color color) { colors[propertyName] = color; }
+        public void SetFloat(string propertyName, float value) { floats[propertyName] = value; }
+
+        // Unset properties read as Unity's shader defaults would for a blank shader: black and 0.
+        public Color GetColor(string propertyName) {
+            Color c;
+            return colors.TryGetValue(propertyName, out c) ? c : new Color(0f, 0f, 0f, 0f);
+        }
+
+        public float GetFloat(string propertyName) {
+            float f;
+            return floats.TryGetValue(propertyName, out f) ? f : 0f;
+        }
+    }
+}

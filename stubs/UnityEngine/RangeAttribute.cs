@@ -1,0 +1,15 @@
+// Stand-in for UnityEngine.RangeAttribute (Unity engine): the inspector slider limits of a field.
+using System;
+
+namespace UnityEngine {
+    [AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = false)]
+    public sealed class RangeAttribute : PropertyAttribute {
+        public readonly float min;
+        public readonly float max;
+
+        public RangeAttribute(float min, float max) {
+            this.min = min;
+            this.max = max;
+        }
+    }
+}

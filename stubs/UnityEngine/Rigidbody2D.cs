@@ -1,0 +1,47 @@
+// Stand-in for UnityEngine.Rigidbody2D (Unity engine): a body that, unless kinematic, moves its
+// transform each fixed step by its velocity, gravity, forces and drag. Nothing pushes it out of
+// other colliders; the game's own code does that where it wants it.
+using System;
+
+namespace UnityEngine {
+    public sealed class Rigidbody2D : Component {
+        public Vector2 velocity;
+        public float angularVelocity;   // degrees a second
+        public bool isKinematic;
+        public float drag;
+        public float angularDrag = 0.05f;
+        public float gravityScale = 1f;
+        public float mass = 1f;
+        Vector2 force;
+        float torque;
+
+        public void AddForce(Vector2 force) {
+            this.force += force;
+        }
+
+        public void AddTorque(float torque) {
+            this.torque += torque;
+        }
+
+        // One fixed step, integrated as Box2D does (velocity first, then position; drag damps).
+        internal void Step(float dt) {
+            if (!isKinematic) {
+                velocity += (Physics2D.gravity * gravityScale + force / mass) * dt;
+                velocity *= 1f / (1f + dt * drag);
+                angularVelocity += torque / Inertia() * dt * Mathf.Rad2Deg;
+                angularVelocity *= 1f / (1f + dt * angularDrag);
+                transform.position += new Vector3(velocity.x * dt, velocity.y * dt, 0f);
+                transform.rotation = Quaternion.Euler(0f, 0f, angularVelocity * dt) * transform.rotation;
+            }
+            force = Vector2.zero;
+            torque = 0f;
+        }
+
+        // A solid box of the body's collider size (a unit box without one).
+        float Inertia() {
+            Collider2D shape = GetComponent<Collider2D>();
+            Vector3 size = shape != null ? shape.bounds.size : Vector3.one;
+            return Math.Max(1e-4f, mass * (size.x * size.x + size.y * size.y) / 12f);
+        }
+    }
+}

@@ -1,0 +1,158 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// The first job from the start: the title, a ride down the hill with a backflip, the crash, the
+// end of the run and back to the title; then the rules it rests on.
+public class RunTests {
+	// A fresh start with its own save and cloud folders.
+	static void Start() {
+		string dir = Path.Combine(Path.GetTempPath(), "run-tests-" + Guid.NewGuid().ToString("N"));
+		Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(dir, "save"));
+		Environment.SetEnvironmentVariable("GAME_ICLOUD_DIR", Path.Combine(dir, "icloud"));
+		Program.Start();
+	}
+
+	// Runs the commands as Play reads them and returns what they printed.
+	static string Do(params string[] commands) {
+		StringWriter output = new StringWriter();
+		foreach (string command in commands) Program.Command(command, output);
+		return output.ToString();
+	}
+
+	static GameState state { get { return Singleton<GameStateManager>.Instance.currentGameState; } }
+	static Player player { get { return Singleton<Player>.Instance; } }
+	static StatsManager.RunStats run { get { return Singleton<StatsManager>.Instance.currentRun; } }
+
+	// Plays on until the condition holds, at most seconds long.
+	static void WaitFor(Func<bool> condition, float seconds) {
+		for (float t = 0; t < seconds && !condition(); t += 0.1f) Do("wait 0.1");
+		Assert.True(condition());
+	}
+
+	[Fact]
+	public void ARunGoesFromTheTitleDownTheHillToTheEndOfRunAndBack() {
+		Start();
+		Assert.Contains("label Title Label: Tap to ride", Do("screen"));
+		Vector3 start = player.transform.position;
+
+		Do("press", "release", "wait 3");
+		Assert.Equal(GameState.Gameplay, state);
+		Assert.DoesNotContain("Title Label", Do("screen"));
+		// Riding on its own: further right, on the ground, at a speed within the rider's limits.
+		Vector3 at = player.transform.position;
+		Assert.True(at.x > start.x + 30);
+		Assert.Equal(Player.PlayerState.boarding, player.currentPlayerState);
+		Assert.InRange(at.y - TerrainManager.GetTerrainHeight(at.x), 0.5f, 1.5f);
+		Assert.InRange(player.currentMagnitude, player.speedLimit.min, player.speedLimit.max);
+
+		// A held jump flips; the backflip joins the chain and shows as its message.
+		string flipping = Do("press", "wait 0.9", "screen");
+		int backflip = Singleton<ScoreManager>.Instance.GetEvent("backflip").scoreValue;
+		Assert.Contains("label Message_0: Backflip", flipping);
+		Assert.Equal(backflip, Singleton<ScoreManager>.Instance.currentTrickPoints);
+		Do("release");
+		WaitFor(() => player.currentPlayerState == Player.PlayerState.boarding, 3);
+		// Landed well: banked, one boost level for the one trick, and the scarf grows.
+		Assert.Equal(backflip, run.score);
+		Assert.Equal(1, player.snowboard.currentBoostLevel);
+		Do("wait 0.5");
+		Assert.True(Singleton<PlayerScarfs>.Instance.scarfLengthScale > 0);
+
+		// Riding on until the first rock.
+		WaitFor(() => state == GameState.GameOver, 15);
+		Assert.Contains("label Game Over Message: You hit a rock!", Do("screen"));
+		WaitFor(() => Singleton<GuiGameOver>.Instance.nextButton.activeSelf, 5);
+
+		Do("tap Game Over Next", "wait 1");
+		Assert.Equal(GameState.EndOfRun, state);
+		string end = Do("screen");
+		Assert.Contains("label Distance Label: " + run.distance + " m", end);
+		Assert.Contains("label Score Label: Score " + backflip, end);
+		Assert.Contains("label Coins Label: " + run.coins + " coins", end);
+		Assert.Contains("label High Score Label", end);
+		int distance = run.distance;
+		Assert.True(distance > 100);
+		Assert.Equal(distance, Singleton<StatsManager>.Instance.statsProfile._bestDistance);
+		Assert.Equal(backflip, Singleton<StatsManager>.Instance.statsProfile._score);
+		Assert.Equal(1, Singleton<StatsManager>.Instance.statsProfile._flipsLanded);
+
+		// Back to the title: the level loads again and the saved profile comes back with the run.
+		Do("tap End Of Run Next", "wait 0.5");
+		Assert.Equal(GameState.TitleScreen, state);
+		Assert.Equal(start, player.transform.position);
+		Assert.Equal(distance, Singleton<StatsManager>.Instance.statsProfile.bestDistance);
+		Assert.Contains("label Best Distance Label: Best " + distance + " m", Do("screen"));
+	}
+
+	[Fact]
+	public void ALandingOutsideTheAllowedAngleCrashesAndTheChainIsNotBanked() {
+		Start();
+		// Each landing as judged: whether it held, and how far the rider's angle was off the slope.
+		List<bool> held = new List<bool>();
+		List<float> misses = new List<float>();
+		Player.LandingCheckEvent check = success => {
+			held.Add(success);
+			misses.Add(Mathf.Abs(Mathf.DeltaAngle(player.colliderBelow.angle, player.playerAngle)));
+		};
+		Player.landingCheckEvent += check;
+		try {
+			// Still flipping when the board meets the snow.
+			Do("press", "release", "wait 3", "press", "wait 2.5", "release");
+		} finally {
+			Player.landingCheckEvent -= check;
+		}
+		// The hop onto the board landed within the allowed angle, the flip far outside it.
+		int allowed = Singleton<CharacterManager>.Instance.currentCharacterStats.landingTargetSize;
+		Assert.Equal(new List<bool> { true, false }, held);
+		Assert.True(misses[0] < allowed);
+		Assert.True(misses[1] >= allowed);
+		Assert.Equal(GameState.GameOver, state);
+		Assert.Contains("label Game Over Message: You landed badly!", Do("screen"));
+		Assert.Equal(1, run.badLandings);
+		Assert.True(run.timesFlipped > 0);
+		Assert.Equal(0, run.score);
+		Assert.Equal(0, Singleton<StatsManager>.Instance.statsProfile._bestChainScore);
+		Assert.Equal(0, Singleton<ScoreManager>.Instance.currentTrickPoints);
+	}
+
+	[Fact]
+	public void AnObstacleCrashThrowsTheRiderOffAndEndsTheRunWithTheObstaclesMessage() {
+		Start();
+		Do("press", "release");
+		WaitFor(() => state == GameState.GameOver, 15);
+		// Thrown up off the board, not sat down as after a bad landing.
+		Assert.Equal(Player.PlayerState.falling, player.currentPlayerState);
+		Assert.True(player.boardObj.activeSelf);
+		Assert.Equal(1, Singleton<StatsManager>.Instance.statsProfile._rocksHit);
+		Assert.Equal(0, run.badLandings);
+		WaitFor(() => player.currentPlayerState == Player.PlayerState.sitting, 5);
+		Assert.Contains("label Game Over Message: You hit a rock!", Do("screen"));
+		// A touch now is not the rider's (a sitting rider would hop): the run is over.
+		Do("press", "release", "wait 0.5");
+		Assert.Equal(GameState.GameOver, state);
+		Assert.Equal(Player.PlayerState.sitting, player.currentPlayerState);
+	}
+
+	[Fact]
+	public void ARiderTooSlowForAChasmFallsIntoItAndTheRunEnds() {
+		Start();
+		Do("press", "release");
+		// The first chasm that ItemManager has put its fog in.
+		WaitFor(() => TerrainManager.keypoints.list.Exists(k => k.isChasm) && GameObject.Find("Chasm Fog_0") != null, 10);
+		Keypoint chasm = TerrainManager.keypoints.list.Find(k => k.isChasm);
+		// Set down on the hill just before the edge, barely moving.
+		Vector3 edge = new Vector3(chasm.start - 2, TerrainManager.GetTerrainHeight(chasm.start - 2) + 1, 0);
+		player.transform.position = edge;
+		player.currentPosition = edge;
+		player.previousPosition = edge;
+		player.snowboard.customPlayerSpeed = 2;
+		WaitFor(() => state == GameState.GameOver, 3);
+		Assert.True(player.inChasm);
+		Assert.Equal(1, run.chasmsFallenIn);
+		Assert.Equal(0, run.chasmsJumped);
+		Assert.Contains("label Game Over Message: You fell into a chasm!", Do("screen"));
+	}
+}
