@@ -104,6 +104,8 @@ public static partial class GameScene {
 		Manager<LocalisationManager>().availableLanguages = new System.Collections.Generic.List<SystemLanguage> {
 			SystemLanguage.English, SystemLanguage.French, SystemLanguage.Spanish, SystemLanguage.Italian, SystemLanguage.German
 		};
+		// The run's score and distance go to the leaderboards (once the player signs in).
+		Manager<GCManager>();
 		iCloudSyncManager sync = Manager<iCloudSyncManager>();
 		sync.autoSync = true;
 		sync.serializer = iCloudSyncManager.Serializer.ProtoBuf;

@@ -16,7 +16,7 @@ public static class SceneValues {
 
 	static void Fill(object target, List<Type> path) {
 		foreach (FieldInfo field in target.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public)) {
-			if ((field.Attributes & FieldAttributes.NotSerialized) != 0 || field.IsInitOnly) continue;
+			if (field.IsDefined(typeof(NonSerializedAttribute), false) || field.IsInitOnly) continue;
 			object value = field.GetValue(target);
 			object filled = Filled(field.FieldType, value, path);
 			if (filled != value || field.FieldType.IsValueType && filled != null) field.SetValue(target, filled);
@@ -57,7 +57,7 @@ public static class SceneValues {
 
 	// A [Serializable] class or struct of the game or of NGUI (not the engine's own types).
 	static bool Plain(Type type) {
-		if ((type.Attributes & TypeAttributes.Serializable) == 0 || type.IsPrimitive || type.IsEnum || type.IsAbstract || type.IsGenericType) return false;
+		if (!type.IsDefined(typeof(SerializableAttribute), false) || type.IsPrimitive || type.IsEnum || type.IsAbstract || type.IsGenericType) return false;
 		if (type.Namespace != null && type.Namespace.StartsWith("UnityEngine")) return false;
 		if (typeof(UnityEngine.Object).IsAssignableFrom(type)) return false;
 		if (type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) == null && !type.IsValueType) return false;

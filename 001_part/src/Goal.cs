@@ -22,6 +22,8 @@ public class Goal {
     // The stat's value at the last look, for a total goal
     int lastValue;
     bool hasLastValue;
+    // The run that had already ended when the goal started, which a one-run goal must not count
+    StatsManager.RunStats startRun;
 
     public Goal() {
     }
@@ -31,6 +33,8 @@ public class Goal {
         complete = false;
         addedToLevel = false;
         hasLastValue = false;
+        StatsManager stats = Singleton<StatsManager>.Instance;
+        startRun = stats != null && !stats.runActive ? stats.currentRun : null;
     }
 
     public void UpdateGoal() {
@@ -39,6 +43,9 @@ public class Goal {
         }
         StatsManager stats = Singleton<StatsManager>.Instance;
         if (oneRun) {
+            if (stats.currentRun == startRun) {
+                return;
+            }
             FieldInfo runField = typeof(StatsManager.RunStats).GetField(stat);
             progressValue = Mathf.Max(progressValue, (int)runField.GetValue(stats.currentRun));
         } else {

@@ -30,7 +30,7 @@ public class StatsManager : Singleton<StatsManager> {
         public int bestChainScore;
         public int score;                               // banked chains, singles and events
         public int distance;                            // furthest x reached (markers sit at world x)
-        public int coins;                               // coins collected (their StatValue counts here too)
+        public int coins;                               // coins collected (a coin's StatValue "coins" adds here)
 
         public RunStats(int weatherSystems) {
             weatherCount = new int[weatherSystems];

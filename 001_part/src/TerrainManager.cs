@@ -97,7 +97,9 @@ public class TerrainManager : Singleton<TerrainManager> {
             ahead += items.maxSpawnAheadOffset;
         }
 
-        while (endPoint.x < ahead) {
+        // The hill runs a chasm clearance past the item points, so that a chasm just ahead of
+        // them is known when they are checked against it
+        while (endPoint.x < ahead + ChasmClearance(items)) {
             AddKeypoints(new Keypoint[] { NextKeypoint() });
         }
 
@@ -225,12 +227,21 @@ public class TerrainManager : Singleton<TerrainManager> {
         items.ProcessItemPointList(ref newItemPoints);
     }
 
+    // The widest clearance any item keeps from a chasm
+    float ChasmClearance (ItemManager items) {
+        float clearance = 0;
+        for (int i = 0; items != null && i < items.terrainItems.Length; i++) {
+            clearance = Mathf.Max(clearance, items.terrainItems[i].chasmClearance);
+        }
+        return clearance;
+    }
+
     /// <summary>
     /// Removes the keypoints that no item point has reached yet (and that are not part of an
     /// inserted sequence), with their ice and queued items, so that new terrain can follow on.
     /// </summary>
     void CutUnusedTerrain () {
-        float from = Mathf.Max(itemPointX, keepUntil);
+        float from = Mathf.Max(itemPointX + ChasmClearance(Singleton<ItemManager>.Instance), keepUntil);
         int cut = keypoints.list.FindIndex(k => k.start >= from);
         if (cut < 0) {
             return;

@@ -3,7 +3,6 @@ using UnityEngine;
 
 public class GameCenterPlayer {
     public string playerId;
-    public string alias;
     public string displayName;
     public bool hasProfilePhoto;
     public Texture2D profilePhoto;

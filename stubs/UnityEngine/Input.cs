@@ -6,7 +6,6 @@ namespace UnityEngine {
         static bool heldBefore;
 
         public static Vector3 mousePosition { get { return Host.mousePosition; } }
-        public static int touchCount { get { return 0; } }
 
         public static bool GetMouseButton(int button) {
             return button == 0 && held;

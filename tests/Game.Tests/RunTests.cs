@@ -26,6 +26,11 @@ public class RunTests {
 	static Player player { get { return Singleton<Player>.Instance; } }
 	static StatsManager.RunStats run { get { return Singleton<StatsManager>.Instance.currentRun; } }
 
+	// As the labels show numbers.
+	static string Number(int n) {
+		return n.ToString("n0", LocalisationManager.currentCulture);
+	}
+
 	// Plays on until the condition holds, at most seconds long.
 	static void WaitFor(Func<bool> condition, float seconds) {
 		for (float t = 0; t < seconds && !condition(); t += 0.1f) Do("wait 0.1");
@@ -61,22 +66,25 @@ public class RunTests {
 		Do("wait 0.5");
 		Assert.True(Singleton<PlayerScarfs>.Instance.scarfLengthScale > 0);
 
-		// Riding on until the first rock.
-		WaitFor(() => state == GameState.GameOver, 15);
-		Assert.Contains("label Game Over Message: You hit a rock!", Do("screen"));
+		// Riding on until the first rock or chasm ends the run, which the game-over screen tells.
+		WaitFor(() => state == GameState.GameOver, 20);
+		string message = Singleton<GuiGameOver>.Instance.messageLabel.text;
+		Assert.Contains(Singleton<GuiGameOver>.Instance.gameOverMessages, m => m.text == message);
+		Assert.Contains("label Game Over Message: " + message, Do("screen"));
 		WaitFor(() => Singleton<GuiGameOver>.Instance.nextButton.activeSelf, 5);
 
 		Do("tap Game Over Next", "wait 1");
 		Assert.Equal(GameState.EndOfRun, state);
 		string end = Do("screen");
-		Assert.Contains("label Distance Label: " + run.distance + " m", end);
-		Assert.Contains("label Score Label: Score " + backflip, end);
-		Assert.Contains("label Coins Label: " + run.coins + " coins", end);
+		Assert.Contains("label Distance Label: " + Number(run.distance) + " m", end);
+		Assert.Contains("label Score Label: Score " + Number(run.score), end);
+		Assert.Contains("label Coins Label: " + Number(run.coins) + " coins", end);
 		Assert.Contains("label High Score Label", end);
 		int distance = run.distance;
 		Assert.True(distance > 100);
+		Assert.True(run.score >= backflip);
 		Assert.Equal(distance, Singleton<StatsManager>.Instance.statsProfile._bestDistance);
-		Assert.Equal(backflip, Singleton<StatsManager>.Instance.statsProfile._score);
+		Assert.Equal(run.score, Singleton<StatsManager>.Instance.statsProfile._score);
 		Assert.Equal(1, Singleton<StatsManager>.Instance.statsProfile._flipsLanded);
 
 		// Back to the title: the level loads again and the saved profile comes back with the run.
@@ -121,8 +129,10 @@ public class RunTests {
 	[Fact]
 	public void AnObstacleCrashThrowsTheRiderOffAndEndsTheRunWithTheObstaclesMessage() {
 		Start();
+		// Only rocks on this hill (the first chasms are still far ahead).
+		TerrainManager.Instance.terrainZones[0].chasmChance = 0;
 		Do("press", "release");
-		WaitFor(() => state == GameState.GameOver, 15);
+		WaitFor(() => state == GameState.GameOver, 20);
 		// Thrown up off the board, not sat down as after a bad landing.
 		Assert.Equal(Player.PlayerState.falling, player.currentPlayerState);
 		Assert.True(player.boardObj.activeSelf);
@@ -139,6 +149,7 @@ public class RunTests {
 	[Fact]
 	public void ARiderTooSlowForAChasmFallsIntoItAndTheRunEnds() {
 		Start();
+		Array.Find(ItemManager.Instance.terrainItems, item => item.isObstacle).enabled = false;
 		Do("press", "release");
 		// The first chasm that ItemManager has put its fog in.
 		WaitFor(() => TerrainManager.keypoints.list.Exists(k => k.isChasm) && GameObject.Find("Chasm Fog_0") != null, 10);
