@@ -13,9 +13,10 @@ public static partial class GameScene {
 	const int grindLayer = 9;
 	const int uiLayer = 20;
 
-	// Where the rider sits at the start: just past the first keypoint, on its flat start.
-	static readonly Vector2 terrainStart = new Vector2(-60, 0);
-	static readonly Vector3 riderStart = new Vector3(-59.5f, 1, 0);
+	// Where the rider sits at the start: just past the first keypoint, on its flat start, so that
+	// a run's distance (the rider's x, where the distance markers sit) starts at 0.
+	static readonly Vector2 terrainStart = new Vector2(-0.5f, 0);
+	static readonly Vector3 riderStart = new Vector3(0, 1, 0);
 
 	static Transform loading;   // holds the new objects, inactive, until they all wake
 
@@ -47,7 +48,7 @@ public static partial class GameScene {
 
 	/// <summary>
 	/// Prints what is on screen: the active labels (but those faded out to nothing) and buttons,
-	/// and the debug menu's lines.
+	/// and the debug menu's lines while it is open.
 	/// </summary>
 	public static void Print(TextWriter output) {
 		foreach (UILabel label in Object.FindObjectsOfType(typeof(UILabel))) {
@@ -56,6 +57,7 @@ public static partial class GameScene {
 		foreach (UIButton button in Object.FindObjectsOfType(typeof(UIButton))) {
 			if (button.gameObject.activeInHierarchy) output.WriteLine("button " + button.name);
 		}
+		if (Singleton<GameStateManager>.Instance.currentGameState != GameState.Debug) return;
 		foreach (string line in Host.guiLines) output.WriteLine("debug " + line);
 	}
 

@@ -1,4 +1,4 @@
 // Drawing choices for ArrayAttribute.
 public enum ArrayOption {
-    DefaultDrawer
+	DefaultDrawer
 }

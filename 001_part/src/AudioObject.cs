@@ -5,42 +5,42 @@ using UnityEngine;
 /// it live; the sound follows its target Transform while it plays.
 /// </summary>
 public class AudioObject {
-    public string name;
-    public AudioSource source;
-    public Transform target;
-    public float volume;
-    public float delay;         // real seconds left before it starts
-    public bool started;
+	public string name;
+	public AudioSource source;
+	public Transform target;
+	public float volume;
+	public float delay;         // real seconds left before it starts
+	public bool started;
 
-    float _pitch = 1;
+	float _pitch = 1;
 
-    public float pitch {
-        get { return _pitch; }
-        set {
-            _pitch = value;
-            source.pitch = value;
-        }
-    }
+	public float pitch {
+		get { return _pitch; }
+		set {
+			_pitch = value;
+			source.pitch = value;
+		}
+	}
 
-    public AudioObject(string name, AudioSource source, float volume, Transform target, float delay) {
-        this.name = name;
-        this.source = source;
-        this.volume = volume;
-        this.target = target;
-        this.delay = delay;
-        source.pitch = _pitch;
-    }
+	public AudioObject(string name, AudioSource source, float volume, Transform target, float delay) {
+		this.name = name;
+		this.source = source;
+		this.volume = volume;
+		this.target = target;
+		this.delay = delay;
+		source.pitch = _pitch;
+	}
 
-    public void Play() {
-        started = true;
-        Follow();
-        source.volume = volume;
-        source.Play();
-    }
+	public void Play() {
+		started = true;
+		Follow();
+		source.volume = volume;
+		source.Play();
+	}
 
-    public void Follow() {
-        if (target != null) {
-            source.transform.position = target.position;
-        }
-    }
+	public void Follow() {
+		if (target != null) {
+			source.transform.position = target.position;
+		}
+	}
 }

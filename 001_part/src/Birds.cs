@@ -5,23 +5,23 @@ using UnityEngine;
 /// </summary>
 public class Birds : MonoBehaviour {
 
-    public float flySpeed = 10;
+	public float flySpeed = 10;
 
-    Vector3 home;
-    bool flyingHome;
+	Vector3 home;
+	bool flyingHome;
 
-    void Awake() {
-        home = transform.position;
-    }
+	void Awake() {
+		home = transform.position;
+	}
 
-    public void FlyHome() {
-        flyingHome = true;
-    }
+	public void FlyHome() {
+		flyingHome = true;
+	}
 
-    void Update() {
-        if (flyingHome) {
-            transform.position = Vector3.MoveTowards(transform.position, home, flySpeed * Time.deltaTime);
-            flyingHome = transform.position != home;
-        }
-    }
+	void Update() {
+		if (flyingHome) {
+			transform.position = Vector3.MoveTowards(transform.position, home, flySpeed * Time.deltaTime);
+			flyingHome = transform.position != home;
+		}
+	}
 }

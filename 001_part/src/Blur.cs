@@ -9,101 +9,101 @@ using System.Collections.Generic;
 /// </summary>
 public class Blur : MonoBehaviour {
 
-    public class BlurRequest {
-        public GameObject obj;
-        public float scale;
+	public class BlurRequest {
+		public GameObject obj;
+		public float scale;
 
-        public BlurRequest(GameObject obj) {
-            this.obj = obj;
-        }
-    }
+		public BlurRequest(GameObject obj) {
+			this.obj = obj;
+		}
+	}
 
-    public enum BlurType {
-        StandardGauss = 0,
-        SgxGauss = 1,
-    }
+	public enum BlurType {
+		StandardGauss = 0,
+		SgxGauss = 1,
+	}
 
-    // How smart scaling trades quality for speed as the blur grows.
-    public enum SmartScalingMode {
-        Quality,
-        Balanced,
-        Performance,
-        Fastest,
-    }
+	// How smart scaling trades quality for speed as the blur grows.
+	public enum SmartScalingMode {
+		Quality,
+		Balanced,
+		Performance,
+		Fastest,
+	}
 
-    public List<BlurRequest> blurRequests = new List<BlurRequest>();
+	public List<BlurRequest> blurRequests = new List<BlurRequest>();
 
-    public bool blurEnabled = true;
-    public float targetBlur = 10;
-    public bool scaleWithScreenWidth = true;
-    public float referenceWidth = 1024;     // the screen width targetBlur is tuned for
-    public bool applyScale = true;          // follow the transitions' scale, or jump to full
+	public bool blurEnabled = true;
+	public float targetBlur = 10;
+	public bool scaleWithScreenWidth = true;
+	public float referenceWidth = 1024;     // the screen width targetBlur is tuned for
+	public bool applyScale = true;          // follow the transitions' scale, or jump to full
 
-    public bool smartScaling;
-    public SmartScalingMode smartScalingMode;
-    public int downsample = 1;
-    public int blurIterations = 2;
-    public float blurSize = 3;
-    public BlurType blurType = BlurType.StandardGauss;
-    public FilterMode filterMode = FilterMode.Bilinear;
-    public bool fragDownSample;
+	public bool smartScaling;
+	public SmartScalingMode smartScalingMode;
+	public int downsample = 1;
+	public int blurIterations = 2;
+	public float blurSize = 3;
+	public BlurType blurType = BlurType.StandardGauss;
+	public FilterMode filterMode = FilterMode.Bilinear;
+	public bool fragDownSample;
 
-    public bool autoFrameRate = true;
-    public int pausedFrameRate = 0;         // 0 = draw once and keep the image
-    public int unpausedFrameRate = 30;
-    public int transitionFrameRate = 60;
-    public int updateFrameRate = 30;
+	public bool autoFrameRate = true;
+	public int pausedFrameRate = 0;         // 0 = draw once and keep the image
+	public int unpausedFrameRate = 30;
+	public int transitionFrameRate = 60;
+	public int updateFrameRate = 30;
 
-    [HideInInspector] public float currentBlur;
-    [HideInInspector] public int currentFrameRate;
+	[HideInInspector] public float currentBlur;
+	[HideInInspector] public int currentFrameRate;
 
-    /// <summary>
-    /// The strongest request, 0..1.
-    /// </summary>
-    public float scale {
-        get {
-            float max = 0;
-            for (int i = 0; i < blurRequests.Count; i++) {
-                max = Mathf.Max(max, blurRequests[i].scale);
-            }
-            return Mathf.Clamp01(max);
-        }
-    }
+	/// <summary>
+	/// The strongest request, 0..1.
+	/// </summary>
+	public float scale {
+		get {
+			float max = 0;
+			for (int i = 0; i < blurRequests.Count; i++) {
+				max = Mathf.Max(max, blurRequests[i].scale);
+			}
+			return Mathf.Clamp01(max);
+		}
+	}
 
-    void Update() {
-        // A request whose screen object is gone holds nothing any more.
-        for (int i = blurRequests.Count - 1; i >= 0; i--) {
-            if (blurRequests[i].obj == null) blurRequests.RemoveAt(i);
-        }
+	void Update() {
+		// A request whose screen object is gone holds nothing any more.
+		for (int i = blurRequests.Count - 1; i >= 0; i--) {
+			if (blurRequests[i].obj == null) blurRequests.RemoveAt(i);
+		}
 
-        float amount = scale;
-        if (!applyScale && amount > 0) amount = 1;
-        currentBlur = blurEnabled ? targetBlur * amount : 0;
-        if (scaleWithScreenWidth) currentBlur *= Screen.width / referenceWidth;
+		float amount = scale;
+		if (!applyScale && amount > 0) amount = 1;
+		currentBlur = blurEnabled ? targetBlur * amount : 0;
+		if (scaleWithScreenWidth) currentBlur *= Screen.width / referenceWidth;
 
-        if (smartScaling) {
-            // Stronger blurs are done on smaller copies: each mode halves the image one step
-            // sooner, and the size left over is spread over the iterations.
-            int step = (int)smartScalingMode;
-            downsample = Mathf.Clamp((int)Mathf.Floor(currentBlur / (8 - step * 2)), 0, 5);
-            blurIterations = Mathf.Clamp((int)Mathf.Ceil(currentBlur / (4 << downsample)), 1, 5 - step);
-            blurSize = Mathf.Clamp(currentBlur / ((1 << downsample) * blurIterations), 0, 20);
-        }
+		if (smartScaling) {
+			// Stronger blurs are done on smaller copies: each mode halves the image one step
+			// sooner, and the size left over is spread over the iterations.
+			int step = (int)smartScalingMode;
+			downsample = Mathf.Clamp((int)Mathf.Floor(currentBlur / (8 - step * 2)), 0, 5);
+			blurIterations = Mathf.Clamp((int)Mathf.Ceil(currentBlur / (4 << downsample)), 1, 5 - step);
+			blurSize = Mathf.Clamp(currentBlur / ((1 << downsample) * blurIterations), 0, 20);
+		}
 
-        if (autoFrameRate) {
-            if (Singleton<GUIManager>.Instance != null && Singleton<GUIManager>.Instance.transitionsInProgress) {
-                currentFrameRate = transitionFrameRate;
-            } else {
-                currentFrameRate = Time.timeScale == 0 ? pausedFrameRate : unpausedFrameRate;
-            }
-        } else {
-            currentFrameRate = updateFrameRate;
-        }
+		if (autoFrameRate) {
+			if (Singleton<GUIManager>.Instance != null && Singleton<GUIManager>.Instance.transitionsInProgress) {
+				currentFrameRate = transitionFrameRate;
+			} else {
+				currentFrameRate = Time.timeScale == 0 ? pausedFrameRate : unpausedFrameRate;
+			}
+		} else {
+			currentFrameRate = updateFrameRate;
+		}
 
-        // With nothing asking for it the effect switches itself off.
-        if (blurRequests.Count == 0) {
-            currentBlur = 0;
-            enabled = false;
-        }
-    }
+		// With nothing asking for it the effect switches itself off.
+		if (blurRequests.Count == 0) {
+			currentBlur = 0;
+			enabled = false;
+		}
+	}
 }

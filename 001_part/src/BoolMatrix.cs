@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 [System.Serializable]
 public class BoolMatrix {
-    public int rows;
-    public int[] columns = new int[0];
-    public int[] values = new int[0];
+	public int rows;
+	public int[] columns = new int[0];
+	public int[] values = new int[0];
 }

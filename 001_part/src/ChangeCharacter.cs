@@ -6,10 +6,10 @@ using UnityEngine;
 /// </summary>
 public class ChangeCharacter : MonoBehaviour {
 
-    public Character.Type newCharacter;
+	public Character.Type newCharacter;
 
-    public void OnClick() {
-        Singleton<CharacterManager>.Instance.currentCharacter = newCharacter;
-        Singleton<GuiCharacterSelect>.Instance.UpdateModules();
-    }
+	public void OnClick() {
+		Singleton<CharacterManager>.Instance.currentCharacter = newCharacter;
+		Singleton<GuiCharacterSelect>.Instance.UpdateModules();
+	}
 }

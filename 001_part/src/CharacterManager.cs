@@ -7,47 +7,47 @@ using UnityEngine;
 /// </summary>
 public class CharacterManager : Singleton<CharacterManager> {
 
-    public Character[] characters;
+	public Character[] characters;
 
-    int selected = -1;
+	int selected = -1;
 
-    public Character.Type currentCharacter {
-        get { return (Character.Type)Mathf.Max(selected, 0); }
-        set {
-            Select((int)value);
-            if (StatsManager.Instance != null && StatsManager.Instance.statsProfile != null) {
-                StatsManager.Instance.statsProfile.savedCharacter = (int)value;
-            }
-        }
-    }
+	public Character.Type currentCharacter {
+		get { return (Character.Type)Mathf.Max(selected, 0); }
+		set {
+			Select((int)value);
+			if (StatsManager.Instance != null && StatsManager.Instance.statsProfile != null) {
+				StatsManager.Instance.statsProfile.savedCharacter = (int)value;
+			}
+		}
+	}
 
-    public CharacterStats currentCharacterStats {
-        get { return currentCharacterScript.characterStats; }
-    }
+	public CharacterStats currentCharacterStats {
+		get { return currentCharacterScript.characterStats; }
+	}
 
-    public Character currentCharacterScript {
-        get { return characters[(int)currentCharacter]; }
-    }
+	public Character currentCharacterScript {
+		get { return characters[(int)currentCharacter]; }
+	}
 
-    void Awake() {
-        Select(0);
-    }
+	void Awake() {
+		Select(0);
+	}
 
-    void Update() {
-        // Follows the saved choice, which the level-up screen and profile loads write.
-        if (StatsManager.Instance != null && StatsManager.Instance.statsProfile != null) {
-            Select(StatsManager.Instance.statsProfile.savedCharacter);
-        }
-    }
+	void Update() {
+		// Follows the saved choice, which the level-up screen and profile loads write.
+		if (StatsManager.Instance != null && StatsManager.Instance.statsProfile != null) {
+			Select(StatsManager.Instance.statsProfile.savedCharacter);
+		}
+	}
 
-    // Shows the chosen character and hides the others; out-of-range indexes are ignored.
-    void Select(int index) {
-        if (index == selected || index < 0 || index >= characters.Length) {
-            return;
-        }
-        selected = index;
-        for (int i = 0; i < characters.Length; i++) {
-            characters[i].gameObject.SetActive(i == selected);
-        }
-    }
+	// Shows the chosen character and hides the others; out-of-range indexes are ignored.
+	void Select(int index) {
+		if (index == selected || index < 0 || index >= characters.Length) {
+			return;
+		}
+		selected = index;
+		for (int i = 0; i < characters.Length; i++) {
+			characters[i].gameObject.SetActive(i == selected);
+		}
+	}
 }

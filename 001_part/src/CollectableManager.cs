@@ -6,24 +6,24 @@ using UnityEngine;
 /// </summary>
 public class CollectableManager : Singleton<CollectableManager> {
 
-    // [0] must be the CoinMagnetEffect (Collectable registers its coins there).
-    public TimedPowerUp[] timedPowerUps;
+	// [0] must be the CoinMagnetEffect (Collectable registers its coins there).
+	public TimedPowerUp[] timedPowerUps;
 
-    public Vector3 spinAxis = Vector3.up;
-    public float spinSpeed = 180;
+	public Vector3 spinAxis = Vector3.up;
+	public float spinSpeed = 180;
 
-    float spinAngle;
+	float spinAngle;
 
-    void Update() {
-        spinAngle = (spinAngle + spinSpeed * Time.deltaTime) % 360;
-        transform.localRotation = Quaternion.AngleAxis(spinAngle, spinAxis);
-    }
+	void Update() {
+		spinAngle = (spinAngle + spinSpeed * Time.deltaTime) % 360;
+		transform.localRotation = Quaternion.AngleAxis(spinAngle, spinAxis);
+	}
 
-    public void PowerUp(string name) {
-        for (int i = 0; i < timedPowerUps.Length; i++) {
-            if (timedPowerUps[i].powerupName == name) {
-                timedPowerUps[i].StartTimer();
-            }
-        }
-    }
+	public void PowerUp(string name) {
+		for (int i = 0; i < timedPowerUps.Length; i++) {
+			if (timedPowerUps[i].powerupName == name) {
+				timedPowerUps[i].StartTimer();
+			}
+		}
+	}
 }

@@ -3,19 +3,19 @@
 /// </summary>
 [System.Serializable]
 public class CustomGoal {
-    public float percentComplete;
-    public bool isComplete;
+	public float percentComplete;
+	public bool isComplete;
 
-    public CustomGoal() {
-    }
+	public CustomGoal() {
+	}
 
-    // Call this when the goal is started or restarted
-    public virtual void ResetGoal() {
-        percentComplete = 0;
-        isComplete = false;
-    }
+	// Call this when the goal is started or restarted
+	public virtual void ResetGoal() {
+		percentComplete = 0;
+		isComplete = false;
+	}
 
-    public virtual void UpdateGoal() {
-        // The base keeps no state of its own to refresh; subclasses compute percentComplete
-    }
+	public virtual void UpdateGoal() {
+		// The base keeps no state of its own to refresh; subclasses compute percentComplete
+	}
 }

@@ -7,6 +7,6 @@ using UnityEngine;
 /// </summary>
 [System.Serializable]
 public class CustomSequence {
-    public string sequenceName;
-    public Keypoint[] keypoints = new Keypoint[0];
+	public string sequenceName;
+	public Keypoint[] keypoints = new Keypoint[0];
 }

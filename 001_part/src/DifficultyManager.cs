@@ -7,38 +7,38 @@ using UnityEngine;
 /// </summary>
 public class DifficultyManager : Singleton<DifficultyManager> {
 
-    public MinMaxFloat obstacleSpacingStart = new MinMaxFloat(20, 40);
-    public MinMaxFloat obstacleSpacingEnd = new MinMaxFloat(5, 10);
-    public int distanceRange = 10000;
+	public MinMaxFloat obstacleSpacingStart = new MinMaxFloat(20, 40);
+	public MinMaxFloat obstacleSpacingEnd = new MinMaxFloat(5, 10);
+	public int distanceRange = 10000;
 
-    public MinMaxFloat currentObstacleSpacing {
-        get {
-            // The player's distance as a fraction of distanceRange.
-            float t = Mathf.Clamp01(Player.Instance.thisTrans.position.x / distanceRange);
-            return new MinMaxFloat(Mathf.Lerp(obstacleSpacingStart.min, obstacleSpacingEnd.min, t), Mathf.Lerp(obstacleSpacingStart.max, obstacleSpacingEnd.max, t));
-        }
-    }
+	public MinMaxFloat currentObstacleSpacing {
+		get {
+			// The player's distance as a fraction of distanceRange.
+			float t = Mathf.Clamp01(Player.Instance.thisTrans.position.x / distanceRange);
+			return new MinMaxFloat(Mathf.Lerp(obstacleSpacingStart.min, obstacleSpacingEnd.min, t), Mathf.Lerp(obstacleSpacingStart.max, obstacleSpacingEnd.max, t));
+		}
+	}
 
-    void Update() {
-        MinMaxFloat spacing = currentObstacleSpacing;
-        int min = (int)Mathf.Round(spacing.min);
-        int max = (int)Mathf.Round(spacing.max);
+	void Update() {
+		MinMaxFloat spacing = currentObstacleSpacing;
+		int min = (int)Mathf.Round(spacing.min);
+		int max = (int)Mathf.Round(spacing.max);
 
-        SetSpacing(ItemManager.Instance.terrainItems, min, max);
-        ItemZone[] zones = ItemZoneManager.Instance.itemZones;
-        for (int i = 0; i < zones.Length; i++) {
-            if (zones[i].zoneItems != null) {
-                SetSpacing(zones[i].zoneItems, min, max);
-            }
-        }
-    }
+		SetSpacing(ItemManager.Instance.terrainItems, min, max);
+		ItemZone[] zones = ItemZoneManager.Instance.itemZones;
+		for (int i = 0; i < zones.Length; i++) {
+			if (zones[i].zoneItems != null) {
+				SetSpacing(zones[i].zoneItems, min, max);
+			}
+		}
+	}
 
-    void SetSpacing(Item[] items, int min, int max) {
-        for (int i = 0; i < items.Length; i++) {
-            if (items[i].isObstacle) {
-                items[i].useSpacing.min = min;
-                items[i].useSpacing.range = max - min;
-            }
-        }
-    }
+	void SetSpacing(Item[] items, int min, int max) {
+		for (int i = 0; i < items.Length; i++) {
+			if (items[i].isObstacle) {
+				items[i].useSpacing.min = min;
+				items[i].useSpacing.range = max - min;
+			}
+		}
+	}
 }

@@ -6,38 +6,38 @@ using UnityEngine;
 /// </summary>
 public class ElderManager : Singleton<ElderManager> {
 
-    public Elder elder;
-    public bool eldersEnabled = true;
-    public float firstElderInsert = 2000;
-    public MinRangeFloat elderSpacing = new MinRangeFloat(2000, 1000);
-    public float startDistance = 40;
+	public Elder elder;
+	public bool eldersEnabled = true;
+	public float firstElderInsert = 2000;
+	public MinRangeFloat elderSpacing = new MinRangeFloat(2000, 1000);
+	public float startDistance = 40;
 
-    [HideInInspector] public float nextElderInsert;
+	[HideInInspector] public float nextElderInsert;
 
-    public bool elderChasing {
-        get { return elder != null && elder.gameObject.activeInHierarchy && elder.state == Elder.State.chasing; }
-    }
+	public bool elderChasing {
+		get { return elder != null && elder.gameObject.activeInHierarchy && elder.state == Elder.State.chasing; }
+	}
 
-    void Start() {
-        nextElderInsert = firstElderInsert;
-    }
+	void Start() {
+		nextElderInsert = firstElderInsert;
+	}
 
-    void Update() {
-        if (eldersEnabled && GameStateManager.Instance.currentGameState == GameState.Gameplay && Player.Instance.thisTrans.position.x >= nextElderInsert) {
-            InsertElder();
-        }
-    }
+	void Update() {
+		if (eldersEnabled && GameStateManager.Instance.currentGameState == GameState.Gameplay && Player.Instance.thisTrans.position.x >= nextElderInsert) {
+			InsertElder();
+		}
+	}
 
-    public void InsertElder() {
-        Vector3 riderPosition = Player.Instance.thisTrans.position;
-        Vector3 position = elder.transform.position;
-        position.x = riderPosition.x - startDistance;
-        position.y = (TerrainManager.InKeypoint(position.x) != -1) ? TerrainManager.GetTerrainHeight(position.x) : riderPosition.y;
-        elder.transform.position = position;
+	public void InsertElder() {
+		Vector3 riderPosition = Player.Instance.thisTrans.position;
+		Vector3 position = elder.transform.position;
+		position.x = riderPosition.x - startDistance;
+		position.y = (TerrainManager.InKeypoint(position.x) != -1) ? TerrainManager.GetTerrainHeight(position.x) : riderPosition.y;
+		elder.transform.position = position;
 
-        elder.gameObject.SetActive(true);
-        elder.ChangeState(Elder.State.chasing);
+		elder.gameObject.SetActive(true);
+		elder.ChangeState(Elder.State.chasing);
 
-        nextElderInsert = riderPosition.x + elderSpacing.random;
-    }
+		nextElderInsert = riderPosition.x + elderSpacing.random;
+	}
 }

@@ -6,18 +6,18 @@ using UnityEngine;
 /// </summary>
 public class Follow : MonoBehaviour {
 
-    public Transform target;
+	public Transform target;
 
-    Vector3 offset;
+	Vector3 offset;
 
-    void Start() {
-        if (target == null) {
-            target = Camera.main.transform;
-        }
-        offset = transform.position - target.position;
-    }
+	void Start() {
+		if (target == null) {
+			target = Camera.main.transform;
+		}
+		offset = transform.position - target.position;
+	}
 
-    void LateUpdate() {
-        transform.position = target.position + offset;
-    }
+	void LateUpdate() {
+		transform.position = target.position + offset;
+	}
 }

@@ -3,13 +3,13 @@
 /// screen a state, by this value.
 /// </summary>
 public enum GameState {
-    TitleScreen,
-    Gameplay,
-    Pause,
-    Menu,
-    LevelUp,
-    GameOver,
-    EndOfRun,
-    Debug,
-    Capture
+	TitleScreen,
+	Gameplay,
+	Pause,
+	Menu,
+	LevelUp,
+	GameOver,
+	EndOfRun,
+	Debug,
+	Capture
 }

@@ -6,19 +6,19 @@ using UnityEngine;
 /// </summary>
 public class GoalList : MonoBehaviour {
 
-    public UILabel[] goalLabels;
-    public float completeAlpha = 0.4f;
+	public UILabel[] goalLabels;
+	public float completeAlpha = 0.4f;
 
-    public void UpdateGoalList() {
-        GoalManager goalManager = Singleton<GoalManager>.Instance;
-        if (goalManager.goalsComplete) {
-            gameObject.SetActive(false);
-            return;
-        }
-        for (int i = 0; i < goalLabels.Length; i++) {
-            Goal goal = goalManager.currentGoalLevel.goals[i];
-            goalLabels[i].text = goal.ToString();
-            goalLabels[i].alpha = goal.complete ? completeAlpha : 1;
-        }
-    }
+	public void UpdateGoalList() {
+		GoalManager goalManager = Singleton<GoalManager>.Instance;
+		if (goalManager.goalsComplete) {
+			gameObject.SetActive(false);
+			return;
+		}
+		for (int i = 0; i < goalLabels.Length; i++) {
+			Goal goal = goalManager.currentGoalLevel.goals[i];
+			goalLabels[i].text = goal.ToString();
+			goalLabels[i].alpha = goal.complete ? completeAlpha : 1;
+		}
+	}
 }

@@ -12,13 +12,13 @@ using SerializableClasses;
 /// </summary>
 public class GoalManager : Singleton<GoalManager> {
 
-    public enum GoalListType {
-        Press,
-        Release
-    }
+	public enum GoalListType {
+		Press,
+		Release
+	}
 
-    // The goal list that ships with the game; text takes the target as {0}
-    const string defaultGoals = @"<goals>
+	// The goal list that ships with the game; text takes the target as {0}
+	const string defaultGoals = @"<goals>
 <level><goal text='Jump {0} times' stat='timesJumped' target='5'/><goal text='Land {0} backflip' stat='flipsLanded' target='1'/><goal text='Travel {0} m in one run' stat='distance' target='500' oneRun='true'/></level>
 <level><goal text='Land {0} backflips' stat='flipsLanded' target='10'/><goal text='Hit {0} ramps' stat='rampsJumped' target='3'/><goal text='Score {0} in one run' stat='score' target='1000' oneRun='true'/></level>
 <level><goal text='Jump {0} chasms' stat='chasmsJumped' target='2'/><goal text='Slide over {0} ice patches' stat='icePatchesSlid' target='3'/><goal text='Travel {0} m in one run' stat='distance' target='1500' oneRun='true'/></level>
@@ -27,127 +27,127 @@ public class GoalManager : Singleton<GoalManager> {
 <level><goal text='Jump {0} chasms in one run' stat='chasmsJumped' target='5' oneRun='true'/><goal text='Score {0} in one run' stat='score' target='10000' oneRun='true'/><goal text='Travel {0} m in one run' stat='distance' target='5000' oneRun='true'/></level>
 </goals>";
 
-    public GoalLevel[] goalLevels = ReadGoalLevels(defaultGoals);
-    public int pressLevels = 4;
-    public GoalListType goalListType;
+	public GoalLevel[] goalLevels = ReadGoalLevels(defaultGoals);
+	public int pressLevels = 4;
+	public GoalListType goalListType;
 
-    int level;
+	int level;
 
-    public int currentLevel {
-        get { return level; }
-        set {
-            level = Mathf.Clamp(value, 0, levelCount);
-            UpdateFlags();
-        }
-    }
+	public int currentLevel {
+		get { return level; }
+		set {
+			level = Mathf.Clamp(value, 0, levelCount);
+			UpdateFlags();
+		}
+	}
 
-    // Levels in the current list
-    int levelCount {
-        get { return goalListType == GoalListType.Press ? Mathf.Min(pressLevels, goalLevels.Length) : goalLevels.Length; }
-    }
+	// Levels in the current list
+	int levelCount {
+		get { return goalListType == GoalListType.Press ? Mathf.Min(pressLevels, goalLevels.Length) : goalLevels.Length; }
+	}
 
-    public bool goalsComplete {
-        get { return level >= levelCount; }
-    }
+	public bool goalsComplete {
+		get { return level >= levelCount; }
+	}
 
-    // The level being played; once all are done, the last one (its goals all complete)
-    public GoalLevel currentGoalLevel {
-        get { return goalLevels[Mathf.Min(level, levelCount - 1)]; }
-    }
+	// The level being played; once all are done, the last one (its goals all complete)
+	public GoalLevel currentGoalLevel {
+		get { return goalLevels[Mathf.Min(level, levelCount - 1)]; }
+	}
 
-    static GoalLevel[] ReadGoalLevels(string xml) {
-        List<GoalLevel> levels = new List<GoalLevel>();
-        XmlReader reader = XmlReader.Create(new StringReader(xml));
-        while (reader.ReadToFollowing("level")) {
-            GoalLevel goalLevel = new GoalLevel();
-            goalLevel.ReadXml(reader.ReadSubtree());
-            levels.Add(goalLevel);
-        }
-        return levels.ToArray();
-    }
+	static GoalLevel[] ReadGoalLevels(string xml) {
+		List<GoalLevel> levels = new List<GoalLevel>();
+		XmlReader reader = XmlReader.Create(new StringReader(xml));
+		while (reader.ReadToFollowing("level")) {
+			GoalLevel goalLevel = new GoalLevel();
+			goalLevel.ReadXml(reader.ReadSubtree());
+			levels.Add(goalLevel);
+		}
+		return levels.ToArray();
+	}
 
-    void Update() {
-        if (!goalsComplete) {
-            Goal[] goals = currentGoalLevel.goals;
-            for (int i = 0; i < goals.Length; i++) {
-                goals[i].UpdateGoal();
-            }
-        }
-    }
+	void Update() {
+		if (!goalsComplete) {
+			Goal[] goals = currentGoalLevel.goals;
+			for (int i = 0; i < goals.Length; i++) {
+				goals[i].UpdateGoal();
+			}
+		}
+	}
 
-    // Moves to the next level when every goal of this one is complete
-    public bool LevelUp() {
-        if (goalsComplete) {
-            return false;
-        }
-        Goal[] goals = currentGoalLevel.goals;
-        for (int i = 0; i < goals.Length; i++) {
-            if (!goals[i].complete) {
-                return false;
-            }
-        }
-        level++;
-        StartLevel();
-        return true;
-    }
+	// Moves to the next level when every goal of this one is complete
+	public bool LevelUp() {
+		if (goalsComplete) {
+			return false;
+		}
+		Goal[] goals = currentGoalLevel.goals;
+		for (int i = 0; i < goals.Length; i++) {
+			if (!goals[i].complete) {
+				return false;
+			}
+		}
+		level++;
+		StartLevel();
+		return true;
+	}
 
-    public void ChangeToReleaseList() {
-        goalListType = GoalListType.Release;
-        StartLevel();
-    }
+	public void ChangeToReleaseList() {
+		goalListType = GoalListType.Release;
+		StartLevel();
+	}
 
-    // Fresh goals for the level now current, kept in the profile and saved; the flags follow
-    void StartLevel() {
-        if (!goalsComplete) {
-            Goal[] goals = currentGoalLevel.goals;
-            for (int i = 0; i < goals.Length; i++) {
-                goals[i].ResetGoal();
-            }
-        }
-        SaveProgressToStatProfile();
-        if (Singleton<iCloudSyncManager>.Instance != null) {
-            Singleton<iCloudSyncManager>.Instance.SaveProfile();
-        }
-        UpdateFlags();
-    }
+	// Fresh goals for the level now current, kept in the profile and saved; the flags follow
+	void StartLevel() {
+		if (!goalsComplete) {
+			Goal[] goals = currentGoalLevel.goals;
+			for (int i = 0; i < goals.Length; i++) {
+				goals[i].ResetGoal();
+			}
+		}
+		SaveProgressToStatProfile();
+		if (Singleton<iCloudSyncManager>.Instance != null) {
+			Singleton<iCloudSyncManager>.Instance.SaveProfile();
+		}
+		UpdateFlags();
+	}
 
-    public void SaveProgressToStatProfile() {
-        StatProfile profile = Singleton<StatsManager>.Instance.statsProfile;
-        Goal[] goals = currentGoalLevel.goals;
-        profile.goalListType = (int)goalListType;
-        profile.currentGoalLevel = level;
-        profile.goal1Progress = SavedProgress(goals, 0);
-        profile.goal2Progress = SavedProgress(goals, 1);
-        profile.goal3Progress = SavedProgress(goals, 2);
-    }
+	public void SaveProgressToStatProfile() {
+		StatProfile profile = Singleton<StatsManager>.Instance.statsProfile;
+		Goal[] goals = currentGoalLevel.goals;
+		profile.goalListType = (int)goalListType;
+		profile.currentGoalLevel = level;
+		profile.goal1Progress = SavedProgress(goals, 0);
+		profile.goal2Progress = SavedProgress(goals, 1);
+		profile.goal3Progress = SavedProgress(goals, 2);
+	}
 
-    static int SavedProgress(Goal[] goals, int i) {
-        if (i >= goals.Length) {
-            return 0;
-        }
-        return goals[i].complete ? (goals[i].addedToLevel ? -2 : -1) : goals[i].progressValue;
-    }
+	static int SavedProgress(Goal[] goals, int i) {
+		if (i >= goals.Length) {
+			return 0;
+		}
+		return goals[i].complete ? (goals[i].addedToLevel ? -2 : -1) : goals[i].progressValue;
+	}
 
-    public void LoadProgressFromStatProfile() {
-        StatProfile profile = Singleton<StatsManager>.Instance.statsProfile;
-        goalListType = (GoalListType)profile.goalListType;
-        level = Mathf.Clamp(profile.currentGoalLevel, 0, levelCount);
-        int[] saved = { profile.goal1Progress, profile.goal2Progress, profile.goal3Progress };
-        Goal[] goals = currentGoalLevel.goals;
-        for (int i = 0; i < goals.Length; i++) {
-            int progress = i < saved.Length ? saved[i] : 0;
-            goals[i].ResetGoal();
-            goals[i].complete = progress < 0;
-            goals[i].addedToLevel = progress == -2;
-            goals[i].progressValue = Mathf.Max(progress, 0);
-        }
-        UpdateFlags();
-    }
+	public void LoadProgressFromStatProfile() {
+		StatProfile profile = Singleton<StatsManager>.Instance.statsProfile;
+		goalListType = (GoalListType)profile.goalListType;
+		level = Mathf.Clamp(profile.currentGoalLevel, 0, levelCount);
+		int[] saved = { profile.goal1Progress, profile.goal2Progress, profile.goal3Progress };
+		Goal[] goals = currentGoalLevel.goals;
+		for (int i = 0; i < goals.Length; i++) {
+			int progress = i < saved.Length ? saved[i] : 0;
+			goals[i].ResetGoal();
+			goals[i].complete = progress < 0;
+			goals[i].addedToLevel = progress == -2;
+			goals[i].progressValue = Mathf.Max(progress, 0);
+		}
+		UpdateFlags();
+	}
 
-    void UpdateFlags() {
-        Object[] flags = FindObjectsOfType(typeof(GoalFlag));
-        for (int i = 0; i < flags.Length; i++) {
-            ((GoalFlag)flags[i]).UpdateFlag();
-        }
-    }
+	void UpdateFlags() {
+		Object[] flags = FindObjectsOfType(typeof(GoalFlag));
+		for (int i = 0; i < flags.Length; i++) {
+			((GoalFlag)flags[i]).UpdateFlag();
+		}
+	}
 }

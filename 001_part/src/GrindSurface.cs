@@ -9,65 +9,65 @@ using UnityEngine;
 /// </summary>
 public class GrindSurface : MonoBehaviour {
 
-    public GrindSurface thisSurface;
+	public GrindSurface thisSurface;
 
-    public StatValue grindStat;
-    public StatValue distanceStat;
+	public StatValue grindStat;
+	public StatValue distanceStat;
 
-    bool grinding;
-    float lastX;
-    float distance;
+	bool grinding;
+	float lastX;
+	float distance;
 
-    public Vector3 start { get { return Extreme(true); } }
-    public Vector3 end { get { return Extreme(false); } }
-    public float length { get { return start.x - end.x; } }
+	public Vector3 start { get { return Extreme(true); } }
+	public Vector3 end { get { return Extreme(false); } }
+	public float length { get { return start.x - end.x; } }
 
-    void Awake () {
-        if (thisSurface == null) {
-            thisSurface = this;
-        }
-    }
+	void Awake () {
+		if (thisSurface == null) {
+			thisSurface = this;
+		}
+	}
 
-    // The world point of the rail's paths furthest right (or left)
-    Vector3 Extreme (bool right) {
-        Vector3 best = transform.position;
-        bool found = false;
-        EdgeCollider2D[] paths = GetComponentsInChildren<EdgeCollider2D>();
-        for (int i = 0; i < paths.Length; i++) {
-            Vector2[] points = paths[i].points;
-            for (int j = 0; j < points.Length; j++) {
-                Vector3 p = paths[i].transform.TransformPoint(points[j]);
-                if (!found || (right ? p.x > best.x : p.x < best.x)) {
-                    best = p;
-                    found = true;
-                }
-            }
-        }
-        return best;
-    }
+	// The world point of the rail's paths furthest right (or left)
+	Vector3 Extreme (bool right) {
+		Vector3 best = transform.position;
+		bool found = false;
+		EdgeCollider2D[] paths = GetComponentsInChildren<EdgeCollider2D>();
+		for (int i = 0; i < paths.Length; i++) {
+			Vector2[] points = paths[i].points;
+			for (int j = 0; j < points.Length; j++) {
+				Vector3 p = paths[i].transform.TransformPoint(points[j]);
+				if (!found || (right ? p.x > best.x : p.x < best.x)) {
+					best = p;
+					found = true;
+				}
+			}
+		}
+		return best;
+	}
 
-    public void UpdateGrind (float x) {
-        if (!grinding) {
-            grinding = true;
-            lastX = x;
-            distance = 0;
-        }
+	public void UpdateGrind (float x) {
+		if (!grinding) {
+			grinding = true;
+			lastX = x;
+			distance = 0;
+		}
 
-        distance += Mathf.Max(0, x - lastX);
-        lastX = x;
+		distance += Mathf.Max(0, x - lastX);
+		lastX = x;
 
-        // Whole metres go to the stat as they are reached
-        if (distance >= 1) {
-            int metres = (int)distance;
-            distanceStat.Add(metres);
-            distance -= metres;
-        }
-    }
+		// Whole metres go to the stat as they are reached
+		if (distance >= 1) {
+			int metres = (int)distance;
+			distanceStat.Add(metres);
+			distance -= metres;
+		}
+	}
 
-    public void EndGrind () {
-        if (grinding) {
-            grindStat.Add(1);
-        }
-        grinding = false;
-    }
+	public void EndGrind () {
+		if (grinding) {
+			grindStat.Add(1);
+		}
+		grinding = false;
+	}
 }

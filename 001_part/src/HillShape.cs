@@ -2,14 +2,14 @@
 /// The easing curve of a hill segment or an item pattern (Utilities.EaseCurve).
 /// </summary>
 public enum HillShape {
-    Linear,
-    SineIn,
-    SineOut,
-    SineInOut,
-    QuadIn,
-    QuadOut,
-    QuadInOut,
-    CircIn,
-    CircOut,
-    CircInOut
+	Linear,
+	SineIn,
+	SineOut,
+	SineInOut,
+	QuadIn,
+	QuadOut,
+	QuadInOut,
+	CircIn,
+	CircOut,
+	CircInOut
 }

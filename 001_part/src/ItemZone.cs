@@ -7,20 +7,20 @@ using UnityEngine;
 [System.Serializable]
 public class ItemZone {
 
-    [System.Serializable]
-    public class ItemModifier {
-        public enum Mode {
-            Replace
-        }
+	[System.Serializable]
+	public class ItemModifier {
+		public enum Mode {
+			Replace
+		}
 
-        public Mode mode;
-        // Index into ItemManager.terrainItems.
-        public int itemIndex;
-        public Item newItem;
-    }
+		public Mode mode;
+		// Index into ItemManager.terrainItems.
+		public int itemIndex;
+		public Item newItem;
+	}
 
-    public string name;
-    public ItemModifier[] modifications = new ItemModifier[0];
+	public string name;
+	public ItemModifier[] modifications = new ItemModifier[0];
 
-    [System.NonSerialized] public Item[] zoneItems;
+	[System.NonSerialized] public Item[] zoneItems;
 }

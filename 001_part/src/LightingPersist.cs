@@ -7,23 +7,23 @@ using UnityEngine;
 /// </summary>
 public class LightingPersist : Singleton<LightingPersist> {
 
-    public bool init;
-    public float currentTime;
-    public float clockSpeed;
-    public float[] weatherStrengths;
-    public float weatherTimer;
-    public float nextWeatherTime;
-    public int currentWeatherIndex;
-    public int previousWeatherIndex;
-    public float currentWeatherStrength;
-    public bool autoWeather;
+	public bool init;
+	public float currentTime;
+	public float clockSpeed;
+	public float[] weatherStrengths;
+	public float weatherTimer;
+	public float nextWeatherTime;
+	public int currentWeatherIndex;
+	public int previousWeatherIndex;
+	public float currentWeatherStrength;
+	public bool autoWeather;
 
-    void Awake() {
-        if (Instance != null && Instance != this) {
-            Destroy(gameObject);
-            return;
-        }
-        Instance = this;
-        DontDestroyOnLoad(gameObject);
-    }
+	void Awake() {
+		if (Instance != null && Instance != this) {
+			Destroy(gameObject);
+			return;
+		}
+		Instance = this;
+		DontDestroyOnLoad(gameObject);
+	}
 }

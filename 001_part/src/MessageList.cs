@@ -7,34 +7,34 @@ using System.Collections.Generic;
 /// </summary>
 public class MessageList : Singleton<MessageList> {
 
-    public UILabel label;
-    public float messageTime = 3;
-    public int maxMessages = 5;
+	public UILabel label;
+	public float messageTime = 3;
+	public int maxMessages = 5;
 
-    private List<string> messages = new List<string>();
-    private List<float> endTimes = new List<float>();
+	private List<string> messages = new List<string>();
+	private List<float> endTimes = new List<float>();
 
-    public void AddMessage(string text) {
-        messages.Add(text);
-        endTimes.Add(Time.realtimeSinceStartup + messageTime);
-        if (messages.Count > maxMessages) {
-            messages.RemoveAt(0);
-            endTimes.RemoveAt(0);
-        }
-        UpdateLabel();
-    }
+	public void AddMessage(string text) {
+		messages.Add(text);
+		endTimes.Add(Time.realtimeSinceStartup + messageTime);
+		if (messages.Count > maxMessages) {
+			messages.RemoveAt(0);
+			endTimes.RemoveAt(0);
+		}
+		UpdateLabel();
+	}
 
-    void Update() {
-        if (endTimes.Count > 0 && Time.realtimeSinceStartup >= endTimes[0]) {
-            while (endTimes.Count > 0 && Time.realtimeSinceStartup >= endTimes[0]) {
-                messages.RemoveAt(0);
-                endTimes.RemoveAt(0);
-            }
-            UpdateLabel();
-        }
-    }
+	void Update() {
+		if (endTimes.Count > 0 && Time.realtimeSinceStartup >= endTimes[0]) {
+			while (endTimes.Count > 0 && Time.realtimeSinceStartup >= endTimes[0]) {
+				messages.RemoveAt(0);
+				endTimes.RemoveAt(0);
+			}
+			UpdateLabel();
+		}
+	}
 
-    private void UpdateLabel() {
-        label.text = string.Join("\n", messages.ToArray());
-    }
+	private void UpdateLabel() {
+		label.text = string.Join("\n", messages.ToArray());
+	}
 }

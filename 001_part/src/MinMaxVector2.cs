@@ -5,16 +5,16 @@ using UnityEngine;
 /// </summary>
 [System.Serializable]
 public struct MinMaxVector2 {
-    public Vector2 min;
-    public Vector2 max;
+	public Vector2 min;
+	public Vector2 max;
 
-    public MinMaxVector2(Vector2 min, Vector2 max) {
-        this.min = min;
-        this.max = max;
-    }
+	public MinMaxVector2(Vector2 min, Vector2 max) {
+		this.min = min;
+		this.max = max;
+	}
 
-    // Unclamped, so eases that overshoot carry past max
-    public Vector2 Lerp(float t) {
-        return min + (max - min) * t;
-    }
+	// Unclamped, so eases that overshoot carry past max
+	public Vector2 Lerp(float t) {
+		return min + (max - min) * t;
+	}
 }

@@ -5,16 +5,16 @@ using UnityEngine;
 /// </summary>
 [System.Serializable]
 public struct MinRangeInt {
-    public int min;
-    public int range;
+	public int min;
+	public int range;
 
-    public MinRangeInt(int min, int range) {
-        this.min = min;
-        this.range = range;
-    }
+	public MinRangeInt(int min, int range) {
+		this.min = min;
+		this.range = range;
+	}
 
-    // A value from min to min + range, new on each read
-    public int random {
-        get { return Random.Range(min, min + range + 1); }
-    }
+	// A value from min to min + range, new on each read
+	public int random {
+		get { return Random.Range(min, min + range + 1); }
+	}
 }

@@ -7,34 +7,34 @@ using UnityEngine;
 /// </summary>
 public class Obstacle : MonoBehaviour {
 
-    public bool bounceable;
-    public float bounceScale = 1;
-    public bool smashable;
-    public bool crashable = true;
+	public bool bounceable;
+	public float bounceScale = 1;
+	public bool smashable;
+	public bool crashable = true;
 
-    public string crashMessageId = "crash";
+	public string crashMessageId = "crash";
 
-    public string bounceSound;
-    public string smashSound;
-    public string crashSound;
+	public string bounceSound;
+	public string smashSound;
+	public string crashSound;
 
-    public StatValue bounceStat;
-    public StatValue smashStat;
-    public StatValue crashStat;
+	public StatValue bounceStat;
+	public StatValue smashStat;
+	public StatValue crashStat;
 
-    public void Bounce () {
-        Singleton<AudioManager>.Instance.PlaySound(bounceSound, 1, transform);
-        bounceStat.Add(1);
-    }
+	public void Bounce () {
+		Singleton<AudioManager>.Instance.PlaySound(bounceSound, 1, transform);
+		bounceStat.Add(1);
+	}
 
-    public void Smash () {
-        Singleton<AudioManager>.Instance.PlaySound(smashSound, transform.position);
-        smashStat.Add(1);
-        gameObject.SetActive(false);
-    }
+	public void Smash () {
+		Singleton<AudioManager>.Instance.PlaySound(smashSound, transform.position);
+		smashStat.Add(1);
+		gameObject.SetActive(false);
+	}
 
-    public void Crash () {
-        Singleton<AudioManager>.Instance.PlaySound(crashSound, 1, transform);
-        crashStat.Add(1);
-    }
+	public void Crash () {
+		Singleton<AudioManager>.Instance.PlaySound(crashSound, 1, transform);
+		crashStat.Add(1);
+	}
 }

@@ -7,38 +7,38 @@ using UnityEngine;
 /// </summary>
 public class PopupTrigger : MonoBehaviour {
 
-    [System.Serializable]
-    public class Step {
-        public PopupNotification.Settings popup;
-        public PopupNotification.DismissType dismissType = PopupNotification.DismissType.NextStep;
-        public int nextStep;
-    }
+	[System.Serializable]
+	public class Step {
+		public PopupNotification.Settings popup;
+		public PopupNotification.DismissType dismissType = PopupNotification.DismissType.NextStep;
+		public int nextStep;
+	}
 
-    public Step[] steps;
+	public Step[] steps;
 
-    PopupNotification currentPopup;
+	PopupNotification currentPopup;
 
-    public void TriggerStep(int step) {
-        bool tutorial = Singleton<TutorialManager>.Instance != null && Singleton<TutorialManager>.Instance.tutorialTrigger == this;
+	public void TriggerStep(int step) {
+		bool tutorial = Singleton<TutorialManager>.Instance != null && Singleton<TutorialManager>.Instance.tutorialTrigger == this;
 
-        // A popup of this sequence still showing makes way without firing its own dismissal.
-        if (currentPopup != null && currentPopup.obj.activeSelf && currentPopup.tutorialEvent == this) {
-            currentPopup.dismissType = PopupNotification.DismissType.Nothing;
-            currentPopup.Hide();
-        }
-        currentPopup = null;
+		// A popup of this sequence still showing makes way without firing its own dismissal.
+		if (currentPopup != null && currentPopup.obj.activeSelf && currentPopup.tutorialEvent == this) {
+			currentPopup.dismissType = PopupNotification.DismissType.Nothing;
+			currentPopup.Hide();
+		}
+		currentPopup = null;
 
-        if (step < 0 || step >= steps.Length) {
-            if (tutorial) Singleton<TutorialManager>.Instance.CompleteTutorial();
-            return;
-        }
-        if (tutorial) Singleton<TutorialManager>.Instance.SetStep(step);
+		if (step < 0 || step >= steps.Length) {
+			if (tutorial) Singleton<TutorialManager>.Instance.CompleteTutorial();
+			return;
+		}
+		if (tutorial) Singleton<TutorialManager>.Instance.SetStep(step);
 
-        // Spawned hidden so the tutorial fields are set before Show.
-        currentPopup = Singleton<PopupNotificationManager>.Instance.SpawnPopup(steps[step].popup, true);
-        currentPopup.tutorialEvent = this;
-        currentPopup.nextStep = steps[step].nextStep;
-        currentPopup.dismissType = steps[step].dismissType;
-        currentPopup.Show();
-    }
+		// Spawned hidden so the tutorial fields are set before Show.
+		currentPopup = Singleton<PopupNotificationManager>.Instance.SpawnPopup(steps[step].popup, true);
+		currentPopup.tutorialEvent = this;
+		currentPopup.nextStep = steps[step].nextStep;
+		currentPopup.dismissType = steps[step].dismissType;
+		currentPopup.Show();
+	}
 }

@@ -10,33 +10,33 @@ using SerializableClasses;
 [System.Serializable]
 public class Product {
 
-    public enum Type {
-        NonConsumable,
-        LevelUp
-    }
+	public enum Type {
+		NonConsumable,
+		LevelUp
+	}
 
-    public string id;
-    public string name;             // a localisation key or plain text
-    public string description;      // a localisation key
-    public Type type;
-    public int max = 1;
-    public int price;
-    public int[] priceLevels = new int[0];
-    public GameObject prefab;
-    [System.NonSerialized]
-    public GameObject activeModule;
+	public string id;
+	public string name;             // a localisation key or plain text
+	public string description;      // a localisation key
+	public Type type;
+	public int max = 1;
+	public int price;
+	public int[] priceLevels = new int[0];
+	public GameObject prefab;
+	[System.NonSerialized]
+	public GameObject activeModule;
 
-    PropertyInfo variable {
-        get { return string.IsNullOrEmpty(id) ? null : typeof(StatProfile).GetProperty(id); }
-    }
+	PropertyInfo variable {
+		get { return string.IsNullOrEmpty(id) ? null : typeof(StatProfile).GetProperty(id); }
+	}
 
-    public bool hasVariable {
-        get { return variable != null; }
-    }
+	public bool hasVariable {
+		get { return variable != null; }
+	}
 
-    // Read from and written to the profile
-    public int value {
-        get { return hasVariable ? (int)variable.GetValue(Singleton<StatsManager>.Instance.statsProfile, null) : 0; }
-        set { variable.SetValue(Singleton<StatsManager>.Instance.statsProfile, value, null); }
-    }
+	// Read from and written to the profile
+	public int value {
+		get { return hasVariable ? (int)variable.GetValue(Singleton<StatsManager>.Instance.statsProfile, null) : 0; }
+		set { variable.SetValue(Singleton<StatsManager>.Instance.statsProfile, value, null); }
+	}
 }

@@ -5,12 +5,12 @@ using UnityEngine;
 /// </summary>
 public class PurchaseButton : MonoBehaviour {
 
-    [System.NonSerialized]
-    public Product product;
+	[System.NonSerialized]
+	public Product product;
 
-    void OnClick() {
-        if (product != null) {
-            Singleton<StoreManager>.Instance.Purchase(product);
-        }
-    }
+	void OnClick() {
+		if (product != null) {
+			Singleton<StoreManager>.Instance.Purchase(product);
+		}
+	}
 }

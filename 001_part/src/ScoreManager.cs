@@ -9,135 +9,135 @@ using System.Collections.Generic;
 /// </summary>
 public class ScoreManager : Singleton<ScoreManager> {
 
-    public ScoreEvent[] scoreEvents = {
-        NewEvent("proxBackflip", ScoreEvent.Type.Trick, "Close Backflip", 150, 0),
-        NewEvent("backflip", ScoreEvent.Type.Trick, "Backflip", 100, 0),
-        NewEvent("doubleBackflip", ScoreEvent.Type.Trick, "Double Backflip", 250, 0),
-        NewEvent("tripleBackflip", ScoreEvent.Type.Trick, "Triple Backflip", 450, 0),
-        NewEvent("quadrupleBackflip", ScoreEvent.Type.Trick, "Quadruple Backflip", 700, 0),
-        NewEvent("rampKicker", ScoreEvent.Type.Trick, "Ramp", 50, 0),
-        NewEvent("grindKiss", ScoreEvent.Type.Trick, "Grind Kiss", 50, 0),
-        NewEvent("iceSlide", ScoreEvent.Type.Trick, "Ice Slide", 50, 0),
-        NewEvent("grindBoost", ScoreEvent.Type.Trick, "Grind", 100, 0),
-        NewEvent("chasmJump", ScoreEvent.Type.Trick, "Chasm Jump", 200, 0),
-        NewEvent("wingsuit", ScoreEvent.Type.Trick, "Wingsuit", 100, 0),
-        NewEvent("wingsuitProx", ScoreEvent.Type.Trick, "Low Flying", 50, 10),
-        NewEvent("wingsuitLoop", ScoreEvent.Type.Trick, "Loop", 200, 0),
-        NewEvent("wingsuitArch", ScoreEvent.Type.Trick, "Archway", 150, 0),
-        NewEvent("newDay", ScoreEvent.Type.Event, "New Day", 1000, 0)
-    };
+	public ScoreEvent[] scoreEvents = {
+		NewEvent("proxBackflip", ScoreEvent.Type.Trick, "Close Backflip", 150, 0),
+		NewEvent("backflip", ScoreEvent.Type.Trick, "Backflip", 100, 0),
+		NewEvent("doubleBackflip", ScoreEvent.Type.Trick, "Double Backflip", 250, 0),
+		NewEvent("tripleBackflip", ScoreEvent.Type.Trick, "Triple Backflip", 450, 0),
+		NewEvent("quadrupleBackflip", ScoreEvent.Type.Trick, "Quadruple Backflip", 700, 0),
+		NewEvent("rampKicker", ScoreEvent.Type.Trick, "Ramp", 50, 0),
+		NewEvent("grindKiss", ScoreEvent.Type.Trick, "Grind Kiss", 50, 0),
+		NewEvent("iceSlide", ScoreEvent.Type.Trick, "Ice Slide", 50, 0),
+		NewEvent("grindBoost", ScoreEvent.Type.Trick, "Grind", 100, 0),
+		NewEvent("chasmJump", ScoreEvent.Type.Trick, "Chasm Jump", 200, 0),
+		NewEvent("wingsuit", ScoreEvent.Type.Trick, "Wingsuit", 100, 0),
+		NewEvent("wingsuitProx", ScoreEvent.Type.Trick, "Low Flying", 50, 10),
+		NewEvent("wingsuitLoop", ScoreEvent.Type.Trick, "Loop", 200, 0),
+		NewEvent("wingsuitArch", ScoreEvent.Type.Trick, "Archway", 150, 0),
+		NewEvent("newDay", ScoreEvent.Type.Event, "New Day", 1000, 0)
+	};
 
-    [Header("Player pulse on scoring")]
-    public MinMaxFloat pulseSize = new MinMaxFloat(0, 6);
-    public MinMaxFloat pulseAlpha = new MinMaxFloat(0.6f, 0);
-    public float pulseTime = 0.25f;
+	[Header("Player pulse on scoring")]
+	public MinMaxFloat pulseSize = new MinMaxFloat(0, 6);
+	public MinMaxFloat pulseAlpha = new MinMaxFloat(0.6f, 0);
+	public float pulseTime = 0.25f;
 
-    public int currentTrickPoints;
-    public int currentChainMultiplier;
+	public int currentTrickPoints;
+	public int currentChainMultiplier;
 
-    // The tricks in the standing chain
-    List<ScoreEvent> chainEvents = new List<ScoreEvent>();
+	// The tricks in the standing chain
+	List<ScoreEvent> chainEvents = new List<ScoreEvent>();
 
-    static ScoreEvent NewEvent(string id, ScoreEvent.Type type, string message, int score, int increment) {
-        ScoreEvent e = new ScoreEvent();
-        e.id = id;
-        e.name = message;
-        e.type = type;
-        e.eventMessage = message;
-        e.scoreValue = score;
-        e.scoreIncrementValue = increment;
-        return e;
-    }
+	static ScoreEvent NewEvent(string id, ScoreEvent.Type type, string message, int score, int increment) {
+		ScoreEvent e = new ScoreEvent();
+		e.id = id;
+		e.name = message;
+		e.type = type;
+		e.eventMessage = message;
+		e.scoreValue = score;
+		e.scoreIncrementValue = increment;
+		return e;
+	}
 
-    public ScoreEvent GetEvent(string id) {
-        for (int i = 0; i < scoreEvents.Length; i++) {
-            if (scoreEvents[i].id == id) {
-                return scoreEvents[i];
-            }
-        }
-        Debug.LogWarning("No score event " + id);
-        return null;
-    }
+	public ScoreEvent GetEvent(string id) {
+		for (int i = 0; i < scoreEvents.Length; i++) {
+			if (scoreEvents[i].id == id) {
+				return scoreEvents[i];
+			}
+		}
+		Debug.LogWarning("No score event " + id);
+		return null;
+	}
 
-    // single: a trick scored on its own (a message that drifts up), outside the chain
-    public void TriggerScoreEvent(string id, bool single = false) {
-        ScoreEvent e = GetEvent(id);
-        if (e != null) {
-            Award(e, single);
-        }
-    }
+	// single: a trick scored on its own (a message that drifts up), outside the chain
+	public void TriggerScoreEvent(string id, bool single = false) {
+		ScoreEvent e = GetEvent(id);
+		if (e != null) {
+			Award(e, single);
+		}
+	}
 
-    // A repeated event: once it is in the chain, each repeat adds its scoreIncrementValue
-    public void IncrementScoreEvent(ScoreEvent e) {
-        if (e == null) {
-            return;
-        }
-        if (e.type == ScoreEvent.Type.Trick && chainEvents.Contains(e)) {
-            currentTrickPoints += e.scoreIncrementValue;
-            if (Singleton<ScoreMessageManager>.Instance != null) {
-                Singleton<ScoreMessageManager>.Instance.UpdateChainTotal(false);
-            }
-        } else {
-            Award(e, false);
-        }
-    }
+	// A repeated event: once it is in the chain, each repeat adds its scoreIncrementValue
+	public void IncrementScoreEvent(ScoreEvent e) {
+		if (e == null) {
+			return;
+		}
+		if (e.type == ScoreEvent.Type.Trick && chainEvents.Contains(e)) {
+			currentTrickPoints += e.scoreIncrementValue;
+			if (Singleton<ScoreMessageManager>.Instance != null) {
+				Singleton<ScoreMessageManager>.Instance.UpdateChainTotal(false);
+			}
+		} else {
+			Award(e, false);
+		}
+	}
 
-    void Award(ScoreEvent e, bool single) {
-        ScoreMessageManager messages = Singleton<ScoreMessageManager>.Instance;
-        string text = Localization.Get(e.eventMessage);
-        if (e.type == ScoreEvent.Type.Trick && !single) {
-            // The first trick after a bank or a loss starts a new chain at x1
-            currentChainMultiplier = chainEvents.Count > 0 ? currentChainMultiplier + 1 : 1;
-            currentTrickPoints += e.scoreValue;
-            chainEvents.Add(e);
-            // The chain entry also updates the total, so the points must be in first
-            if (messages != null) {
-                messages.SpawnMessage(text, e.scoreValue);
-            }
-        } else {
-            Singleton<StatsManager>.Instance.currentRun.score += e.scoreValue;
-            if (messages != null && e.type != ScoreEvent.Type.Silent) {
-                messages.SpawnMessage(text, e.scoreValue, single, e.type == ScoreEvent.Type.Event);
-            }
-        }
-        if (e.pulse && Singleton<Player>.Instance != null) {
-            Singleton<Player>.Instance.Pulse(pulseSize.min, pulseSize.max, pulseAlpha.min, pulseAlpha.max, pulseTime);
-        }
-    }
+	void Award(ScoreEvent e, bool single) {
+		ScoreMessageManager messages = Singleton<ScoreMessageManager>.Instance;
+		string text = Localization.Get(e.eventMessage);
+		if (e.type == ScoreEvent.Type.Trick && !single) {
+			// The first trick after a bank or a loss starts a new chain at x1
+			currentChainMultiplier = chainEvents.Count > 0 ? currentChainMultiplier + 1 : 1;
+			currentTrickPoints += e.scoreValue;
+			chainEvents.Add(e);
+			// The chain entry also updates the total, so the points must be in first
+			if (messages != null) {
+				messages.SpawnMessage(text, e.scoreValue);
+			}
+		} else {
+			Singleton<StatsManager>.Instance.currentRun.score += e.scoreValue;
+			if (messages != null && e.type != ScoreEvent.Type.Silent) {
+				messages.SpawnMessage(text, e.scoreValue, single, e.type == ScoreEvent.Type.Event);
+			}
+		}
+		if (e.pulse && Singleton<Player>.Instance != null) {
+			Singleton<Player>.Instance.Pulse(pulseSize.min, pulseSize.max, pulseAlpha.min, pulseAlpha.max, pulseTime);
+		}
+	}
 
-    // Adds points x multiplier to the run's score; returns the number of tricks banked (0: none)
-    public int BankChainScore() {
-        if (chainEvents.Count == 0) {
-            return 0;
-        }
-        int tricks = currentChainMultiplier;
-        int chainScore = currentTrickPoints * Mathf.Max(tricks, 1);
-        StatsManager stats = Singleton<StatsManager>.Instance;
-        stats.currentRun.score += chainScore;
-        stats.currentRun.bestChainScore = Mathf.Max(stats.currentRun.bestChainScore, chainScore);
-        stats.statsProfile._bestChainScore = Mathf.Max(stats.statsProfile._bestChainScore, chainScore);
-        stats.statsProfile._bestChainMultiplier = Mathf.Max(stats.statsProfile._bestChainMultiplier, tricks);
-        // The total slides out showing the banked product, so the chain is cleared after
-        if (Singleton<ScoreMessageManager>.Instance != null) {
-            Singleton<ScoreMessageManager>.Instance.CollapseList(true);
-        }
-        ClearChain();
-        return tricks;
-    }
+	// Adds points x multiplier to the run's score; returns the number of tricks banked (0: none)
+	public int BankChainScore() {
+		if (chainEvents.Count == 0) {
+			return 0;
+		}
+		int tricks = currentChainMultiplier;
+		int chainScore = currentTrickPoints * Mathf.Max(tricks, 1);
+		StatsManager stats = Singleton<StatsManager>.Instance;
+		stats.currentRun.score += chainScore;
+		stats.currentRun.bestChainScore = Mathf.Max(stats.currentRun.bestChainScore, chainScore);
+		stats.statsProfile._bestChainScore = Mathf.Max(stats.statsProfile._bestChainScore, chainScore);
+		stats.statsProfile._bestChainMultiplier = Mathf.Max(stats.statsProfile._bestChainMultiplier, tricks);
+		// The total slides out showing the banked product, so the chain is cleared after
+		if (Singleton<ScoreMessageManager>.Instance != null) {
+			Singleton<ScoreMessageManager>.Instance.CollapseList(true);
+		}
+		ClearChain();
+		return tricks;
+	}
 
-    public void LoseChainScore() {
-        if (chainEvents.Count == 0) {
-            return;
-        }
-        if (Singleton<ScoreMessageManager>.Instance != null) {
-            Singleton<ScoreMessageManager>.Instance.CollapseList(false);
-        }
-        ClearChain();
-    }
+	public void LoseChainScore() {
+		if (chainEvents.Count == 0) {
+			return;
+		}
+		if (Singleton<ScoreMessageManager>.Instance != null) {
+			Singleton<ScoreMessageManager>.Instance.CollapseList(false);
+		}
+		ClearChain();
+	}
 
-    void ClearChain() {
-        currentTrickPoints = 0;
-        currentChainMultiplier = 0;
-        chainEvents.Clear();
-    }
+	void ClearChain() {
+		currentTrickPoints = 0;
+		currentChainMultiplier = 0;
+		chainEvents.Clear();
+	}
 }

@@ -6,15 +6,15 @@ using UnityEngine;
 /// </summary>
 public class ShowDialog : MonoBehaviour {
 
-    public string title;
-    public string message;
-    [Localize]
-    public string dismissText = "";
-    public int width = 400;
+	public string title;
+	public string message;
+	[Localize]
+	public string dismissText = "";
+	public int width = 400;
 
-    public void OnClick() {
-        string body = Localization.Exists(message) ? Localization.Get(message) : message;
-        Singleton<PopupNotificationManager>.Instance.SpawnPopup(title + "\n" + body, dismissText, null, width, 0, Vector3.zero,
-            PopupNotification.AnchorEdge.bottom, PopupNotification.AnchorType.AnchorToScreen, UIAnchor.Side.Center);
-    }
+	public void OnClick() {
+		string body = Localization.Exists(message) ? Localization.Get(message) : message;
+		Singleton<PopupNotificationManager>.Instance.SpawnPopup(title + "\n" + body, dismissText, null, width, 0, Vector3.zero,
+			PopupNotification.AnchorEdge.bottom, PopupNotification.AnchorType.AnchorToScreen, UIAnchor.Side.Center);
+	}
 }

@@ -6,5 +6,5 @@ using UnityEngine;
 /// </summary>
 public class SpriteManager : Singleton<SpriteManager> {
 
-    public SpriteController[] sheets;
+	public SpriteController[] sheets;
 }

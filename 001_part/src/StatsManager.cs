@@ -10,144 +10,143 @@ using SerializableClasses;
 /// </summary>
 public class StatsManager : Singleton<StatsManager> {
 
-    /// <summary>
-    /// One run's counters, named as the profile's stats.
-    /// </summary>
-    public class RunStats {
-        public int timesFlipped;
-        public int rampsJumped;
-        public int icePatchesSlid;
-        public int timesJumped;
-        public int badLandings;
-        public int chasmsJumped;
-        public int flipsLanded;
-        public int chasmsFallenIn;
-        public int snowboardsStuckInSnow;
-        public int dayCount;
-        public int lightningStrikes;
-        public int[] weatherCount;                      // one a weather system
-        public int[] powerupsCollected = new int[2];    // [0] magnet, [1] invincibility
-        public int bestChainScore;
-        public int score;                               // banked chains, singles and events
-        public int distance;                            // furthest x reached (markers sit at world x)
-        public int coins;                               // coins collected (a coin's StatValue "coins" adds here)
+	/// <summary>
+	/// One run's counters, named as the profile's stats.
+	/// </summary>
+	public class RunStats {
+		public int timesFlipped;
+		public int rampsJumped;
+		public int icePatchesSlid;
+		public int timesJumped;
+		public int badLandings;
+		public int chasmsJumped;
+		public int flipsLanded;
+		public int chasmsFallenIn;
+		public int snowboardsStuckInSnow;
+		public int dayCount;
+		public int lightningStrikes;
+		public int[] weatherCount;                      // one a weather system
+		public int[] powerupsCollected = new int[2];    // [0] magnet, [1] invincibility
+		public int bestChainScore;
+		public int score;                               // banked chains, singles and events
+		public int distance;                            // furthest x reached (markers sit at world x)
+		public int coins;                               // coins collected (a coin's StatValue "coins" adds here)
 
-        public RunStats(int weatherSystems) {
-            weatherCount = new int[weatherSystems];
-        }
-    }
+		public RunStats(int weatherSystems) {
+			weatherCount = new int[weatherSystems];
+		}
+	}
 
-    // Flips landed since the rider last crashed (MovementSnowboard counts and clears it)
-    public int flipsSinceLastCrash;
-    [HideInInspector]
-    public bool runActive;
+	// Flips landed since the rider last crashed (MovementSnowboard counts and clears it)
+	public int flipsSinceLastCrash;
+	[HideInInspector]
+	public bool runActive;
 
-    StatProfile profile;
-    RunStats run;
-    float runStartTime;
-    bool newHighScore;
-    GameState lastState;
+	StatProfile profile;
+	RunStats run;
+	float runStartTime;
+	bool newHighScore;
+	GameState lastState;
 
-    public StatProfile statsProfile {
-        get {
-            if (profile == null) {
-                statsProfile = new StatProfile(SystemInfo.deviceModel, SystemInfo.deviceUniqueIdentifier);
-            }
-            return profile;
-        }
-        set {
-            profile = value;
-            // A profile that is new or read from a file has no linked-profile list yet, and the
-            // profile's getters need one
-            if (profile != null && profile.referenceProfiles == null) {
-                profile.referenceProfiles = new List<StatProfile>();
-            }
-        }
-    }
+	public StatProfile statsProfile {
+		get {
+			if (profile == null) {
+				statsProfile = new StatProfile(SystemInfo.deviceModel, SystemInfo.deviceUniqueIdentifier);
+			}
+			return profile;
+		}
+		set {
+			profile = value;
+			// A profile that is new or read from a file has no linked-profile list yet, and the
+			// profile's getters need one
+			if (profile != null && profile.referenceProfiles == null) {
+				profile.referenceProfiles = new List<StatProfile>();
+			}
+		}
+	}
 
-    public RunStats currentRun {
-        get {
-            if (run == null) {
-                run = NewRun();
-            }
-            return run;
-        }
-    }
+	public RunStats currentRun {
+		get {
+			if (run == null) {
+				run = NewRun();
+			}
+			return run;
+		}
+	}
 
-    void Update() {
-        GameStateManager gameState = Singleton<GameStateManager>.Instance;
-        if (gameState == null) {
-            return;
-        }
-        GameState state = gameState.currentGameState;
-        if (state == GameState.Gameplay && !runActive) {
-            StartRun();
-        } else if (runActive && (state == GameState.GameOver || state == GameState.LevelUp || state == GameState.EndOfRun || state == GameState.TitleScreen)) {
-            EndRun();
-        }
+	void Update() {
+		GameStateManager gameState = Singleton<GameStateManager>.Instance;
+		if (gameState == null) {
+			return;
+		}
+		GameState state = gameState.currentGameState;
+		if (state == GameState.Gameplay && !runActive) {
+			StartRun();
+		} else if (runActive && (state == GameState.GameOver || state == GameState.LevelUp || state == GameState.EndOfRun || state == GameState.TitleScreen)) {
+			EndRun();
+		}
 
-        if (runActive && Singleton<Player>.Instance != null) {
-            currentRun.distance = Mathf.Max(currentRun.distance, (int)Singleton<Player>.Instance.transform.position.x);
-        }
-        if (flipsSinceLastCrash > statsProfile._mostFlipsWithoutCrashing) {
-            statsProfile._mostFlipsWithoutCrashing = flipsSinceLastCrash;
-        }
+		if (runActive && Singleton<Player>.Instance != null) {
+			currentRun.distance = Mathf.Max(currentRun.distance, (int)Singleton<Player>.Instance.transform.position.x);
+		}
+		if (flipsSinceLastCrash > statsProfile._mostFlipsWithoutCrashing) {
+			statsProfile._mostFlipsWithoutCrashing = flipsSinceLastCrash;
+		}
 
-        // The end-of-run screen shows the badge when the run beat the best score; the goals
-        // marked on the level-up screen are saved
-        if (state == GameState.EndOfRun && lastState != GameState.EndOfRun) {
-            if (Singleton<GuiEndOfRun>.Instance != null) {
-                Singleton<GuiEndOfRun>.Instance.ShowHighScoreBadge(newHighScore);
-            }
-            SaveProfile();
-        }
-        lastState = state;
-    }
+		// The end-of-run screen shows the badge when the run beat the best score; the goals
+		// marked on the level-up screen are saved
+		if (state == GameState.EndOfRun && lastState != GameState.EndOfRun) {
+			if (Singleton<GuiEndOfRun>.Instance != null) {
+				Singleton<GuiEndOfRun>.Instance.ShowHighScoreBadge(newHighScore);
+			}
+			SaveProfile();
+		}
+		lastState = state;
+	}
 
-    RunStats NewRun() {
-        LightingManager lighting = Singleton<LightingManager>.Instance;
-        return new RunStats(lighting != null && lighting.weatherSystems != null ? lighting.weatherSystems.Length : 0);
-    }
+	RunStats NewRun() {
+		LightingManager lighting = Singleton<LightingManager>.Instance;
+		return new RunStats(lighting != null && lighting.weatherSystems != null ? lighting.weatherSystems.Length : 0);
+	}
 
-    void StartRun() {
-        runActive = true;
-        run = NewRun();
-        flipsSinceLastCrash = 0;
-        newHighScore = false;
-        runStartTime = Time.time;
-        // A chain left standing from before the run is dropped
-        if (Singleton<ScoreManager>.Instance != null) {
-            Singleton<ScoreManager>.Instance.LoseChainScore();
-        }
-    }
+	void StartRun() {
+		runActive = true;
+		run = NewRun();
+		flipsSinceLastCrash = 0;
+		newHighScore = false;
+		runStartTime = Time.time;
+		// A chain left standing from before the run is dropped
+		if (Singleton<ScoreManager>.Instance != null) {
+			Singleton<ScoreManager>.Instance.LoseChainScore();
+		}
+	}
 
-    /// <summary>
-    /// Adds the run to the profile, reports it to the leaderboards and saves the profile.
-    /// </summary>
-    public void EndRun() {
-        if (!runActive) {
-            return;
-        }
-        runActive = false;
-        RunStats r = currentRun;
-        StatProfile p = statsProfile;
-        newHighScore = r.score > 0 && r.score > p.bestTotalScore;
-        p._score += r.score;
-        p._bestTotalScore = Mathf.Max(p._bestTotalScore, r.score);
-        p._bestDistance = Mathf.Max(p._bestDistance, r.distance);
-        p._metersTravelled += r.distance;
-        p._totalPlayTime += (int)(Time.time - runStartTime);
-        Debug.Log(string.Format("Run over: score {0}, distance {1}, best chain {2}", r.score, r.distance, r.bestChainScore));
+	/// <summary>
+	/// Adds the run to the profile, reports it to the leaderboards and saves the profile.
+	/// </summary>
+	public void EndRun() {
+		if (!runActive) {
+			return;
+		}
+		runActive = false;
+		RunStats r = currentRun;
+		StatProfile p = statsProfile;
+		newHighScore = r.score > 0 && r.score > p.bestTotalScore;
+		p._score += r.score;
+		p._bestTotalScore = Mathf.Max(p._bestTotalScore, r.score);
+		p._bestDistance = Mathf.Max(p._bestDistance, r.distance);
+		p._metersTravelled += r.distance;
+		p._totalPlayTime += (int)(Time.time - runStartTime);
 
-        if (Singleton<GCManager>.Instance != null) {
-            Singleton<GCManager>.Instance.ReportScores(r.score, r.distance);
-        }
-        SaveProfile();
-    }
+		if (Singleton<GCManager>.Instance != null) {
+			Singleton<GCManager>.Instance.ReportScores(r.score, r.distance);
+		}
+		SaveProfile();
+	}
 
-    void SaveProfile() {
-        if (Singleton<iCloudSyncManager>.Instance != null) {
-            Singleton<iCloudSyncManager>.Instance.SaveProfile();
-        }
-    }
+	void SaveProfile() {
+		if (Singleton<iCloudSyncManager>.Instance != null) {
+			Singleton<iCloudSyncManager>.Instance.SaveProfile();
+		}
+	}
 }

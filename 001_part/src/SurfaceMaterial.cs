@@ -3,9 +3,9 @@
 /// trails and ice handling pick by it.
 /// </summary>
 public enum SurfaceMaterial {
-    None,
-    Snow,
-    Ice,
-    Slate,
-    Metal
+	None,
+	Snow,
+	Ice,
+	Slate,
+	Metal
 }

@@ -7,59 +7,59 @@ using UnityEngine;
 /// </summary>
 public class TimedPowerUp : MonoBehaviour {
 
-    // The name that pickups pass to CollectableManager.PowerUp.
-    public string powerupName;
-    public bool invincibility;
+	// The name that pickups pass to CollectableManager.PowerUp.
+	public string powerupName;
+	public bool invincibility;
 
-    public float baseTime = 10;
-    public float timePerLevel = 2;
+	public float baseTime = 10;
+	public float timePerLevel = 2;
 
-    [HideInInspector] public bool isActive;
-    float timeLeft;
+	[HideInInspector] public bool isActive;
+	float timeLeft;
 
-    // The upgrade level bought in the shop; the hover (invincibility) level unless overridden.
-    public virtual int currentTimerLevel {
-        get { return Singleton<StatsManager>.Instance.statsProfile.hoverTimerLevel; }
-    }
+	// The upgrade level bought in the shop; the hover (invincibility) level unless overridden.
+	public virtual int currentTimerLevel {
+		get { return Singleton<StatsManager>.Instance.statsProfile.hoverTimerLevel; }
+	}
 
-    float timerLength {
-        get { return baseTime + timePerLevel * currentTimerLevel; }
-    }
+	float timerLength {
+		get { return baseTime + timePerLevel * currentTimerLevel; }
+	}
 
-    public virtual void Start() {
-        isActive = false;
-        timeLeft = 0;
-    }
+	public virtual void Start() {
+		isActive = false;
+		timeLeft = 0;
+	}
 
-    // A new level starts with the power-up off.
-    public virtual void OnLevelWasLoaded() {
-        isActive = false;
-        timeLeft = 0;
-    }
+	// A new level starts with the power-up off.
+	public virtual void OnLevelWasLoaded() {
+		isActive = false;
+		timeLeft = 0;
+	}
 
-    public virtual void Update() {
-        if (isActive) {
-            timeLeft -= Time.deltaTime;
-            if (timeLeft <= 0) {
-                StopTimer();
-            }
-        }
-    }
+	public virtual void Update() {
+		if (isActive) {
+			timeLeft -= Time.deltaTime;
+			if (timeLeft <= 0) {
+				StopTimer();
+			}
+		}
+	}
 
-    // Starting again while active restarts the full time.
-    public virtual void StartTimer() {
-        timeLeft = timerLength;
-        isActive = true;
-        if (invincibility) {
-            Singleton<Player>.Instance.invincible = true;
-        }
-    }
+	// Starting again while active restarts the full time.
+	public virtual void StartTimer() {
+		timeLeft = timerLength;
+		isActive = true;
+		if (invincibility) {
+			Singleton<Player>.Instance.invincible = true;
+		}
+	}
 
-    public virtual void StopTimer() {
-        timeLeft = 0;
-        isActive = false;
-        if (invincibility) {
-            Singleton<Player>.Instance.invincible = false;
-        }
-    }
+	public virtual void StopTimer() {
+		timeLeft = 0;
+		isActive = false;
+		if (invincibility) {
+			Singleton<Player>.Instance.invincible = false;
+		}
+	}
 }

@@ -8,38 +8,38 @@ using UnityEngine;
 /// </summary>
 public class TutorialManager : Singleton<TutorialManager> {
 
-    public bool tutorialComplete;
-    public bool tutorialActive;
-    public PopupTrigger tutorialTrigger;
+	public bool tutorialComplete;
+	public bool tutorialActive;
+	public PopupTrigger tutorialTrigger;
 
-    [ReadOnly]
-    public int currentStep;
+	[ReadOnly]
+	public int currentStep;
 
-    public void StartTutorial() {
-        if (tutorialTrigger == null) return;
-        tutorialActive = true;
-        tutorialTrigger.TriggerStep(0);
-    }
+	public void StartTutorial() {
+		if (tutorialTrigger == null) return;
+		tutorialActive = true;
+		tutorialTrigger.TriggerStep(0);
+	}
 
-    /// <summary>
-    /// Called by the tutorial's trigger as each step shows, so a rescue can repeat it.
-    /// </summary>
-    public void SetStep(int step) {
-        currentStep = step;
-    }
+	/// <summary>
+	/// Called by the tutorial's trigger as each step shows, so a rescue can repeat it.
+	/// </summary>
+	public void SetStep(int step) {
+		currentStep = step;
+	}
 
-    public void CompleteTutorial() {
-        tutorialActive = false;
-        tutorialComplete = true;
-        Singleton<StatsManager>.Instance.statsProfile.tutorialComplete = 1;
-    }
+	public void CompleteTutorial() {
+		tutorialActive = false;
+		tutorialComplete = true;
+		Singleton<StatsManager>.Instance.statsProfile.tutorialComplete = 1;
+	}
 
-    /// <summary>
-    /// The rider fell into a chasm and was carried over it: the step is tried again.
-    /// </summary>
-    public void TeleportComplete() {
-        if (tutorialActive) {
-            tutorialTrigger.TriggerStep(currentStep);
-        }
-    }
+	/// <summary>
+	/// The rider fell into a chasm and was carried over it: the step is tried again.
+	/// </summary>
+	public void TeleportComplete() {
+		if (tutorialActive) {
+			tutorialTrigger.TriggerStep(currentStep);
+		}
+	}
 }

@@ -6,7 +6,7 @@ using System.Text;
 /// to match the UTF-8 file written afterwards.
 /// </summary>
 public class Utf8StringWriter : StringWriter {
-    public override Encoding Encoding {
-        get { return Encoding.UTF8; }
-    }
+	public override Encoding Encoding {
+		get { return Encoding.UTF8; }
+	}
 }

@@ -7,38 +7,38 @@ using UnityEngine;
 /// </summary>
 public class Waypoint {
 
-    GameObject obj;
+	GameObject obj;
 
-    public Waypoint(string label, int distance, Texture2D image) {
-        GameObject prefab = Singleton<WaypointManager>.Instance.waypointPrefab;
-        if (prefab == null) {
-            return;
-        }
+	public Waypoint(string label, int distance, Texture2D image) {
+		GameObject prefab = Singleton<WaypointManager>.Instance.waypointPrefab;
+		if (prefab == null) {
+			return;
+		}
 
-        Vector3 position = prefab.transform.position;
-        position.x = distance;
-        if (TerrainManager.InKeypoint(distance) != -1) {
-            position.y = TerrainManager.GetTerrainHeight(distance);
-        }
-        obj = Object.Instantiate(prefab, position, prefab.transform.rotation) as GameObject;
-        obj.name = "Waypoint " + label;
+		Vector3 position = prefab.transform.position;
+		position.x = distance;
+		if (TerrainManager.InKeypoint(distance) != -1) {
+			position.y = TerrainManager.GetTerrainHeight(distance);
+		}
+		obj = Object.Instantiate(prefab, position, prefab.transform.rotation) as GameObject;
+		obj.name = "Waypoint " + label;
 
-        UILabel[] labels = obj.GetComponentsInChildren<UILabel>(true);
-        for (int i = 0; i < labels.Length; i++) {
-            labels[i].text = label;
-        }
-        UITexture[] textures = obj.GetComponentsInChildren<UITexture>(true);
-        for (int i = 0; i < textures.Length; i++) {
-            textures[i].mainTexture = image;
-            textures[i].gameObject.SetActive(image != null);
-        }
-    }
+		UILabel[] labels = obj.GetComponentsInChildren<UILabel>(true);
+		for (int i = 0; i < labels.Length; i++) {
+			labels[i].text = label;
+		}
+		UITexture[] textures = obj.GetComponentsInChildren<UITexture>(true);
+		for (int i = 0; i < textures.Length; i++) {
+			textures[i].mainTexture = image;
+			textures[i].gameObject.SetActive(image != null);
+		}
+	}
 
-    // Safe to call more than once.
-    public void Destroy() {
-        if (obj != null) {
-            Object.Destroy(obj);
-            obj = null;
-        }
-    }
+	// Safe to call more than once.
+	public void Destroy() {
+		if (obj != null) {
+			Object.Destroy(obj);
+			obj = null;
+		}
+	}
 }

@@ -21,16 +21,6 @@ namespace UnityEngine {
 
         public void SetColor(string propertyName, Color color) { colors[propertyName] = color; }
         public void SetFloat(string propertyName, float value) { floats[propertyName] = value; }
-
-        // Unset properties read as Unity's shader defaults would for a blank shader: black and 0.
-        public Color GetColor(string propertyName) {
-            Color c;
-            return colors.TryGetValue(propertyName, out c) ? c : new Color(0f, 0f, 0f, 0f);
-        }
-
-        public float GetFloat(string propertyName) {
-            float f;
-            return floats.TryGetValue(propertyName, out f) ? f : 0f;
-        }
     }
 }
+

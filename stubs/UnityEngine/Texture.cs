@@ -1,7 +1,5 @@
-// Stand-in for UnityEngine.Texture (Unity engine): a blank image of a given size.
+// Stand-in for UnityEngine.Texture (Unity engine): a blank image; the game only passes it on.
 namespace UnityEngine {
     public class Texture : Object {
-        public int width;
-        public int height;
     }
 }

@@ -1,9 +1,5 @@
-// Stand-in for UnityEngine.Texture2D (Unity engine): a blank placeholder of the right size.
+// Stand-in for UnityEngine.Texture2D (Unity engine): a blank placeholder; the game only passes it on.
 namespace UnityEngine {
     public class Texture2D : Texture {
-        public Texture2D(int width, int height) {
-            this.width = width;
-            this.height = height;
-        }
     }
 }
