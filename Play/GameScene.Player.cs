@@ -15,17 +15,10 @@ public static partial class GameScene {
 		MovementSnowboard snowboard = playerObj.AddComponent<MovementSnowboard>();
 		MovementWingsuit wingsuit = playerObj.AddComponent<MovementWingsuit>();
 		wingsuit.enabled = false;
-		wingsuit.proximityCheckInterval = 0.2f;
-		wingsuit.loopStat.stat = "wingsuitLoops";
-		wingsuit.distanceStat.stat = "metersFlown";
-		wingsuit.proximityDistanceStat.stat = "metersFlownProximity";
-		wingsuit.archwayStat.stat = "wingsuitArchways";
 		player.snowboard = snowboard;
 		player.wingsuit = wingsuit;
 		player.terrainLayerMask = 1 << terrainLayer;
-		player.grindLayerMask = 1 << grindLayer;
 		player.teleportEaseCurve = AnimationCurve.EaseInOut(0, 0, 1, 1);
-		player.wingsuitGlowColor = new Color(0.4f, 0.8f, 1, 1);
 		player.chasmRescueColor = new Color(1, 0.8f, 0.2f, 1);
 
 		GameObject rotate = Obj("Rider", playerObj.transform);
@@ -35,13 +28,9 @@ public static partial class GameScene {
 
 		CharacterManager characters = Manager<CharacterManager>();
 		characters.characters = new Character[] {
-			Character("Rider", rotate.transform, 1, CharacterStats.Sex.Male),
-			Character("Izel", rotate.transform, 3, CharacterStats.Sex.Female)
+			Character("Rider", rotate.transform, 1),
+			Character("Izel", rotate.transform, 3)
 		};
-		snowboard.boardingSprite = characters.characters[0].boardingSprite;
-		snowboard.spriteObject = characters.characters[0].gameObject;
-		wingsuit.spriteObject = snowboard.spriteObject;
-		wingsuit.torsoTrans = characters.characters[0].sprites.headTrans.parent;
 
 		GameObject boom = Obj("Sonic Boom", playerObj.transform);
 		player.sonicBoomTrans = boom.transform;
@@ -63,7 +52,7 @@ public static partial class GameScene {
 
 		// The rider's glow (six slots: 3 scarves, 4 wingsuit, 5 chasm rescue) and its scarf.
 		PlayerColor color = Manager<PlayerColor>();
-		color.playerMaterial = Blank("Player");
+		color.playerMaterial = new Material(Shader.Find("Player"));
 		color.colorRequests = new PlayerColor.ColorRequest[6];
 		GameObject flare = Obj("Glow Flare", playerObj.transform);
 		flare.AddComponent<MeshFilter>().sharedMesh = Quad();
@@ -85,33 +74,20 @@ public static partial class GameScene {
 	}
 
 	// One playable character: its tuning and its sprites (board, body, head, leg).
-	static Character Character(string name, Transform parent, int unlockLevel, CharacterStats.Sex sex) {
+	static Character Character(string name, Transform parent, int unlockLevel) {
 		GameObject obj = Obj(name, parent);
 		Character character = obj.AddComponent<Character>();
 		CharacterStats stats = new CharacterStats();
-		stats.name = name;
-		stats.description = name + " description";
-		stats.profileSpriteName = name + " Profile";
 		stats.badgeSpriteName = name + " Badge";
-		stats.gcAchievementName = name.ToLowerInvariant() + "Unlocked";
 		stats.unlockLevel = unlockLevel;
-		stats.sex = sex;
 		stats.speedLimit = new MinMaxFloat(10, 50);
 		stats.sonicBoomSize = new Vector3(4, 3, 1);
-		stats.sonicBoomWingsuitSize = new Vector3(5, 3, 1);
-		stats.boostTime = new MinMaxFloat(1, 3);
-		stats.accelerationSpeed = 1;
-		stats.hillMomentumFactor = 1;
 		stats.jumpStrength = 14;
-		stats.doubleJumpStrength = 8;
-		stats.sittingJumpStrength = 10;
 		// Half a turn a second per unit: a whole backflip takes about a second.
 		stats.backflipSpeed = 2;
 		stats.unwindSpeed = 4;
 		stats.landingTargetSize = 35;
-		stats.defaultAirDrag = 0;
 		stats.flippingAirDrag = 0.1f;
-		stats.gravityScale = 2;
 		character.characterStats = stats;
 
 		GameObject board = Obj("Board Sprite", obj.transform, new Vector3(0, -0.9f, 0));

@@ -1,16 +1,12 @@
 using UnityEngine;
 
-// The NGUI interface: the UI camera, the screens of this job (title, gameplay, game over, end of
-// run) that GUIManager shows one a state, and the score messages.
+// The NGUI interface: the screens of this job (title, gameplay, game over, end of run) that
+// GUIManager shows one a state, and the score messages. UICamera needs no object here: the host's
+// taps go to the named object directly.
 public static partial class GameScene {
 
 	static void Screens() {
 		GameObject root = Obj("UI Root");
-		root.layer = uiLayer;
-		GameObject uiCamera = Obj("UI Camera", root.transform);
-		uiCamera.AddComponent<Camera>().orthographic = true;
-		uiCamera.AddComponent<UICamera>();
-		root.AddComponent<UIPanel>();
 
 		GUIManager gui = Manager<GUIManager>();
 		gui.screens = new GuiScreen[9];
@@ -21,24 +17,18 @@ public static partial class GameScene {
 		Label("Title Label", title.transform, "Tap to ride");
 		StatLabels(title, new string[] { "Best Distance Label", "bestDistance", "Best {0} m" });
 
-		// Gameplay: the countdown after a pause, the wingsuit meter, the clock (hidden).
+		// Gameplay: the countdown after a pause, the wingsuit button, the clock (hidden).
 		GuiScreen play = NewScreen("Gameplay", root.transform, gui, GameState.Gameplay);
 		GuiGameplay gameplay = play.gameObject.AddComponent<GuiGameplay>();
 		gameplay.resumeGo = "Go!";
 		gameplay.countdownTimer = Label("Countdown Label", play.transform, "");
 		gameplay.clockPanel = Obj("Clock", play.transform);
-		gameplay.clockHourHand = Obj("Hour Hand", gameplay.clockPanel.transform).transform;
-		gameplay.clockMinuteHand = Obj("Minute Hand", gameplay.clockPanel.transform).transform;
-		gameplay.clockTime = Label("Clock Label", gameplay.clockPanel.transform, "");
 		gameplay.clockPanel.SetActive(false);
 		gameplay.elderSprite = Obj("Elder Warning", play.transform);
 		GameObject wingsuitButton = Obj("Wingsuit Button", play.transform);
 		gameplay.wingsuitCollider = wingsuitButton.AddComponent<BoxCollider>();
 		gameplay.wingsuitRoot = wingsuitButton.AddComponent<UIWidget>();
 		gameplay.wingsuitTrans = wingsuitButton.transform;
-		gameplay.wingsuitFlash = wingsuitButton.AddComponent<TweenAlpha>();
-		gameplay.wingsuitFlash.enabled = false;
-		gameplay.wingsuitFill = Obj("Wingsuit Fill", wingsuitButton.transform).AddComponent<UISprite>();
 
 		// Game over: why the run ended; the next button shows once the rider is down.
 		GuiScreen over = NewScreen("Game Over", root.transform, gui, GameState.GameOver);
@@ -48,8 +38,7 @@ public static partial class GameScene {
 			Message("crash", "You landed badly!"),
 			Message("rock", "You hit a rock!"),
 			Message("chasm", "You fell into a chasm!"),
-			Message("chasmEdge", "You hit the edge of the chasm!"),
-			Message("elder", "The elder caught you!")
+			Message("chasmEdge", "You hit the edge of the chasm!")
 		};
 		gameOver.nextButton = Button("Game Over Next", over.transform, "Next", () => Singleton<GameStateManager>.Instance.ChangeGameState(GameState.EndOfRun));
 
@@ -79,12 +68,12 @@ public static partial class GameScene {
 		// and event messages in the centre.
 		ScoreMessageManager messages = Manager<ScoreMessageManager>();
 		messages.transform.parent = play.transform;
-		messages.gameObject.layer = uiLayer;
 		messages.singleMessageAnimationCurve = AnimationCurve.EaseInOut(0, 0, 1, 1);
 		messages.poolParentRight = Obj("Chain Messages", messages.transform).transform;
 		messages.poolParentCenter = Obj("Event Messages", messages.transform).transform;
+		// A message's label is as wide as its text, and the chain total's line takes that width.
 		GameObject message = Obj("Score Message", prefabs.transform);
-		message.AddComponent<UILabel>();
+		message.AddComponent<UILabel>().overflowMethod = UILabel.Overflow.ResizeFreely;
 		message.AddComponent<ScoreMessage>();
 		messages.ScoreMessagePrefab = message;
 		GameObject total = Obj("Chain Total", messages.transform);
@@ -102,7 +91,6 @@ public static partial class GameScene {
 		GameObject obj = Obj(name, parent);
 		GuiScreen screen = obj.AddComponent<GuiScreen>();
 		screen.screenTransition = new GuiScreenTransition();
-		screen.screenTransition.name = name;
 		screen.screenTransition.obj = obj;
 		gui.screens[(int)state] = screen;
 		obj.SetActive(false);
@@ -126,7 +114,6 @@ public static partial class GameScene {
 	// Labels showing stats ({ object name, stat, format }), counted up as the screen shows.
 	static void StatLabels(GuiScreen screen, params string[][] stats) {
 		GuiAnimationComponent count = new GuiAnimationComponent();
-		count.name = "Count Up";
 		count.type = GuiAnimationComponent.Type.Value;
 		count.labels = new StatValueLabel[stats.Length];
 		for (int i = 0; i < stats.Length; i++) {

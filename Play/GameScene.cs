@@ -10,8 +10,6 @@ using UnityEngine;
 public static partial class GameScene {
 	// Layers and tags the game's code and data use.
 	const int terrainLayer = 8;
-	const int grindLayer = 9;
-	const int uiLayer = 20;
 
 	// Where the rider sits at the start: just past the first keypoint, on its flat start, so that
 	// a run's distance (the rider's x, where the distance markers sit) starts at 0.
@@ -65,7 +63,6 @@ public static partial class GameScene {
 	static GameObject Obj(string name, Transform parent = null) {
 		GameObject go = new GameObject(name);
 		go.transform.parent = parent != null ? parent : loading;
-		if (parent != null) go.layer = parent.gameObject.layer;
 		return go;
 	}
 
@@ -78,12 +75,6 @@ public static partial class GameScene {
 	// An object holding one component, named after it.
 	static T Manager<T>() where T : Component {
 		return Obj(typeof(T).Name).AddComponent<T>();
-	}
-
-	static Material Blank(string name) {
-		Material m = new Material(Shader.Find(name));
-		m.name = name;
-		return m;
 	}
 
 	static void Managers() {
@@ -103,7 +94,10 @@ public static partial class GameScene {
 		Manager<StatsManager>();
 		Manager<ScoreManager>();
 		Manager<GoalManager>();
-		Manager<LocalisationManager>().availableLanguages = new System.Collections.Generic.List<SystemLanguage> {
+		// The device's language (the setting GAME_LANGUAGE), where the localisation file has it.
+		LocalisationManager localisation = Manager<LocalisationManager>();
+		localisation.detectOnStart = true;
+		localisation.availableLanguages = new System.Collections.Generic.List<SystemLanguage> {
 			SystemLanguage.English, SystemLanguage.French, SystemLanguage.Spanish, SystemLanguage.Italian, SystemLanguage.German
 		};
 		// The run's score and distance go to the leaderboards (once the player signs in).
@@ -113,14 +107,13 @@ public static partial class GameScene {
 		sync.serializer = iCloudSyncManager.Serializer.ProtoBuf;
 		DebugManager debug = Manager<DebugManager>();
 		debug.totalPages = 14;
-		debug.skin = new GUISkin();
 		ElderManager elders = Manager<ElderManager>();
 		elders.eldersEnabled = false;
 		Manager<CollectableManager>();
 
 		// The sounds the code plays by name, each on its own source.
 		AudioManager audio = Manager<AudioManager>();
-		string[] names = { "Jump", "Ramp Hit", "HoverJump", "HoverLand", "CrashLand", "Boost", "BoostDecay", "RocketBoostStart", "Crash Rock", "CrashChasm", "RockCrash", "WingsuitFill", "Board Thrum", "Land", "Thunder", "CountdownTick", "CountdownEnd", "UI Tap", "MagnetHum", "Flag Rip", "TrickLandLarge", "Coin" };
+		string[] names = { "Jump", "Ramp Hit", "HoverJump", "HoverLand", "CrashLand", "Boost", "BoostDecay", "RocketBoostStart", "CrashChasm", "RockCrash", "Board Thrum", "Land", "CountdownTick", "CountdownEnd", "Coin" };
 		audio.sounds = new AudioManager.Sound[names.Length];
 		for (int i = 0; i < names.Length; i++) {
 			audio.sounds[i] = new AudioManager.Sound();
@@ -129,13 +122,9 @@ public static partial class GameScene {
 		}
 		audio.music = Obj("Music", audio.transform).AddComponent<AudioSource>();
 
-		// Sheet 0 the rider, 1 the items, 2 the shadows.
+		// One sheet, sheet 0: the rider's sprites.
 		SpriteManager sprites = Manager<SpriteManager>();
-		sprites.sheets = new SpriteController[3];
-		for (int i = 0; i < 3; i++) {
-			sprites.sheets[i] = Obj("Sprite Sheet " + i, sprites.transform).AddComponent<SpriteController>();
-			sprites.sheets[i].material = Blank("Sprite Sheet " + i);
-		}
+		sprites.sheets = new SpriteController[] { Obj("Sprite Sheet 0", sprites.transform).AddComponent<SpriteController>() };
 
 		// The hill: TerrainManager lays it out, MeshGenerator makes its mesh and collider.
 		TerrainManager terrain = Manager<TerrainManager>();
@@ -155,7 +144,6 @@ public static partial class GameScene {
 		GameObject ground = Obj("Terrain");
 		ground.tag = "Terrain";
 		ground.layer = terrainLayer;
-		ground.AddComponent<MeshRenderer>().sharedMaterial = Blank("Terrain");
 		ground.AddComponent<MeshGenerator>();
 	}
 }

@@ -32,7 +32,7 @@ public class AudioManager : Singleton<AudioManager> {
 
 		Sound sound = null;
 		for (int i = 0; i < sounds.Length; i++) {
-			if (sounds[i].name == name && sounds[i].source != null) {
+			if (sounds[i].name == name) {
 				sound = sounds[i];
 				break;
 			}

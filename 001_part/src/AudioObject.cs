@@ -9,17 +9,12 @@ public class AudioObject {
 	public AudioSource source;
 	public Transform target;
 	public float volume;
-	public float delay;         // real seconds left before it starts
+	public float delay;	// real seconds left before it starts
 	public bool started;
 
-	float _pitch = 1;
-
 	public float pitch {
-		get { return _pitch; }
-		set {
-			_pitch = value;
-			source.pitch = value;
-		}
+		get { return source.pitch; }
+		set { source.pitch = value; }
 	}
 
 	public AudioObject(string name, AudioSource source, float volume, Transform target, float delay) {
@@ -28,7 +23,7 @@ public class AudioObject {
 		this.volume = volume;
 		this.target = target;
 		this.delay = delay;
-		source.pitch = _pitch;
+		source.pitch = 1;
 	}
 
 	public void Play() {

@@ -3,9 +3,9 @@ using System.Collections.Generic;
 
 /// <summary>
 /// The blur image effect on the main camera, used behind the GUI screens. Screens add a request
-/// each; the strongest request's scale (1 = full) sets the current blur. It works out the blur it
-/// would draw (strength, downsample, iterations, size) and how often it would refresh; drawing is
-/// left to the engine, so here it draws nothing.
+/// each; the strongest request's scale (1 = full) sets the blur. With smart scaling on it works
+/// out the downsample, iterations and size it would draw with; drawing is left to the engine, so
+/// here it draws nothing.
 /// </summary>
 public class Blur : MonoBehaviour {
 
@@ -36,8 +36,8 @@ public class Blur : MonoBehaviour {
 	public bool blurEnabled = true;
 	public float targetBlur = 10;
 	public bool scaleWithScreenWidth = true;
-	public float referenceWidth = 1024;     // the screen width targetBlur is tuned for
-	public bool applyScale = true;          // follow the transitions' scale, or jump to full
+	public float referenceWidth = 1024;	// the screen width targetBlur is tuned for
+	public bool applyScale = true;	// follow the transitions' scale, or jump to full
 
 	public bool smartScaling;
 	public SmartScalingMode smartScalingMode;
@@ -48,14 +48,12 @@ public class Blur : MonoBehaviour {
 	public FilterMode filterMode = FilterMode.Bilinear;
 	public bool fragDownSample;
 
+	// How often the effect would redraw; the debug page sets them, nothing draws here.
 	public bool autoFrameRate = true;
-	public int pausedFrameRate = 0;         // 0 = draw once and keep the image
+	public int pausedFrameRate = 0;	// 0 = draw once and keep the image
 	public int unpausedFrameRate = 30;
 	public int transitionFrameRate = 60;
 	public int updateFrameRate = 30;
-
-	[HideInInspector] public float currentBlur;
-	[HideInInspector] public int currentFrameRate;
 
 	/// <summary>
 	/// The strongest request, 0..1.
@@ -76,33 +74,22 @@ public class Blur : MonoBehaviour {
 			if (blurRequests[i].obj == null) blurRequests.RemoveAt(i);
 		}
 
-		float amount = scale;
-		if (!applyScale && amount > 0) amount = 1;
-		currentBlur = blurEnabled ? targetBlur * amount : 0;
-		if (scaleWithScreenWidth) currentBlur *= Screen.width / referenceWidth;
-
 		if (smartScaling) {
+			float amount = scale;
+			if (!applyScale && amount > 0) amount = 1;
+			float blur = blurEnabled ? targetBlur * amount : 0;
+			if (scaleWithScreenWidth) blur *= Screen.width / referenceWidth;
+
 			// Stronger blurs are done on smaller copies: each mode halves the image one step
 			// sooner, and the size left over is spread over the iterations.
 			int step = (int)smartScalingMode;
-			downsample = Mathf.Clamp((int)Mathf.Floor(currentBlur / (8 - step * 2)), 0, 5);
-			blurIterations = Mathf.Clamp((int)Mathf.Ceil(currentBlur / (4 << downsample)), 1, 5 - step);
-			blurSize = Mathf.Clamp(currentBlur / ((1 << downsample) * blurIterations), 0, 20);
-		}
-
-		if (autoFrameRate) {
-			if (Singleton<GUIManager>.Instance != null && Singleton<GUIManager>.Instance.transitionsInProgress) {
-				currentFrameRate = transitionFrameRate;
-			} else {
-				currentFrameRate = Time.timeScale == 0 ? pausedFrameRate : unpausedFrameRate;
-			}
-		} else {
-			currentFrameRate = updateFrameRate;
+			downsample = Mathf.Clamp(Mathf.FloorToInt(blur / (8 - step * 2)), 0, 5);
+			blurIterations = Mathf.Clamp(Mathf.CeilToInt(blur / (4 << downsample)), 1, 5 - step);
+			blurSize = Mathf.Clamp(blur / ((1 << downsample) * blurIterations), 0, 20);
 		}
 
 		// With nothing asking for it the effect switches itself off.
 		if (blurRequests.Count == 0) {
-			currentBlur = 0;
 			enabled = false;
 		}
 	}

@@ -11,9 +11,9 @@ public class CameraScript : Singleton<CameraScript> {
 	public Blur blur;
 	public Transform trackingTrans;
 
-	public Vector3 offset = new Vector3(6, 2, -30);     // from the followed point
+	public Vector3 offset = new Vector3(6, 2, -30);	// from the followed point
 	public float followSpeed = 8;
-	public float fieldOfView = 40;      // designed for designAspect
+	public float fieldOfView = 40;	// designed for designAspect
 	public float designAspect = 16f / 9f;
 	public float titleScreenFOV = 30;
 	public float chasmFov = 25;
@@ -27,19 +27,19 @@ public class CameraScript : Singleton<CameraScript> {
 	public Vector3 customOffset;
 
 	[Header("Bounds")]
-	public float itemBoundsMargin = 10;     // items are recycled this far behind the view
+	public float itemBoundsMargin = 10;	// items are recycled this far behind the view
 	public Bounds cameraBounds;
 	public Bounds cameraBoundsItems;
 
 	bool trackPlayer = true;
-	float blend = 1;            // 0..1 from the old focus to the new one
+	float blend = 1;	// 0..1 from the old focus to the new one
 	float blendSpeed;
 	bool blendEase;
 	Vector3 blendStart;
 	Vector3 focus;
 
-	float baseFov;              // FOV the blend starts from
-	float targetFov;            // 0 = the default FOV for this aspect
+	float baseFov;	// FOV the blend starts from
+	float targetFov;	// 0 = the default FOV for this aspect
 
 	float shakeStrength;
 	float shakeTime;
@@ -51,7 +51,6 @@ public class CameraScript : Singleton<CameraScript> {
 	void Awake() {
 		thisCamera = camera;
 		thisTrans = transform;
-		if (blur == null) blur = GetComponent<Blur>();
 		ScaleFOV();
 		baseFov = thisCamera.fieldOfView;
 		focus = FollowPoint();
@@ -87,15 +86,12 @@ public class CameraScript : Singleton<CameraScript> {
 
 	/// <summary>
 	/// The vertical FOV that shows as much width on this screen as designFov shows at the design
-	/// aspect ratio.
+	/// aspect ratio. This and ScaleFOV use camera, not thisCamera: UpdateTitleFov calls them in
+	/// edit mode too, where Awake has not run.
 	/// </summary>
 	public float CalculateFOV(float designFov) {
-		return CalculateFOV(designFov, thisCamera != null ? thisCamera.aspect : camera.aspect);
-	}
-
-	float CalculateFOV(float designFov, float aspect) {
 		float halfWidth = Mathf.Tan(designFov * 0.5f * Mathf.Deg2Rad) * designAspect;
-		return 2 * Mathf.Atan(halfWidth / aspect) * Mathf.Rad2Deg;
+		return 2 * Mathf.Atan(halfWidth / camera.aspect) * Mathf.Rad2Deg;
 	}
 
 	/// <summary>
@@ -110,16 +106,14 @@ public class CameraScript : Singleton<CameraScript> {
 	/// Fits this camera's FOV to the current aspect ratio.
 	/// </summary>
 	public void ScaleFOV() {
-		if (thisCamera == null) thisCamera = camera;
-		thisCamera.fieldOfView = CalculateFOV(fieldOfView);
+		camera.fieldOfView = CalculateFOV(fieldOfView);
 	}
 
 	/// <summary>
 	/// How far x lies outside the camera's view (or the item bounds), 0 when inside.
 	/// </summary>
 	public static float DistanceOutsideOfView(float x, bool itemBounds) {
-		if (Instance == null) return 0;
-		Bounds bounds = itemBounds ? Instance.cameraBoundsItems : Instance.cameraBounds;
+		Bounds bounds = itemBounds ? Singleton<CameraScript>.Instance.cameraBoundsItems : Singleton<CameraScript>.Instance.cameraBounds;
 		if (x < bounds.min.x) return bounds.min.x - x;
 		if (x > bounds.max.x) return x - bounds.max.x;
 		return 0;
@@ -127,8 +121,7 @@ public class CameraScript : Singleton<CameraScript> {
 
 	Vector3 FollowPoint() {
 		if (!trackPlayer && trackingTrans != null) return trackingTrans.position;
-		if (Singleton<Player>.Instance != null) return Singleton<Player>.Instance.transform.position;
-		return thisTrans.position - offset;
+		return Singleton<Player>.Instance.transform.position;
 	}
 
 	// The FOV is set in Update, so scripts that set it later in the frame (the scripted capture
@@ -136,7 +129,7 @@ public class CameraScript : Singleton<CameraScript> {
 	// The title screen has its own, wider or closer, FOV; the change to the ride's FOV is eased.
 	void Update() {
 		float designFov = fieldOfView;
-		if (Singleton<GameStateManager>.Instance != null && Singleton<GameStateManager>.Instance.currentGameState == GameState.TitleScreen) {
+		if (Singleton<GameStateManager>.Instance.currentGameState == GameState.TitleScreen) {
 			designFov = titleScreenFOV;
 		}
 		float fov = targetFov > 0 ? targetFov : CalculateFOV(designFov);

@@ -15,9 +15,7 @@ public class CharacterManager : Singleton<CharacterManager> {
 		get { return (Character.Type)Mathf.Max(selected, 0); }
 		set {
 			Select((int)value);
-			if (StatsManager.Instance != null && StatsManager.Instance.statsProfile != null) {
-				StatsManager.Instance.statsProfile.savedCharacter = (int)value;
-			}
+			Singleton<StatsManager>.Instance.statsProfile.savedCharacter = (int)value;
 		}
 	}
 
@@ -35,9 +33,7 @@ public class CharacterManager : Singleton<CharacterManager> {
 
 	void Update() {
 		// Follows the saved choice, which the level-up screen and profile loads write.
-		if (StatsManager.Instance != null && StatsManager.Instance.statsProfile != null) {
-			Select(StatsManager.Instance.statsProfile.savedCharacter);
-		}
+		Select(Singleton<StatsManager>.Instance.statsProfile.savedCharacter);
 	}
 
 	// Shows the chosen character and hides the others; out-of-range indexes are ignored.

@@ -8,11 +8,11 @@ using UnityEngine;
 public class Condition {
 
 	public enum Type {
-		PlayerState,        // currentPlayerState == playerState
-		Movement,           // currentMovement == movement
-		InChasm,            // over a chasm
-		SpeedAtLeast,       // speedScale >= value
-		HeightBelow         // height above the terrain below value
+		PlayerState,	// currentPlayerState == playerState
+		Movement,	// currentMovement == movement
+		InChasm,	// over a chasm
+		SpeedAtLeast,	// speedScale >= value
+		HeightBelow	// height above the terrain below value
 	}
 
 	public Type type;
@@ -36,9 +36,6 @@ public class Condition {
 
 	// True when every condition holds; no conditions at all always hold.
 	public static bool ConditionsMet(Condition[] conditions) {
-		if (conditions == null) {
-			return true;
-		}
 		for (int i = 0; i < conditions.Length; i++) {
 			if (!conditions[i].IsMet()) {
 				return false;

@@ -6,9 +6,6 @@ public class CustomGoal {
 	public float percentComplete;
 	public bool isComplete;
 
-	public CustomGoal() {
-	}
-
 	// Call this when the goal is started or restarted
 	public virtual void ResetGoal() {
 		percentComplete = 0;

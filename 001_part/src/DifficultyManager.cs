@@ -14,7 +14,7 @@ public class DifficultyManager : Singleton<DifficultyManager> {
 	public MinMaxFloat currentObstacleSpacing {
 		get {
 			// The player's distance as a fraction of distanceRange.
-			float t = Mathf.Clamp01(Player.Instance.thisTrans.position.x / distanceRange);
+			float t = Mathf.Clamp01(Singleton<Player>.Instance.thisTrans.position.x / distanceRange);
 			return new MinMaxFloat(Mathf.Lerp(obstacleSpacingStart.min, obstacleSpacingEnd.min, t), Mathf.Lerp(obstacleSpacingStart.max, obstacleSpacingEnd.max, t));
 		}
 	}
@@ -24,12 +24,10 @@ public class DifficultyManager : Singleton<DifficultyManager> {
 		int min = (int)Mathf.Round(spacing.min);
 		int max = (int)Mathf.Round(spacing.max);
 
-		SetSpacing(ItemManager.Instance.terrainItems, min, max);
-		ItemZone[] zones = ItemZoneManager.Instance.itemZones;
+		SetSpacing(Singleton<ItemManager>.Instance.terrainItems, min, max);
+		ItemZone[] zones = Singleton<ItemZoneManager>.Instance.itemZones;
 		for (int i = 0; i < zones.Length; i++) {
-			if (zones[i].zoneItems != null) {
-				SetSpacing(zones[i].zoneItems, min, max);
-			}
+			SetSpacing(zones[i].zoneItems, min, max);
 		}
 	}
 

@@ -23,13 +23,13 @@ public class ElderManager : Singleton<ElderManager> {
 	}
 
 	void Update() {
-		if (eldersEnabled && GameStateManager.Instance.currentGameState == GameState.Gameplay && Player.Instance.thisTrans.position.x >= nextElderInsert) {
+		if (eldersEnabled && Singleton<GameStateManager>.Instance.currentGameState == GameState.Gameplay && Singleton<Player>.Instance.thisTrans.position.x >= nextElderInsert) {
 			InsertElder();
 		}
 	}
 
 	public void InsertElder() {
-		Vector3 riderPosition = Player.Instance.thisTrans.position;
+		Vector3 riderPosition = Singleton<Player>.Instance.thisTrans.position;
 		Vector3 position = elder.transform.position;
 		position.x = riderPosition.x - startDistance;
 		position.y = (TerrainManager.InKeypoint(position.x) != -1) ? TerrainManager.GetTerrainHeight(position.x) : riderPosition.y;

@@ -14,7 +14,7 @@ public class GUIManager : Singleton<GUIManager> {
 	public GuiScreen[] screens = new GuiScreen[9];
 
 	public float defaultTransitionSpeed = 0.3f;
-	public int manualHeight = 640;      // the UI root's height in UI units, whatever the pixels
+	public int manualHeight = 640;	// the UI root's height in UI units, whatever the pixels
 	public List<GameObject> currentTransitions = new List<GameObject>();
 
 	[HideInInspector] public bool touchDetected;
@@ -59,7 +59,7 @@ public class GUIManager : Singleton<GUIManager> {
 		}
 
 		Player player = Singleton<Player>.Instance;
-		if ((state != GameState.Gameplay && state != GameState.Capture) || Time.timeScale <= 0 || player == null) return;
+		if ((state != GameState.Gameplay && state != GameState.Capture) || Time.timeScale <= 0) return;
 
 		if (touchOnUI) {
 			player.Touching(false);
@@ -71,8 +71,7 @@ public class GUIManager : Singleton<GUIManager> {
 	}
 
 	public GuiScreen GetScreen(GameState state) {
-		int index = (int)state;
-		return index < screens.Length ? screens[index] : null;
+		return screens[(int)state];
 	}
 
 	/// <summary>
@@ -85,8 +84,7 @@ public class GUIManager : Singleton<GUIManager> {
 
 		for (int i = 0; i < screens.Length; i++) {
 			GuiScreen screen = screens[i];
-			// Each screen once, however many states it serves.
-			if (screen == null || screen == show || System.Array.IndexOf(screens, screen) < i) continue;
+			if (screen == null || screen == show) continue;
 			GuiScreenTransition transition = screen.screenTransition;
 			if (transition.obj.activeSelf) {
 				StopTransition(transition);

@@ -25,16 +25,13 @@ public class Goal {
 	// The run that had already ended when the goal started, which a one-run goal must not count
 	StatsManager.RunStats startRun;
 
-	public Goal() {
-	}
-
 	public void ResetGoal() {
 		progressValue = 0;
 		complete = false;
 		addedToLevel = false;
 		hasLastValue = false;
 		StatsManager stats = Singleton<StatsManager>.Instance;
-		startRun = stats != null && !stats.runActive ? stats.currentRun : null;
+		startRun = stats.runActive ? null : stats.currentRun;
 	}
 
 	public void UpdateGoal() {

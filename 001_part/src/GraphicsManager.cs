@@ -94,12 +94,8 @@ public class GraphicsManager : Singleton<GraphicsManager> {
 	/// it makes or shows it again in its next Update.
 	/// </summary>
 	void SwitchShadows() {
-		for (int i = shadowScripts.Count - 1; i >= 0; i--) {
-			if (shadowScripts[i] == null) {
-				shadowScripts.RemoveAt(i);
-			} else if (shadowScripts[i].enabled != currentGraphicsSettings.enableShadows) {
-				shadowScripts[i].enabled = currentGraphicsSettings.enableShadows;
-			}
+		for (int i = 0; i < shadowScripts.Count; i++) {
+			shadowScripts[i].enabled = currentGraphicsSettings.enableShadows;
 		}
 	}
 

@@ -20,7 +20,7 @@ public class ItemZoneManager : Singleton<ItemZoneManager> {
 	/// modifier's item.
 	/// </summary>
 	public void SetUpZones() {
-		Item[] terrainItems = ItemManager.Instance.terrainItems;
+		Item[] terrainItems = Singleton<ItemManager>.Instance.terrainItems;
 
 		for (int i = 0; i < itemZones.Length; i++) {
 			Item[] items = (Item[])terrainItems.Clone();

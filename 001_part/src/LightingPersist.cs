@@ -19,11 +19,11 @@ public class LightingPersist : Singleton<LightingPersist> {
 	public bool autoWeather;
 
 	void Awake() {
-		if (Instance != null && Instance != this) {
+		if (Singleton<LightingPersist>.Instance != null && Singleton<LightingPersist>.Instance != this) {
 			Destroy(gameObject);
 			return;
 		}
-		Instance = this;
+		Singleton<LightingPersist>.Instance = this;
 		DontDestroyOnLoad(gameObject);
 	}
 }

@@ -37,9 +37,6 @@ public class MeshGenerator : Singleton<MeshGenerator> {
 			GetComponent<MeshFilter>().sharedMesh = mesh;
 			edgeCollider = GetComponent<EdgeCollider2D>();
 		}
-		if (points.Count == 0) {
-			return;
-		}
 
 		// Surface line
 		line.Clear();

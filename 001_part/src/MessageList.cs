@@ -24,12 +24,11 @@ public class MessageList : Singleton<MessageList> {
 		UpdateLabel();
 	}
 
+	// Messages end in the order they came, one a frame at most
 	void Update() {
 		if (endTimes.Count > 0 && Time.realtimeSinceStartup >= endTimes[0]) {
-			while (endTimes.Count > 0 && Time.realtimeSinceStartup >= endTimes[0]) {
-				messages.RemoveAt(0);
-				endTimes.RemoveAt(0);
-			}
+			messages.RemoveAt(0);
+			endTimes.RemoveAt(0);
 			UpdateLabel();
 		}
 	}

@@ -19,7 +19,7 @@ public class PopupTrigger : MonoBehaviour {
 	PopupNotification currentPopup;
 
 	public void TriggerStep(int step) {
-		bool tutorial = Singleton<TutorialManager>.Instance != null && Singleton<TutorialManager>.Instance.tutorialTrigger == this;
+		bool tutorial = Singleton<TutorialManager>.Instance.tutorialTrigger == this;
 
 		// A popup of this sequence still showing makes way without firing its own dismissal.
 		if (currentPopup != null && currentPopup.obj.activeSelf && currentPopup.tutorialEvent == this) {

@@ -27,7 +27,7 @@ public class Product {
 	public GameObject activeModule;
 
 	PropertyInfo variable {
-		get { return string.IsNullOrEmpty(id) ? null : typeof(StatProfile).GetProperty(id); }
+		get { return typeof(StatProfile).GetProperty(id); }
 	}
 
 	public bool hasVariable {
@@ -36,7 +36,7 @@ public class Product {
 
 	// Read from and written to the profile
 	public int value {
-		get { return hasVariable ? (int)variable.GetValue(Singleton<StatsManager>.Instance.statsProfile, null) : 0; }
+		get { return (int)variable.GetValue(Singleton<StatsManager>.Instance.statsProfile, null); }
 		set { variable.SetValue(Singleton<StatsManager>.Instance.statsProfile, value, null); }
 	}
 }

@@ -9,8 +9,6 @@ public class PurchaseButton : MonoBehaviour {
 	public Product product;
 
 	void OnClick() {
-		if (product != null) {
-			Singleton<StoreManager>.Instance.Purchase(product);
-		}
+		Singleton<StoreManager>.Instance.Purchase(product);
 	}
 }

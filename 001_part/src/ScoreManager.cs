@@ -69,14 +69,9 @@ public class ScoreManager : Singleton<ScoreManager> {
 
 	// A repeated event: once it is in the chain, each repeat adds its scoreIncrementValue
 	public void IncrementScoreEvent(ScoreEvent e) {
-		if (e == null) {
-			return;
-		}
 		if (e.type == ScoreEvent.Type.Trick && chainEvents.Contains(e)) {
 			currentTrickPoints += e.scoreIncrementValue;
-			if (Singleton<ScoreMessageManager>.Instance != null) {
-				Singleton<ScoreMessageManager>.Instance.UpdateChainTotal(false);
-			}
+			Singleton<ScoreMessageManager>.Instance.UpdateChainTotal(false);
 		} else {
 			Award(e, false);
 		}
@@ -91,16 +86,14 @@ public class ScoreManager : Singleton<ScoreManager> {
 			currentTrickPoints += e.scoreValue;
 			chainEvents.Add(e);
 			// The chain entry also updates the total, so the points must be in first
-			if (messages != null) {
-				messages.SpawnMessage(text, e.scoreValue);
-			}
+			messages.SpawnMessage(text, e.scoreValue);
 		} else {
 			Singleton<StatsManager>.Instance.currentRun.score += e.scoreValue;
-			if (messages != null && e.type != ScoreEvent.Type.Silent) {
+			if (e.type != ScoreEvent.Type.Silent) {
 				messages.SpawnMessage(text, e.scoreValue, single, e.type == ScoreEvent.Type.Event);
 			}
 		}
-		if (e.pulse && Singleton<Player>.Instance != null) {
+		if (e.pulse) {
 			Singleton<Player>.Instance.Pulse(pulseSize.min, pulseSize.max, pulseAlpha.min, pulseAlpha.max, pulseTime);
 		}
 	}
@@ -111,16 +104,14 @@ public class ScoreManager : Singleton<ScoreManager> {
 			return 0;
 		}
 		int tricks = currentChainMultiplier;
-		int chainScore = currentTrickPoints * Mathf.Max(tricks, 1);
+		int chainScore = currentTrickPoints * tricks;
 		StatsManager stats = Singleton<StatsManager>.Instance;
 		stats.currentRun.score += chainScore;
 		stats.currentRun.bestChainScore = Mathf.Max(stats.currentRun.bestChainScore, chainScore);
 		stats.statsProfile._bestChainScore = Mathf.Max(stats.statsProfile._bestChainScore, chainScore);
 		stats.statsProfile._bestChainMultiplier = Mathf.Max(stats.statsProfile._bestChainMultiplier, tricks);
 		// The total slides out showing the banked product, so the chain is cleared after
-		if (Singleton<ScoreMessageManager>.Instance != null) {
-			Singleton<ScoreMessageManager>.Instance.CollapseList(true);
-		}
+		Singleton<ScoreMessageManager>.Instance.CollapseList(true);
 		ClearChain();
 		return tricks;
 	}
@@ -129,9 +120,7 @@ public class ScoreManager : Singleton<ScoreManager> {
 		if (chainEvents.Count == 0) {
 			return;
 		}
-		if (Singleton<ScoreMessageManager>.Instance != null) {
-			Singleton<ScoreMessageManager>.Instance.CollapseList(false);
-		}
+		Singleton<ScoreMessageManager>.Instance.CollapseList(false);
 		ClearChain();
 	}
 

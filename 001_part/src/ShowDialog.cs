@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// An info button: a tap opens a popup in the middle of the screen with the title over the
-/// message (a localisation key, or plain text when it is no key).
+/// message (a localisation key).
 /// </summary>
 public class ShowDialog : MonoBehaviour {
 
@@ -13,8 +13,7 @@ public class ShowDialog : MonoBehaviour {
 	public int width = 400;
 
 	public void OnClick() {
-		string body = Localization.Exists(message) ? Localization.Get(message) : message;
-		Singleton<PopupNotificationManager>.Instance.SpawnPopup(title + "\n" + body, dismissText, null, width, 0, Vector3.zero,
+		Singleton<PopupNotificationManager>.Instance.SpawnPopup(title + "\n" + Localization.Get(message), dismissText, null, width, 0, Vector3.zero,
 			PopupNotification.AnchorEdge.bottom, PopupNotification.AnchorType.AnchorToScreen, UIAnchor.Side.Center);
 	}
 }

@@ -7,7 +7,7 @@ using UnityEngine;
 /// </summary>
 public class Sprite {
 
-	internal SpriteController controller;
+	SpriteController controller;
 	internal Transform clientTrans;
 	internal bool billboarded;
 	internal bool hidden;

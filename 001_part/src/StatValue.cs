@@ -17,10 +17,6 @@ public struct StatValue {
 		}
 		StatsManager stats = Singleton<StatsManager>.Instance;
 		FieldInfo field = typeof(StatProfile).GetField("_" + stat);
-		if (field == null) {
-			Debug.LogWarning("No stat named " + stat);
-			return;
-		}
 		field.SetValue(stats.statsProfile, (int)field.GetValue(stats.statsProfile) + amount);
 		FieldInfo runField = typeof(StatsManager.RunStats).GetField(stat);
 		if (runField != null && runField.FieldType == typeof(int)) {

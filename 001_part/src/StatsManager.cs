@@ -75,18 +75,14 @@ public class StatsManager : Singleton<StatsManager> {
 	}
 
 	void Update() {
-		GameStateManager gameState = Singleton<GameStateManager>.Instance;
-		if (gameState == null) {
-			return;
-		}
-		GameState state = gameState.currentGameState;
+		GameState state = Singleton<GameStateManager>.Instance.currentGameState;
 		if (state == GameState.Gameplay && !runActive) {
 			StartRun();
 		} else if (runActive && (state == GameState.GameOver || state == GameState.LevelUp || state == GameState.EndOfRun || state == GameState.TitleScreen)) {
 			EndRun();
 		}
 
-		if (runActive && Singleton<Player>.Instance != null) {
+		if (runActive) {
 			currentRun.distance = Mathf.Max(currentRun.distance, (int)Singleton<Player>.Instance.transform.position.x);
 		}
 		if (flipsSinceLastCrash > statsProfile._mostFlipsWithoutCrashing) {
@@ -96,17 +92,15 @@ public class StatsManager : Singleton<StatsManager> {
 		// The end-of-run screen shows the badge when the run beat the best score; the goals
 		// marked on the level-up screen are saved
 		if (state == GameState.EndOfRun && lastState != GameState.EndOfRun) {
-			if (Singleton<GuiEndOfRun>.Instance != null) {
-				Singleton<GuiEndOfRun>.Instance.ShowHighScoreBadge(newHighScore);
-			}
-			SaveProfile();
+			Singleton<GuiEndOfRun>.Instance.ShowHighScoreBadge(newHighScore);
+			Singleton<iCloudSyncManager>.Instance.SaveProfile();
 		}
 		lastState = state;
 	}
 
 	RunStats NewRun() {
 		LightingManager lighting = Singleton<LightingManager>.Instance;
-		return new RunStats(lighting != null && lighting.weatherSystems != null ? lighting.weatherSystems.Length : 0);
+		return new RunStats(lighting != null ? lighting.weatherSystems.Length : 0);
 	}
 
 	void StartRun() {
@@ -116,18 +110,13 @@ public class StatsManager : Singleton<StatsManager> {
 		newHighScore = false;
 		runStartTime = Time.time;
 		// A chain left standing from before the run is dropped
-		if (Singleton<ScoreManager>.Instance != null) {
-			Singleton<ScoreManager>.Instance.LoseChainScore();
-		}
+		Singleton<ScoreManager>.Instance.LoseChainScore();
 	}
 
 	/// <summary>
 	/// Adds the run to the profile, reports it to the leaderboards and saves the profile.
 	/// </summary>
-	public void EndRun() {
-		if (!runActive) {
-			return;
-		}
+	void EndRun() {
 		runActive = false;
 		RunStats r = currentRun;
 		StatProfile p = statsProfile;
@@ -138,15 +127,7 @@ public class StatsManager : Singleton<StatsManager> {
 		p._metersTravelled += r.distance;
 		p._totalPlayTime += (int)(Time.time - runStartTime);
 
-		if (Singleton<GCManager>.Instance != null) {
-			Singleton<GCManager>.Instance.ReportScores(r.score, r.distance);
-		}
-		SaveProfile();
-	}
-
-	void SaveProfile() {
-		if (Singleton<iCloudSyncManager>.Instance != null) {
-			Singleton<iCloudSyncManager>.Instance.SaveProfile();
-		}
+		Singleton<GCManager>.Instance.ReportScores(r.score, r.distance);
+		Singleton<iCloudSyncManager>.Instance.SaveProfile();
 	}
 }

@@ -42,7 +42,7 @@ public class StoreManager : Singleton<StoreManager> {
 		StatProfile profile = Singleton<StatsManager>.Instance.statsProfile;
 		int level = product.value;
 		bool levelUp = product.type == Product.Type.LevelUp;
-		if (!product.hasVariable || level >= (levelUp ? product.max : 1)) {
+		if (level >= (levelUp ? product.max : 1)) {
 			return false;
 		}
 		int price = levelUp ? product.priceLevels[level] : product.price;
@@ -54,11 +54,8 @@ public class StoreManager : Singleton<StoreManager> {
 		product.value = level + 1;
 		Debug.Log(string.Format("Bought {0} for {1} coins", product.id, price));
 
-		iCloudSyncManager sync = Singleton<iCloudSyncManager>.Instance;
-		if (sync != null) {
-			sync.SaveProfile();
-			sync.PropigateChanges();
-		}
+		Singleton<iCloudSyncManager>.Instance.SaveProfile();
+		Singleton<iCloudSyncManager>.Instance.PropigateChanges();
 		if (Singleton<GuiShop>.Instance != null) {
 			Singleton<GuiShop>.Instance.UpdateProductModules();
 		}

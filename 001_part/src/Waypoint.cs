@@ -11,10 +11,6 @@ public class Waypoint {
 
 	public Waypoint(string label, int distance, Texture2D image) {
 		GameObject prefab = Singleton<WaypointManager>.Instance.waypointPrefab;
-		if (prefab == null) {
-			return;
-		}
-
 		Vector3 position = prefab.transform.position;
 		position.x = distance;
 		if (TerrainManager.InKeypoint(distance) != -1) {

@@ -56,7 +56,7 @@ public static class LeanTween {
     public static LTDescr value(GameObject gameObject, string callOnUpdate, float from, float to, float time, object[] optional) {
         LTDescr d = Value(gameObject, from, to, time);
         d.onUpdateName = callOnUpdate;
-        for (int i = 0; optional != null && i + 1 < optional.Length; i += 2) {
+        for (int i = 0; i + 1 < optional.Length; i += 2) {
             if ((string)optional[i] == "ease") d.setEase((LeanTweenType)optional[i + 1]);
         }
         return d;

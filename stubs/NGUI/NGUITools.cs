@@ -7,6 +7,6 @@ public static class NGUITools {
     }
 
     public static void SetActive(GameObject go, bool state) {
-        if (go != null) go.SetActive(state);
+        go.SetActive(state);
     }
 }

@@ -16,7 +16,7 @@ public class SpringPanel : MonoBehaviour {
 
     void Update() {
         // NGUI's spring: a lerp of 0.001 * strength for every millisecond of real time.
-        int ms = Mathf.RoundToInt(Mathf.Min(Time.unscaledDeltaTime, 1f) * 1000f);
+        int ms = Mathf.RoundToInt(Time.unscaledDeltaTime * 1000f);
         float k = 1f - Mathf.Pow(1f - Mathf.Clamp01(0.001f * strength), ms);
         Transform t = transform;
         Vector3 before = t.localPosition;
@@ -26,7 +26,6 @@ public class SpringPanel : MonoBehaviour {
             enabled = false;
         }
         t.localPosition = after;
-        UIPanel panel = GetComponent<UIPanel>();
-        if (panel != null) panel.clipOffset -= new Vector2(after.x - before.x, after.y - before.y);
+        GetComponent<UIPanel>().clipOffset -= new Vector2(after.x - before.x, after.y - before.y);
     }
 }

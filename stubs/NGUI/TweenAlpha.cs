@@ -15,7 +15,7 @@ public class TweenAlpha : UITweener {
         }
     }
 
-    public float value {
+    float value {
         get { return rect != null ? rect.alpha : 1f; }
         set { if (rect != null) rect.alpha = value; }
     }

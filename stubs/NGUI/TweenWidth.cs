@@ -5,13 +5,8 @@ public class TweenWidth : UITweener {
     public int from = 100;
     public int to = 100;
 
-    public int value {
-        get { return GetComponent<UIWidget>().width; }
-        set { GetComponent<UIWidget>().width = value; }
-    }
-
     protected override void OnUpdate(float factor) {
-        value = Mathf.RoundToInt(from * (1f - factor) + to * factor);
+        GetComponent<UIWidget>().width = Mathf.RoundToInt(from * (1f - factor) + to * factor);
     }
 
     public static TweenWidth Begin(UIWidget widget, float duration, int width) {

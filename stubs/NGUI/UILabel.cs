@@ -2,7 +2,7 @@
 using UnityEngine;
 
 public class UILabel : UIWidget {
-    public enum Overflow { ShrinkContent, ClampContent, ResizeFreely, ResizeHeight }
+    public enum Overflow { ShrinkContent, ResizeFreely, ResizeHeight }
 
     public Overflow overflowMethod = Overflow.ShrinkContent;
     public NGUIText.Alignment alignment = NGUIText.Alignment.Left;

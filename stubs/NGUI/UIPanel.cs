@@ -26,7 +26,7 @@ public class UIPanel : UIRect {
         }
     }
 
-    internal static UIPanel Find(Transform t) {
+    static UIPanel Find(Transform t) {
         for (; t != null; t = t.parent) {
             UIPanel p = t.GetComponent<UIPanel>();
             if (p != null) return p;

@@ -2,7 +2,7 @@
 using UnityEngine;
 
 public abstract class UITweener : MonoBehaviour {
-    public enum Method { Linear, EaseIn, EaseOut, EaseInOut }
+    public enum Method { Linear, EaseInOut }
 
     public Method method = Method.Linear;
     public AnimationCurve animationCurve; // none: the factor as it is
@@ -34,9 +34,7 @@ public abstract class UITweener : MonoBehaviour {
     // Applies the tween at a factor from 0 to 1, shaped by the method and the curve.
     public void Sample(float factor) {
         float val = Mathf.Clamp01(factor);
-        if (method == Method.EaseIn) val = 1f - Mathf.Sin(0.5f * Mathf.PI * (1f - val));
-        else if (method == Method.EaseOut) val = Mathf.Sin(0.5f * Mathf.PI * val);
-        else if (method == Method.EaseInOut) val -= Mathf.Sin(val * 2f * Mathf.PI) / (2f * Mathf.PI);
+        if (method == Method.EaseInOut) val -= Mathf.Sin(val * 2f * Mathf.PI) / (2f * Mathf.PI);
         OnUpdate(animationCurve != null ? animationCurve.Evaluate(val) : val);
     }
 

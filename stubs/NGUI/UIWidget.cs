@@ -40,11 +40,6 @@ public class UIWidget : UIRect {
         }
     }
 
-    // 0, 0.5 or 1 across and up from the bottom left corner.
-    public Vector2 pivotOffset {
-        get { int p = (int)rawPivot; return new Vector2((p % 3) * 0.5f, 1f - (p / 3) * 0.5f); }
-    }
-
     public Vector2 localSize { get { return new Vector2(mWidth, mHeight); } }
 
     // Bottom left, top left, top right, bottom right, in the widget's own space.
@@ -55,11 +50,12 @@ public class UIWidget : UIRect {
         }
     }
 
+    // The pivot sits 0, 0.5 or 1 of the size across and up from the bottom left corner.
     public Vector4 drawingDimensions {
         get {
-            Vector2 o = pivotOffset;
-            float x0 = -o.x * mWidth;
-            float y0 = -o.y * mHeight;
+            int p = (int)rawPivot;
+            float x0 = -(p % 3) * 0.5f * mWidth;
+            float y0 = -(1f - (p / 3) * 0.5f) * mHeight;
             return new Vector4(x0, y0, x0 + mWidth, y0 + mHeight);
         }
     }

@@ -1,23 +1,19 @@
 // Stand-in for Prime31's GameCenterBinding (iOS Game Center plug-in): a local player who signs in when
-// asked; scores and achievements are kept for the run; friends (and their scores) are the ones a test
-// puts in the lists.
+// asked and has no friends; the player's scores and achievements are kept for the run.
 using System.Collections.Generic;
 using UnityEngine;
 
 public static class GameCenterBinding {
-    public static List<GameCenterPlayer> friends = new List<GameCenterPlayer>();
-    public static List<GameCenterScore> scores = new List<GameCenterScore>(); // every leaderboard's
-
     const string localId = "G:local";
     const string localAlias = "Local Player";
 
     static bool authenticated;
+    static Dictionary<string, GameCenterScore> scores = new Dictionary<string, GameCenterScore>(); // leaderboard -> the player's best
     static Dictionary<string, float> achievements = new Dictionary<string, float>(); // id -> percent
 
     static GameCenterBinding() {
         Host.resetting += () => {
             authenticated = false;
-            friends.Clear();
             scores.Clear();
             achievements.Clear();
         };
@@ -37,37 +33,29 @@ public static class GameCenterBinding {
     }
 
     public static void retrieveFriends(bool loadProfileImages) {
-        GameCenterManager.PlayerDataLoaded(new List<GameCenterPlayer>(friends));
+        GameCenterManager.PlayerDataLoaded(new List<GameCenterPlayer>());
     }
 
     // The leaderboard keeps the player's best.
     public static void reportScore(long score, string leaderboardId) {
-        foreach (GameCenterScore s in scores) {
-            if (s.category == leaderboardId && s.playerId == localId) {
-                if (score > s.value) s.value = score;
-                return;
-            }
+        GameCenterScore best;
+        if (!scores.TryGetValue(leaderboardId, out best)) {
+            best = new GameCenterScore();
+            best.playerId = localId;
+            best.alias = localAlias;
+            best.value = score;
+            scores[leaderboardId] = best;
         }
-        GameCenterScore added = new GameCenterScore();
-        added.category = leaderboardId;
-        added.playerId = localId;
-        added.alias = localAlias;
-        added.value = score;
-        scores.Add(added);
+        if (score > best.value) best.value = score;
     }
 
-    // The board's scores (the player's and friends' only when asked), best first, ranks start to end
-    // counted from 1. Every score is from this run, so it is inside any time scope.
+    // With no friends, the board holds only the player's score (rank 1, inside any time scope and
+    // the ranks the game asks for), once one is reported.
     public static void retrieveScores(bool friendsOnly, GameCenterLeaderboardTimeScope timeScope, int start, int end, string leaderboardId) {
         List<GameCenterScore> board = new List<GameCenterScore>();
-        foreach (GameCenterScore s in scores) {
-            if (s.category == leaderboardId && (!friendsOnly || s.playerId == localId || friends.Exists(f => f.playerId == s.playerId))) {
-                board.Add(s);
-            }
-        }
-        board.Sort((a, b) => b.value.CompareTo(a.value));
-        int first = Mathf.Clamp(start - 1, 0, board.Count);
-        GameCenterManager.ScoresLoaded(board.GetRange(first, Mathf.Clamp(end - first, 0, board.Count - first)));
+        GameCenterScore best;
+        if (scores.TryGetValue(leaderboardId, out best)) board.Add(best);
+        GameCenterManager.ScoresLoaded(board);
     }
 
     // Progress only goes up, as Game Center keeps it.

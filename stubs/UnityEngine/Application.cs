@@ -7,16 +7,10 @@ using System.IO.Compression;
 namespace UnityEngine {
     public static class Application {
         public static bool isPlaying { get { return true; } }
-        public static int targetFrameRate { get; set; }
-        public static int loadedLevel { get; private set; }
-
-        static Application() {
-            Reset();
-        }
+        public static int targetFrameRate { get; set; } = -1;
 
         internal static void Reset() {
             targetFrameRate = -1;
-            loadedLevel = 0;
         }
 
         // The GAME_DATA_DIR folder, made if missing.
@@ -45,25 +39,15 @@ namespace UnityEngine {
         }
 
         // Clears the scene but for DontDestroyOnLoad objects, has the host build the level again,
-        // then sends OnLevelWasLoaded. There is one level, so every name is level 0.
+        // then sends OnLevelWasLoaded.
         public static void LoadLevel(int index) {
-            loadedLevel = index;
             Scene.LoadLevel(index);
         }
 
-        public static void LoadLevel(string name) {
-            LoadLevel(0);
-        }
-
-        public static void Quit() {
-            Host.Quit();
-        }
-
-        // Nothing is drawn, so the shot is a black PNG of the screen's size times superSize.
+        // Nothing is drawn, so the shot is a black PNG of the screen's size times superSize (0 and
+        // 1 both give the screen's size, as in Unity). The caller makes the folder.
         public static void CaptureScreenshot(string filename, int superSize) {
             int scale = Math.Max(1, superSize);
-            string folder = Path.GetDirectoryName(Path.GetFullPath(filename));
-            Directory.CreateDirectory(folder);
             File.WriteAllBytes(filename, BlankPng(Screen.width * scale, Screen.height * scale));
         }
 

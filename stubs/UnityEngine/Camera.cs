@@ -5,37 +5,28 @@ using System;
 namespace UnityEngine {
     public sealed class Camera : Behaviour {
         public float fieldOfView = 60f;
-        public bool orthographic;
-        public float orthographicSize = 5f;
         public float nearClipPlane = 0.3f;
         public float farClipPlane = 1000f;
         public Color backgroundColor = new Color(0.192f, 0.302f, 0.475f, 0f);
         [NonSerialized] bool customProjection;
         [NonSerialized] Matrix4x4 projection;
 
-        // The first enabled camera tagged "MainCamera", else the first enabled camera.
+        // The first enabled camera tagged "MainCamera", as Unity finds it; null when there is none.
         public static Camera main {
             get {
-                Camera first = null;
                 foreach (Object o in FindObjectsOfType(typeof(Camera))) {
                     Camera c = (Camera)o;
-                    if (!c.enabled || !c.gameObject.activeInHierarchy) {
-                        continue;
-                    }
-                    if (c.gameObject.CompareTag("MainCamera")) {
+                    if (c.enabled && c.gameObject.CompareTag("MainCamera")) {
                         return c;
                     }
-                    if (first == null) {
-                        first = c;
-                    }
                 }
-                return first;
+                return null;
             }
         }
 
         public float aspect { get { return Screen.width / (float)Screen.height; } }
 
-        // Unity's (OpenGL style) projection from the field of view or size, unless one was set.
+        // Unity's (OpenGL style) perspective projection from the field of view, unless one was set.
         public Matrix4x4 projectionMatrix {
             get {
                 if (customProjection) {
@@ -43,20 +34,12 @@ namespace UnityEngine {
                 }
                 Matrix4x4 m = new Matrix4x4();
                 float depth = farClipPlane - nearClipPlane;
-                if (orthographic) {
-                    m.m00 = 1f / (orthographicSize * aspect);
-                    m.m11 = 1f / orthographicSize;
-                    m.m22 = -2f / depth;
-                    m.m23 = -(farClipPlane + nearClipPlane) / depth;
-                    m.m33 = 1f;
-                } else {
-                    float f = 1f / Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
-                    m.m00 = f / aspect;
-                    m.m11 = f;
-                    m.m22 = -(farClipPlane + nearClipPlane) / depth;
-                    m.m23 = -2f * farClipPlane * nearClipPlane / depth;
-                    m.m32 = -1f;
-                }
+                float f = 1f / Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
+                m.m00 = f / aspect;
+                m.m11 = f;
+                m.m22 = -(farClipPlane + nearClipPlane) / depth;
+                m.m23 = -2f * farClipPlane * nearClipPlane / depth;
+                m.m32 = -1f;
                 return m;
             }
             set {

@@ -12,22 +12,12 @@ namespace UnityEngine {
         static readonly Assembly engine = typeof(Object).Assembly;
         static readonly Dictionary<Type, List<FieldInfo>> fieldCache = new Dictionary<Type, List<FieldInfo>>();
 
+        // Every original the game instantiates is a GameObject (a prefab).
         internal static Object Clone(Object original, bool place, Vector3 position, Quaternion rotation) {
-            if (original == null) {
-                throw new ArgumentException("The Object you want to instantiate is null.");
-            }
+            GameObject root = (GameObject)original;
             Dictionary<Object, Object> map = new Dictionary<Object, Object>();
-            GameObject root = original is Component ? ((Component)original).gameObject : original as GameObject;
-            if (root == null) {
-                // An asset such as a Material or a Mesh.
-                Object copy = (Object)Activator.CreateInstance(original.GetType(), true);
-                map[original] = copy;
-                CopyFields(original, copy, map, 0);
-                copy.name = original.name + "(Clone)";
-                return copy;
-            }
             GameObject clone = CloneTree(root, null, map);
-            foreach (KeyValuePair<Object, Object> pair in new List<KeyValuePair<Object, Object>>(map)) {
+            foreach (KeyValuePair<Object, Object> pair in map) {
                 if (pair.Key is Component) {
                     CopyFields(pair.Key, pair.Value, map, 0);
                 }
@@ -37,7 +27,7 @@ namespace UnityEngine {
             clone.transform.position = place ? position : root.transform.position;
             clone.transform.rotation = place ? rotation : root.transform.rotation;
             Scene.Refresh(clone);   // Awake and OnEnable now, when active
-            return map[original];
+            return clone;
         }
 
         // New objects and blank components for the whole tree; no messages yet.
@@ -105,9 +95,9 @@ namespace UnityEngine {
             return plain;
         }
 
-        // The fields Unity serialises: public ones and [SerializeField] ones in game scripts, every
-        // field in the engine's own types; never static, readonly or [NonSerialized] ones, and only
-        // of types Unity can serialise.
+        // The fields Unity serialises: public ones in game scripts, every field in the stand-ins'
+        // own types; never static, readonly or [NonSerialized] ones, and only of types Unity can
+        // serialise.
         static List<FieldInfo> Fields(Type type) {
             List<FieldInfo> fields;
             if (fieldCache.TryGetValue(type, out fields)) {
@@ -116,25 +106,16 @@ namespace UnityEngine {
             fields = new List<FieldInfo>();
             for (Type t = type; t != null; t = t.BaseType) {
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
-                    if (f.IsInitOnly || f.IsNotSerialized || !Serialisable(f.FieldType)) {
+                    if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute)) || !Serialisable(f.FieldType)) {
                         continue;
                     }
-                    if (f.IsPublic || t.Assembly == engine || HasSerializeField(f)) {
+                    if (f.IsPublic || t.Assembly == engine) {
                         fields.Add(f);
                     }
                 }
             }
             fieldCache[type] = fields;
             return fields;
-        }
-
-        static bool HasSerializeField(FieldInfo f) {
-            foreach (object a in f.GetCustomAttributes(true)) {
-                if (a.GetType().Name == "SerializeField") {
-                    return true;
-                }
-            }
-            return false;
         }
 
         static bool Serialisable(Type t) {
@@ -148,7 +129,7 @@ namespace UnityEngine {
                 return Serialisable(t.GetGenericArguments()[0]);
             }
             return t.IsClass && !t.IsAbstract && !t.IsGenericType && !typeof(Delegate).IsAssignableFrom(t)
-                && t.Assembly != typeof(object).Assembly && (t.IsSerializable || t.Assembly == engine);
+                && t.Assembly != typeof(object).Assembly && (t.IsDefined(typeof(SerializableAttribute), false) || t.Assembly == engine);
         }
     }
 }

@@ -17,31 +17,14 @@ namespace UnityEngine {
             }
         }
 
-        // The world box around the shape.
-        public Bounds bounds {
-            get {
-                Shape2D s = Shape();
-                Vector3 min = new Vector3(s.min.x, s.min.y, transform.position.z);
-                Vector3 max = new Vector3(s.max.x, s.max.y, transform.position.z);
-                return new Bounds((min + max) * 0.5f, max - min);
-            }
-        }
-
-        public bool OverlapPoint(Vector2 point) {
-            return Shape().Contains(point);
-        }
-
         // The outline in world space.
         internal abstract Shape2D Shape();
 
-        internal Vector2 World(Vector2 local) {
-            return transform.TransformPoint(local);
-        }
-
+        // Points local to the transform moved into the world.
         internal Vector2[] World(Vector2[] local) {
             Vector2[] world = new Vector2[local.Length];
             for (int i = 0; i < local.Length; i++) {
-                world[i] = World(local[i]);
+                world[i] = transform.TransformPoint(local[i]);
             }
             return world;
         }

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Color32 (Unity engine): an RGBA byte colour, converted to and from Color.
+// Stand-in for UnityEngine.Color32 (Unity engine): an RGBA byte colour, converted from Color.
 namespace UnityEngine {
     public struct Color32 {
         public byte r;
@@ -16,6 +16,5 @@ namespace UnityEngine {
         static byte ToByte(float f) { return (byte)Mathf.Round(Mathf.Clamp01(f) * 255f); }
 
         public static implicit operator Color32(Color c) { return new Color32(ToByte(c.r), ToByte(c.g), ToByte(c.b), ToByte(c.a)); }
-        public static implicit operator Color(Color32 c) { return new Color(c.r / 255f, c.g / 255f, c.b / 255f, c.a / 255f); }
     }
 }

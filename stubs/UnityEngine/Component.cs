@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.Component (Unity engine): a part of a GameObject, with the GameObject's
-// lookups and the Unity 4 shortcuts.
+// lookups and the Unity 4 shortcuts the game calls.
 using System;
 
 namespace UnityEngine {
@@ -14,29 +14,23 @@ namespace UnityEngine {
             set { owner.name = value; }
         }
 
-        public string tag {
-            get { return owner.tag; }
-            set { owner.tag = value; }
-        }
+        public string tag { get { return owner.tag; } }
 
         public bool CompareTag(string tag) { return owner.tag == tag; }
 
         public T GetComponent<T>() { return owner.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return owner.GetComponent(type); }
-        public T[] GetComponents<T>() { return owner.GetComponents<T>(); }
-        public T GetComponentInChildren<T>() { return owner.GetComponentInChildren<T>(); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return owner.GetComponentsInChildren<T>(includeInactive); }
 
-        public void SendMessage(string methodName) { owner.SendMessage(methodName); }
-        public void SendMessage(string methodName, object value) { owner.SendMessage(methodName, value); }
+        // This object, then its children depth first; active objects only.
+        public T GetComponentInChildren<T>() {
+            T[] all = owner.GetComponentsInChildren<T>();
+            return all.Length > 0 ? all[0] : default(T);
+        }
 
         // Unity 4 shortcuts.
-        public Renderer renderer { get { return GetComponent<Renderer>(); } }
-        public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
         public Collider2D collider2D { get { return GetComponent<Collider2D>(); } }
         public Rigidbody2D rigidbody2D { get { return GetComponent<Rigidbody2D>(); } }
         public Camera camera { get { return GetComponent<Camera>(); } }
-        public AudioSource audio { get { return GetComponent<AudioSource>(); } }
         public Collider collider { get { return GetComponent<Collider>(); } }
     }
 }

@@ -4,7 +4,5 @@ namespace UnityEngine {
     public struct ContactPoint2D {
         public Vector2 point;
         public Vector2 normal;
-        public Collider2D collider;        // the other one
-        public Collider2D otherCollider;   // the receiver's own
     }
 }

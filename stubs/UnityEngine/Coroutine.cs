@@ -5,72 +5,50 @@ using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine {
-    public sealed class Coroutine : YieldInstruction {
-        internal enum Wait { Frame, Seconds, FixedUpdate, EndOfFrame, Routine }
+    public sealed class Coroutine {
+        internal enum Wait { Frame, Seconds, FixedUpdate }
 
         internal static readonly List<Coroutine> running = new List<Coroutine>();
 
         internal readonly MonoBehaviour owner;
-        internal readonly IEnumerator routine;
         internal readonly string methodName;   // set when started by name
-        readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();   // nested routines, innermost on top
+        readonly IEnumerator routine;
         bool done;
         Wait wait;
         double until;
-        Coroutine awaited;
         int lastFrame;
 
         internal Coroutine(MonoBehaviour owner, IEnumerator routine, string methodName) {
             this.owner = owner;
             this.routine = routine;
             this.methodName = methodName;
-            stack.Push(routine);
             running.Add(this);
             Step();
         }
 
-        // Runs to the next yield. A yielded IEnumerator runs to its end before the outer one goes on.
+        // Runs to the next yield.
         void Step() {
             lastFrame = Time.frameCount;
-            while (!done) {
-                IEnumerator top = stack.Peek();
-                bool more;
-                try {
-                    more = top.MoveNext();
-                } catch (Exception e) {
-                    Debug.LogError(e.ToString());
-                    Stop();
-                    return;
-                }
-                if (done) {
-                    return;   // stopped from inside
-                }
-                if (!more) {
-                    stack.Pop();
-                    if (stack.Count == 0) {
-                        Stop();
-                    }
-                    continue;
-                }
-                object y = top.Current;
-                if (y is IEnumerator) {
-                    stack.Push((IEnumerator)y);
-                    continue;
-                }
-                if (y is WaitForSeconds) {
-                    wait = Wait.Seconds;
-                    until = Time.now + ((WaitForSeconds)y).seconds;
-                } else if (y is WaitForFixedUpdate) {
-                    wait = Wait.FixedUpdate;
-                } else if (y is WaitForEndOfFrame) {
-                    wait = Wait.EndOfFrame;
-                } else if (y is Coroutine) {
-                    wait = Wait.Routine;
-                    awaited = (Coroutine)y;
-                } else {
-                    wait = Wait.Frame;   // null, 0 or anything else: the next frame
-                }
+            bool more;
+            try {
+                more = routine.MoveNext();
+            } catch (Exception e) {
+                Debug.LogError(e.ToString());
+                Stop();
                 return;
+            }
+            if (!more) {
+                Stop();
+                return;
+            }
+            object y = routine.Current;
+            if (y is WaitForSeconds) {
+                wait = Wait.Seconds;
+                until = Time.now + ((WaitForSeconds)y).seconds;
+            } else if (y is WaitForFixedUpdate) {
+                wait = Wait.FixedUpdate;
+            } else {
+                wait = Wait.Frame;   // null or 0: the next frame
             }
         }
 
@@ -80,7 +58,7 @@ namespace UnityEngine {
         }
 
         // Resumes the coroutines waiting for this point of the frame: Frame is the point after
-        // Update (null, WaitForSeconds, a finished Coroutine), the others are named after theirs.
+        // Update (null, 0, WaitForSeconds), FixedUpdate the end of a fixed step.
         internal static void Resume(Wait point) {
             foreach (Coroutine c in running.ToArray()) {
                 if (c.done) {
@@ -88,9 +66,7 @@ namespace UnityEngine {
                 }
                 bool ready;
                 if (point == Wait.Frame) {
-                    ready = c.wait == Wait.Frame && c.lastFrame < Time.frameCount
-                        || c.wait == Wait.Seconds && c.lastFrame < Time.frameCount && Time.now >= c.until
-                        || c.wait == Wait.Routine && c.awaited.done;
+                    ready = c.lastFrame < Time.frameCount && (c.wait == Wait.Frame || c.wait == Wait.Seconds && Time.now >= c.until);
                 } else {
                     ready = c.wait == point;
                 }

@@ -6,7 +6,7 @@ using System.Collections.Generic;
 namespace UnityEngine {
     public static class GUI {
         public static int depth;
-        public static Matrix4x4 matrix = Matrix4x4.identity;
+        public static Matrix4x4 matrix;
         public static GUISkin skin;
         public static Color contentColor = Color.white;
         static List<string> shown = new List<string>();

@@ -10,9 +10,6 @@ namespace UnityEngine {
         internal bool keepOnLoad;
         Transform trans;
 
-        public GameObject() : this("New Game Object") {
-        }
-
         public GameObject(string name) {
             this.name = name;
             tag = "Untagged";
@@ -66,7 +63,7 @@ namespace UnityEngine {
             return default(T);
         }
 
-        public Component GetComponent(Type type) {
+        Component GetComponent(Type type) {
             foreach (Component c in components) {
                 if (type.IsInstanceOfType(c)) {
                     return c;
@@ -75,25 +72,14 @@ namespace UnityEngine {
             return null;
         }
 
-        public T[] GetComponents<T>() {
-            List<T> found = new List<T>();
-            Collect(trans, found, true, false);
-            return found.ToArray();
-        }
-
-        // This object, then its children depth first; active objects only.
-        public T GetComponentInChildren<T>() {
-            T[] all = GetComponentsInChildren<T>();
-            return all.Length > 0 ? all[0] : default(T);
-        }
-
+        // This object, then its children depth first.
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) {
             List<T> found = new List<T>();
-            Collect(trans, found, includeInactive, true);
+            Collect(trans, found, includeInactive);
             return found.ToArray();
         }
 
-        static void Collect<T>(Transform t, List<T> found, bool includeInactive, bool deep) {
+        static void Collect<T>(Transform t, List<T> found, bool includeInactive) {
             if (includeInactive || t.gameObject.activeInHierarchy) {
                 foreach (Component c in t.gameObject.components) {
                     if (c is T) {
@@ -101,10 +87,8 @@ namespace UnityEngine {
                     }
                 }
             }
-            if (deep) {
-                foreach (Transform child in t.children) {
-                    Collect(child, found, includeInactive, true);
-                }
+            foreach (Transform child in t.children) {
+                Collect(child, found, includeInactive);
             }
         }
 
@@ -112,14 +96,12 @@ namespace UnityEngine {
             return (T)AddComponent(typeof(T));
         }
 
-        // Adds the components that [RequireComponent] asks for first; on an active object the new
+        // Adds the component that [RequireComponent] asks for first; on an active object the new
         // script gets Awake and OnEnable before this returns.
-        public Component AddComponent(Type type) {
+        Component AddComponent(Type type) {
             foreach (RequireComponent require in type.GetCustomAttributes(typeof(RequireComponent), true)) {
-                foreach (Type needed in require.types) {
-                    if (needed != null && GetComponent(needed) == null) {
-                        AddComponent(needed);
-                    }
+                if (GetComponent(require.type) == null) {
+                    AddComponent(require.type);
                 }
             }
             Component c = (Component)Activator.CreateInstance(type, true);
@@ -152,8 +134,5 @@ namespace UnityEngine {
         public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
         public Collider2D collider2D { get { return GetComponent<Collider2D>(); } }
         public Rigidbody2D rigidbody2D { get { return GetComponent<Rigidbody2D>(); } }
-        public Camera camera { get { return GetComponent<Camera>(); } }
-        public AudioSource audio { get { return GetComponent<AudioSource>(); } }
-        public Collider collider { get { return GetComponent<Collider>(); } }
     }
 }

@@ -3,11 +3,6 @@ namespace UnityEngine {
     public struct LayerMask {
         int mask;
 
-        public int value {
-            get { return mask; }
-            set { mask = value; }
-        }
-
         public static implicit operator int(LayerMask m) {
             return m.mask;
         }

@@ -16,10 +16,6 @@ namespace UnityEngine {
                 }
                 return ownMesh;
             }
-            set {
-                ownMesh = value;
-                sharedMesh = value;
-            }
         }
     }
 }

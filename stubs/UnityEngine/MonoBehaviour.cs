@@ -28,7 +28,7 @@ namespace UnityEngine {
                 awoken = true;
                 Scene.Send(this, "Awake");
             }
-            bool on = !destroyed && enabled && gameObject.activeInHierarchy;
+            bool on = enabled && gameObject.activeInHierarchy;
             if (on == live) {
                 return;
             }
@@ -53,10 +53,6 @@ namespace UnityEngine {
                 return null;
             }
             MethodInfo m = Scene.FindMethod(GetType(), methodName, true);
-            if (m == null) {
-                Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
-                return null;
-            }
             IEnumerator routine = (IEnumerator)m.Invoke(this, m.GetParameters().Length == 1 ? new object[] { value } : null);
             return new Coroutine(this, routine, methodName);
         }
@@ -73,14 +69,6 @@ namespace UnityEngine {
         public void StopCoroutine(string methodName) {
             foreach (Coroutine c in Coroutine.running.ToArray()) {
                 if (c.owner == this && c.methodName == methodName) {
-                    c.Stop();
-                }
-            }
-        }
-
-        public void StopCoroutine(IEnumerator routine) {
-            foreach (Coroutine c in Coroutine.running.ToArray()) {
-                if (c.owner == this && c.routine == routine) {
                     c.Stop();
                 }
             }
@@ -111,16 +99,10 @@ namespace UnityEngine {
             invokes.RemoveAll(p => p.owner == this && p.method == methodName);
         }
 
-        public bool IsInvoking(string methodName) {
-            return invokes.Exists(p => p.owner == this && p.method == methodName);
-        }
-
-        // The frame loop's Invoke step: calls what is due, drops what belongs to destroyed scripts.
+        // The frame loop's Invoke step: calls what is due (destroying a script cancels its invokes).
         internal static void RunInvokes() {
             foreach (Pending p in invokes.ToArray()) {
-                if (p.owner.destroyed) {
-                    invokes.Remove(p);
-                } else if (Time.now >= p.due && invokes.Remove(p)) {
+                if (Time.now >= p.due && invokes.Remove(p)) {
                     Scene.Send(p.owner, p.method);
                 }
             }

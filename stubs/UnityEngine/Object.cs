@@ -32,15 +32,10 @@ namespace UnityEngine {
             Scene.DestroyNow(obj);
         }
 
-        // Keeps the object's whole hierarchy through Application.LoadLevel.
+        // Keeps the object (a root GameObject, as every caller passes) and its children through
+        // Application.LoadLevel.
         public static void DontDestroyOnLoad(Object target) {
-            GameObject go = target as GameObject;
-            if (go == null && target is Component) {
-                go = ((Component)target).gameObject;
-            }
-            if (go != null) {
-                go.transform.root.gameObject.keepOnLoad = true;
-            }
+            ((GameObject)target).keepOnLoad = true;
         }
 
         // Objects on active GameObjects only, as Unity finds them.
@@ -49,10 +44,6 @@ namespace UnityEngine {
                 return o;
             }
             return null;
-        }
-
-        public static T FindObjectOfType<T>() where T : Object {
-            return (T)FindObjectOfType(typeof(T));
         }
 
         public static Object[] FindObjectsOfType(Type type) {

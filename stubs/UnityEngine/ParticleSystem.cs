@@ -1,17 +1,13 @@
 // Stand-in for UnityEngine.ParticleSystem (Unity 4 engine): draws nothing, but its particles are
-// really emitted, moved and aged. The system catches up with the game clock whenever it is read
-// or changed, instead of every frame.
+// really emitted and aged (nothing reads where they fly, so they do not move). The system catches
+// up with the game clock whenever it is read or changed, instead of every frame.
 using System;
 using System.Collections.Generic;
 
 namespace UnityEngine {
     public sealed class ParticleSystem : Component {
         public struct Particle {
-            public Vector3 position;
-            public Vector3 velocity;
-            public float lifetime;
-            public float startLifetime;
-            public float size;
+            public float lifetime;   // seconds left
             public Color32 color;
         }
 
@@ -21,7 +17,6 @@ namespace UnityEngine {
         public float startLifetime = 5f;
         public float startSpeed = 5f;
         public float startSize = 1f;
-        public Color startColor = Color.white;
         public float gravityModifier;
         public int maxParticles = 1000;
         // Unity plays a new system (or a clone) at once (Play On Awake), with no particles yet.
@@ -75,7 +70,7 @@ namespace UnityEngine {
         public void SetParticles(Particle[] array, int size) {
             CatchUp();
             particles.Clear();
-            for (int i = 0; i < size && i < array.Length; i++) {
+            for (int i = 0; i < size; i++) {
                 particles.Add(array[i]);
             }
         }
@@ -108,27 +103,20 @@ namespace UnityEngine {
                     p.lifetime -= h;
                     if (p.lifetime <= 0f) {
                         particles.RemoveAt(i);
-                        continue;
+                    } else {
+                        particles[i] = p;
                     }
-                    p.velocity += new Vector3(0f, -9.81f * gravityModifier * h, 0f);
-                    p.position += p.velocity * h;
-                    particles[i] = p;
                 }
                 if (!playing) {
                     continue;
                 }
                 emitDebt += emissionRate * h;
                 for (; emitDebt >= 1f; emitDebt -= 1f) {
-                    if (particles.Count >= maxParticles) {
-                        continue;
+                    if (particles.Count < maxParticles) {
+                        Particle p = new Particle();
+                        p.lifetime = startLifetime;
+                        particles.Add(p);
                     }
-                    Particle p = new Particle();
-                    p.position = transform.position;
-                    p.velocity = transform.rotation * Vector3.forward * startSpeed;
-                    p.lifetime = p.startLifetime = startLifetime;
-                    p.size = startSize;
-                    p.color = startColor;
-                    particles.Add(p);
                 }
             }
         }

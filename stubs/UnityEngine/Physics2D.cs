@@ -1,24 +1,17 @@
-// Stand-in for UnityEngine.Physics2D (Unity engine): ray and overlap queries against the enabled 2D
-// colliders of active objects, and the fixed step: bodies move, then OnTrigger*2D/OnCollision*2D
-// go to the objects whose colliders touch (no collision response).
+// Stand-in for UnityEngine.Physics2D (Unity engine): the ray query against the enabled 2D colliders
+// of active objects, and the fixed step: bodies move, then OnTrigger*2D/OnCollision*2D Enter or
+// Stay go to the objects whose colliders touch (no collision response).
 using System;
 using System.Collections.Generic;
 
 namespace UnityEngine {
     public static class Physics2D {
-        public const int DefaultRaycastLayers = ~(1 << 2);   // all but "Ignore Raycast"
-        public static Vector2 gravity = new Vector2(0f, -9.81f);
+        internal static readonly Vector2 gravity = new Vector2(0f, -9.81f);
 
-        // Pairs touching after the last step, by collider ids, with whether they meet as triggers.
-        static Dictionary<(int, int), Touch> touching = new Dictionary<(int, int), Touch>();
-
-        class Touch {
-            public Collider2D a, b;
-            public bool trigger;
-        }
+        // Pairs touching after the last step, by collider ids.
+        static HashSet<(int, int)> touching = new HashSet<(int, int)>();
 
         internal static void Reset() {
-            gravity = new Vector2(0f, -9.81f);
             touching.Clear();
         }
 
@@ -32,47 +25,22 @@ namespace UnityEngine {
             return found;
         }
 
-        public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) {
+        public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance, int layerMask) {
             RaycastHit2D best = new RaycastHit2D();
             Vector2 dir = direction.normalized;
             float nearest = distance;
             foreach (Collider2D c in Colliders(layerMask)) {
                 float d;
                 Vector2 normal;
-                if (c.Shape().Raycast(origin, dir, nearest, out d, out normal) && (best.collider == null || d < best.distance)) {
+                if (c.Shape().Raycast(origin, dir, nearest, out d, out normal) && (best.collider == null || d < nearest)) {
                     nearest = d;
                     best.collider = c;
-                    best.distance = d;
                     best.point = origin + dir * d;
                     best.normal = normal;
                     best.fraction = float.IsInfinity(distance) ? 0f : d / distance;
                 }
             }
             return best;
-        }
-
-        public static RaycastHit2D Linecast(Vector2 start, Vector2 end, int layerMask = DefaultRaycastLayers) {
-            return Raycast(start, end - start, (end - start).magnitude, layerMask);
-        }
-
-        public static Collider2D OverlapPoint(Vector2 point, int layerMask = DefaultRaycastLayers) {
-            foreach (Collider2D c in Colliders(layerMask)) {
-                if (c.Shape().Contains(point)) {
-                    return c;
-                }
-            }
-            return null;
-        }
-
-        public static Collider2D OverlapCircle(Vector2 point, float radius, int layerMask = DefaultRaycastLayers) {
-            Shape2D circle = Shape2D.Circle(point, radius);
-            foreach (Collider2D c in Colliders(layerMask)) {
-                Vector2 p, n;
-                if (Shape2D.Overlap(circle, c.Shape(), out p, out n)) {
-                    return c;
-                }
-            }
-            return null;
         }
 
         // The fixed step: bodies move, then the contact messages. Trigger messages need a body on
@@ -89,7 +57,7 @@ namespace UnityEngine {
             for (int i = 0; i < n; i++) {
                 bodies[i] = all[i].attachedRigidbody;
             }
-            Dictionary<(int, int), Touch> now = new Dictionary<(int, int), Touch>();
+            HashSet<(int, int)> now = new HashSet<(int, int)>();
             // Each pair once: i has a body; j has none, or a body and comes later.
             for (int i = 0; i < n; i++) {
                 if (bodies[i] == null) {
@@ -110,22 +78,22 @@ namespace UnityEngine {
                     if (!Shape2D.Overlap(shapes[i], shapes[j], out point, out normal) || !InPlay(all[i]) || !InPlay(all[j])) {
                         continue;   // apart, or switched off by an earlier message of this step
                     }
+                    // The pair is told in id order; Overlap gave the normal toward i.
                     int lo = Math.Min(i, j), hi = Math.Max(i, j);
-                    var key = (all[lo].id, all[hi].id);
-                    Touch t = new Touch();
-                    t.a = all[lo];
-                    t.b = all[hi];
-                    t.trigger = trigger;
-                    now[key] = t;
+                    Collider2D a = all[lo], b = all[hi];
                     if (lo != i) {
-                        normal = -normal;   // Overlap gave it toward i; the pair is kept as (lo, hi)
+                        normal = -normal;
                     }
-                    Notify(t, touching.ContainsKey(key) ? "Stay" : "Enter", point, normal);
-                }
-            }
-            foreach (var pair in touching) {
-                if (!now.ContainsKey(pair.Key) && pair.Value.a && pair.Value.b) {
-                    Notify(pair.Value, "Exit", Vector2.zero, Vector2.zero);
+                    var key = (a.id, b.id);
+                    now.Add(key);
+                    string phase = touching.Contains(key) ? "Stay" : "Enter";
+                    if (trigger) {
+                        Tell(a, "OnTrigger" + phase + "2D", b);
+                        Tell(b, "OnTrigger" + phase + "2D", a);
+                    } else {
+                        Tell(a, "OnCollision" + phase + "2D", Hit(a, b, point, normal));
+                        Tell(b, "OnCollision" + phase + "2D", Hit(b, a, point, -normal));
+                    }
                 }
             }
             touching = now;
@@ -135,31 +103,16 @@ namespace UnityEngine {
             return c && c.enabled && c.gameObject.activeInHierarchy;
         }
 
-        static void Notify(Touch t, string phase, Vector2 point, Vector2 normal) {
-            if (t.trigger) {
-                Tell(t.a, "OnTrigger" + phase + "2D", t.b);
-                Tell(t.b, "OnTrigger" + phase + "2D", t.a);
-            } else {
-                bool exit = phase == "Exit";
-                Tell(t.a, "OnCollision" + phase + "2D", Hit(t.a, t.b, point, normal, exit));
-                Tell(t.b, "OnCollision" + phase + "2D", Hit(t.b, t.a, point, -normal, exit));
-            }
-        }
-
         // The collision as self's object sees it: normal points away from other.
-        static Collision2D Hit(Collider2D self, Collider2D other, Vector2 point, Vector2 normal, bool exit) {
+        static Collision2D Hit(Collider2D self, Collider2D other, Vector2 point, Vector2 normal) {
             Rigidbody2D mine = self.attachedRigidbody, theirs = other.attachedRigidbody;
             Collision2D c = new Collision2D();
-            c.collider = other;
-            c.rigidbody = theirs;
             c.gameObject = other.gameObject;
             c.relativeVelocity = (theirs != null ? theirs.velocity : Vector2.zero) - (mine != null ? mine.velocity : Vector2.zero);
             ContactPoint2D contact = new ContactPoint2D();
             contact.point = point;
             contact.normal = normal;
-            contact.collider = other;
-            contact.otherCollider = self;
-            c.contacts = exit ? new ContactPoint2D[0] : new ContactPoint2D[] { contact };
+            c.contacts = new ContactPoint2D[] { contact };
             return c;
         }
 

@@ -5,6 +5,5 @@ namespace UnityEngine {
         public Vector2 point;
         public Vector2 normal;
         public float fraction;   // of the ray's length
-        public float distance;
     }
 }

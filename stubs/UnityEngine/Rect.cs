@@ -4,13 +4,12 @@ namespace UnityEngine {
         public float x;
         public float y;
         public float width;
-        public float height;
 
+        // Nothing reads the height back, so it is not kept.
         public Rect(float x, float y, float width, float height) {
             this.x = x;
             this.y = y;
             this.width = width;
-            this.height = height;
         }
     }
 }

@@ -1,26 +1,13 @@
-// Stand-in for UnityEngine.Renderer (Unity engine): draws nothing; keeps enabled and the materials,
+// Stand-in for UnityEngine.Renderer (Unity engine): draws nothing; keeps enabled and the material,
 // and works out its world bounds and whether the main camera sees it.
-using System;
-
 namespace UnityEngine {
     public class Renderer : Component {
         public bool enabled = true;
         public Material sharedMaterial;
-        [NonSerialized] Material instanceMaterial;   // a clone makes its own
 
-        // Reading gives this renderer its own copy of the shared material, as Unity does.
+        // The game only sets it; the material set is the one drawn with.
         public Material material {
-            get {
-                if (instanceMaterial == null && sharedMaterial != null) {
-                    instanceMaterial = new Material(sharedMaterial);
-                    sharedMaterial = instanceMaterial;
-                }
-                return instanceMaterial;
-            }
-            set {
-                instanceMaterial = value;
-                sharedMaterial = value;
-            }
+            set { sharedMaterial = value; }
         }
 
         // The mesh's box moved into the world by the transform; without a mesh, a unit box at

@@ -1,13 +1,13 @@
-// Stand-in for UnityEngine.RequireComponent (Unity engine): AddComponent adds these types first.
+// Stand-in for UnityEngine.RequireComponent (Unity engine): AddComponent adds this type first.
 using System;
 
 namespace UnityEngine {
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = true)]
     public sealed class RequireComponent : Attribute {
-        internal readonly Type[] types;
+        internal readonly Type type;
 
         public RequireComponent(Type requiredComponent) {
-            types = new Type[] { requiredComponent };
+            type = requiredComponent;
         }
     }
 }

@@ -1,7 +1,6 @@
 // Stand-in for the Unity engine's scene and player loop (internal): the live objects, messages sent to
 // scripts by name, activation, destruction, level loading and the order of one frame.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 
@@ -9,7 +8,7 @@ namespace UnityEngine {
     internal static class Scene {
         internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
-        static readonly List<Object> doomed = new List<Object>();
+        static readonly List<GameObject> doomed = new List<GameObject>();
         static readonly Dictionary<(Type, string, bool), MethodInfo> methods = new Dictionary<(Type, string, bool), MethodInfo>();
         static readonly Dictionary<MonoBehaviour, bool> seen = new Dictionary<MonoBehaviour, bool>();   // last visibility told
 
@@ -32,11 +31,10 @@ namespace UnityEngine {
             Render();
             Each("OnGUI");
             Host.guiClicks.Clear();
-            Coroutine.Resume(Coroutine.Wait.EndOfFrame);
             while (doomed.Count > 0) {
-                Object o = doomed[0];
+                GameObject go = doomed[0];
                 doomed.RemoveAt(0);
-                DestroyNow(o);
+                DestroyNow(go);
             }
         }
 
@@ -58,10 +56,7 @@ namespace UnityEngine {
         static void Each(string message) {
             foreach (MonoBehaviour b in behaviours.ToArray()) {
                 if (b.live && b.started) {
-                    MethodInfo m = FindMethod(b.GetType(), message, false);
-                    if (m != null) {
-                        Call(b, m, null);
-                    }
+                    Send(b, message);
                 }
             }
         }
@@ -71,8 +66,9 @@ namespace UnityEngine {
         static void Render() {
             foreach (Camera cam in Active<Camera>()) {
                 if (cam.enabled) {
-                    foreach (MonoBehaviour b in cam.GetComponents<MonoBehaviour>()) {
-                        if (b.live) {
+                    foreach (Component c in cam.gameObject.components.ToArray()) {
+                        MonoBehaviour b = c as MonoBehaviour;
+                        if (b != null && b.live) {
                             Send(b, "OnPreCull");
                         }
                     }
@@ -108,7 +104,7 @@ namespace UnityEngine {
             MethodInfo bare = null;
             for (Type t = type; t != null && t != typeof(MonoBehaviour) && found == null; t = t.BaseType) {
                 foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
-                    if (m.Name != name || m.IsGenericMethod) {
+                    if (m.Name != name) {
                         continue;
                     }
                     int count = m.GetParameters().Length;
@@ -140,18 +136,12 @@ namespace UnityEngine {
             }
         }
 
-        // An exception is logged and the frame goes on, as in Unity. A message that returns an
-        // IEnumerator (such as Start) runs as a coroutine.
+        // An exception is logged and the frame goes on, as in Unity.
         static void Call(MonoBehaviour b, MethodInfo m, object value) {
-            object result;
             try {
-                result = m.Invoke(b, m.GetParameters().Length == 1 ? new object[] { value } : null);
+                m.Invoke(b, m.GetParameters().Length == 1 ? new object[] { value } : null);
             } catch (Exception e) {
                 Debug.LogError((e is TargetInvocationException ? e.InnerException : e).ToString());
-                return;
-            }
-            if (result is IEnumerator && !b.destroyed) {
-                b.StartCoroutine((IEnumerator)result);
             }
         }
 
@@ -172,7 +162,7 @@ namespace UnityEngine {
         // To every script on an active object.
         internal static void Broadcast(string message) {
             foreach (MonoBehaviour b in behaviours.ToArray()) {
-                if (!b.destroyed && b.gameObject.activeInHierarchy) {
+                if (b.gameObject.activeInHierarchy) {
                     Send(b, message);
                 }
             }
@@ -193,15 +183,12 @@ namespace UnityEngine {
             }
         }
 
-        // Components (and GameObjects) of the type on active objects.
+        // Components of the type on active objects.
         internal static IEnumerable<Object> Active(Type type) {
             for (int i = 0; i < objects.Count; i++) {
                 GameObject go = objects[i];
                 if (!go.activeInHierarchy) {
                     continue;
-                }
-                if (type.IsInstanceOfType(go)) {
-                    yield return go;
                 }
                 for (int k = 0; k < go.components.Count; k++) {
                     if (type.IsInstanceOfType(go.components[k])) {
@@ -219,30 +206,18 @@ namespace UnityEngine {
             return found;
         }
 
+        // Every object the game destroys is a GameObject.
         internal static void Destroy(Object o) {
-            if (!ReferenceEquals(o, null) && !doomed.Contains(o)) {
-                doomed.Add(o);
+            GameObject go = (GameObject)o;
+            if (!doomed.Contains(go)) {
+                doomed.Add(go);
             }
         }
 
         // OnDisable, then OnDestroy for scripts that had woken, then the objects read as null.
         internal static void DestroyNow(Object o) {
-            if (o == null) {
-                return;
-            }
-            if (o is Transform) {
-                Debug.LogError("Can't destroy Transform component of '" + o.name + "'.");
-                return;
-            }
-            if (o is Component) {
-                Component c = (Component)o;
-                Kill(new List<Component> { c });
-                c.gameObject.components.Remove(c);
-                return;
-            }
-            GameObject go = o as GameObject;
-            if (go == null) {
-                o.destroyed = true;
+            GameObject go = (GameObject)o;
+            if (go.destroyed) {
                 return;
             }
             List<GameObject> tree = new List<GameObject>();
@@ -295,7 +270,7 @@ namespace UnityEngine {
         // Application.LoadLevel's work.
         internal static void LoadLevel(int index) {
             foreach (GameObject go in objects.ToArray()) {
-                if (!go.destroyed && go.transform.parent == null && !go.keepOnLoad) {
+                if (go.transform.parent == null && !go.keepOnLoad) {
                     DestroyNow(go);
                 }
             }
@@ -303,7 +278,7 @@ namespace UnityEngine {
                 Host.buildLevel(index);
             }
             foreach (MonoBehaviour b in behaviours.ToArray()) {
-                if (!b.destroyed && b.gameObject.activeInHierarchy) {
+                if (b.gameObject.activeInHierarchy) {
                     Send(b, "OnLevelWasLoaded", index);
                 }
             }

@@ -8,7 +8,6 @@ namespace UnityEngine {
         internal static string dataDir;      // GAME_DATA_DIR: Application.persistentDataPath, PlayerPrefs
         internal static string icloudDir;    // GAME_ICLOUD_DIR: the iCloud container folder
         internal static string deviceId;     // GAME_DEVICE_ID
-        internal static string deviceName;   // GAME_DEVICE_NAME
         internal static string deviceModel;  // GAME_DEVICE_MODEL
         internal static string language;     // GAME_LANGUAGE: a SystemLanguage name
         internal static int seed;            // GAME_SEED: UnityEngine.Random's seed
@@ -21,12 +20,9 @@ namespace UnityEngine {
             dataDir = Path.GetFullPath(Get("GAME_DATA_DIR", "save"));
             icloudDir = Path.GetFullPath(Get("GAME_ICLOUD_DIR", "icloud"));
             deviceId = Get("GAME_DEVICE_ID", "local-device");
-            deviceName = Get("GAME_DEVICE_NAME", "Local Device");
             deviceModel = Get("GAME_DEVICE_MODEL", "Desktop");
             language = Get("GAME_LANGUAGE", "English");
-            if (!int.TryParse(Get("GAME_SEED", "1"), out seed)) {
-                seed = 1;
-            }
+            seed = int.Parse(Get("GAME_SEED", "1"));
         }
 
         static string Get(string name, string fallback) {

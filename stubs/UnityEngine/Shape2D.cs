@@ -25,18 +25,18 @@ namespace UnityEngine {
             Shape2D s = new Shape2D();
             s.points = points;
             s.closed = closed;
-            s.min = s.max = points.Length > 0 ? points[0] : Vector2.zero;
+            s.min = s.max = points[0];
             Vector2 sum = Vector2.zero;
             foreach (Vector2 p in points) {
                 s.min = new Vector2(Math.Min(s.min.x, p.x), Math.Min(s.min.y, p.y));
                 s.max = new Vector2(Math.Max(s.max.x, p.x), Math.Max(s.max.y, p.y));
                 sum += p;
             }
-            s.center = points.Length > 0 ? sum / points.Length : Vector2.zero;
+            s.center = sum / points.Length;
             return s;
         }
 
-        int Segments { get { return points.Length < 2 ? 0 : closed ? points.Length : points.Length - 1; } }
+        int Segments { get { return closed ? points.Length : points.Length - 1; } }
         Vector2 From(int i) { return points[i]; }
         Vector2 To(int i) { return points[(i + 1) % points.Length]; }
 
@@ -129,7 +129,7 @@ namespace UnityEngine {
                 }
                 return true;
             }
-            if (!a.closed && !b.closed || a.points.Length == 0 || b.points.Length == 0) {
+            if (!a.closed && !b.closed) {
                 return false;
             }
             for (int i = 0; i < a.Segments; i++) {
@@ -159,7 +159,7 @@ namespace UnityEngine {
 
         // A circle against an outline; the normal points from the outline toward the circle.
         static bool CircleTouches(Shape2D c, Shape2D o, out Vector2 point, out Vector2 normal) {
-            point = o.points.Length > 0 ? o.points[0] : Vector2.zero;
+            point = o.points[0];
             float best = float.MaxValue;
             for (int i = 0; i < o.Segments; i++) {
                 Vector2 a = o.From(i), e = o.To(i) - a;

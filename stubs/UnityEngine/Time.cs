@@ -8,23 +8,18 @@ namespace UnityEngine {
         internal static double fixedNow;     // scaled time of the last fixed step
         internal static bool inFixedStep;
         static float frameDelta;
-        static float scale = 1f;
 
         // Inside FixedUpdate these give the fixed step, as in Unity.
         public static float deltaTime { get { return inFixedStep ? fixedDeltaTime : frameDelta; } }
         public static float time { get { return (float)(inFixedStep ? fixedNow : now); } }
 
         public static float unscaledDeltaTime { get; private set; }
-        public static float unscaledTime { get { return (float)unscaledNow; } }
         public static float realtimeSinceStartup { get { return (float)unscaledNow; } }
-        public static float fixedDeltaTime { get; set; }
+        public static float fixedDeltaTime { get { return 0.02f; } }
         public static int frameCount { get; private set; }
         public static int captureFramerate { get; set; }
 
-        public static float timeScale {
-            get { return scale; }
-            set { scale = value < 0f ? 0f : value; }
-        }
+        public static float timeScale { get; set; }
 
         static Time() {
             Reset();
@@ -34,15 +29,14 @@ namespace UnityEngine {
             now = unscaledNow = fixedNow = 0;
             inFixedStep = false;
             frameDelta = unscaledDeltaTime = 0f;
-            scale = 1f;
-            fixedDeltaTime = 0.02f;
+            timeScale = 1f;
             frameCount = 0;
             captureFramerate = 0;
         }
 
         internal static void NextFrame() {
             unscaledDeltaTime = captureFramerate > 0 ? 1f / captureFramerate : 1f / 60f;
-            frameDelta = unscaledDeltaTime * scale;
+            frameDelta = unscaledDeltaTime * timeScale;
             unscaledNow += unscaledDeltaTime;
             now += frameDelta;
             frameCount++;
@@ -50,7 +44,7 @@ namespace UnityEngine {
 
         // Enters the next fixed step if the frame's time has reached it.
         internal static bool NextFixedStep() {
-            inFixedStep = fixedDeltaTime > 0f && fixedNow + fixedDeltaTime <= now + 1e-9;
+            inFixedStep = fixedNow + fixedDeltaTime <= now + 1e-9;
             if (inFixedStep) {
                 fixedNow += fixedDeltaTime;
             }

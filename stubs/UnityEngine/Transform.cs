@@ -72,31 +72,20 @@ namespace UnityEngine {
         // Setting keeps the world position, rotation and scale, as Unity does.
         public Transform parent {
             get { return parentTransform; }
-            set { SetParent(value, true); }
-        }
-
-        public Transform root {
-            get { return parentTransform == null ? this : parentTransform.root; }
-        }
-
-        public void SetParent(Transform newParent, bool worldPositionStays = true) {
-            if (newParent == null) {
-                newParent = null; // a destroyed parent counts as none
-            }
-            if (ReferenceEquals(newParent, parentTransform)) {
-                return;
-            }
-            Vector3 pos = position;
-            Quaternion rot = rotation;
-            Vector3 scale = lossyScale;
-            Link(newParent);
-            if (worldPositionStays) {
+            set {
+                if (ReferenceEquals(value, parentTransform)) {
+                    return;
+                }
+                Vector3 pos = position;
+                Quaternion rot = rotation;
+                Vector3 scale = lossyScale;
+                Link(value);
                 position = pos;
                 rotation = rot;
-                Vector3 ps = newParent == null ? Vector3.one : newParent.lossyScale;
+                Vector3 ps = value == null ? Vector3.one : value.lossyScale;
                 localScl = new Vector3(scale.x / ps.x, scale.y / ps.y, scale.z / ps.z);
+                Scene.Refresh(gameObject);
             }
-            Scene.Refresh(gameObject);
         }
 
         // Moves this under newParent with no change to the local values.
@@ -110,23 +99,14 @@ namespace UnityEngine {
             }
         }
 
-        // A child by name, or a path of names split by '/'; inactive children are found too.
+        // A child by name; inactive children are found too.
         public Transform Find(string name) {
-            Transform t = this;
-            foreach (string part in name.Split('/')) {
-                Transform next = null;
-                foreach (Transform child in t.children) {
-                    if (child.name == part) {
-                        next = child;
-                        break;
-                    }
+            foreach (Transform child in children) {
+                if (child.name == name) {
+                    return child;
                 }
-                if (next == null) {
-                    return null;
-                }
-                t = next;
             }
-            return t;
+            return null;
         }
 
         public int childCount { get { return children.Count; } }
