@@ -3,25 +3,11 @@ using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 using Xunit;
+using static TestGame;
 
 // The first job from the start: the title, a ride down the hill with a backflip, the crash, the
 // end of the run and back to the title; then the rules it rests on.
 public class RunTests {
-	// A fresh start with its own save and cloud folders.
-	static void Start() {
-		string dir = Path.Combine(Path.GetTempPath(), "run-tests-" + Guid.NewGuid().ToString("N"));
-		Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(dir, "save"));
-		Environment.SetEnvironmentVariable("GAME_ICLOUD_DIR", Path.Combine(dir, "icloud"));
-		Program.Start();
-	}
-
-	// Runs the commands as Play reads them and returns what they printed.
-	static string Do(params string[] commands) {
-		StringWriter output = new StringWriter();
-		foreach (string command in commands) Program.Command(command, output);
-		return output.ToString();
-	}
-
 	static GameState state { get { return Singleton<GameStateManager>.Instance.currentGameState; } }
 	static Player player { get { return Singleton<Player>.Instance; } }
 	static StatsManager.RunStats run { get { return Singleton<StatsManager>.Instance.currentRun; } }
@@ -29,12 +15,6 @@ public class RunTests {
 	// As the labels show numbers.
 	static string Number(int n) {
 		return n.ToString("n0", LocalisationManager.currentCulture);
-	}
-
-	// Plays on until the condition holds, at most seconds long.
-	static void WaitFor(Func<bool> condition, float seconds) {
-		for (float t = 0; t < seconds && !condition(); t += 0.1f) Do("wait 0.1");
-		Assert.True(condition());
 	}
 
 	[Fact]

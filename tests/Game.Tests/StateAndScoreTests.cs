@@ -3,31 +3,11 @@ using System.IO;
 using SerializableClasses;
 using UnityEngine;
 using Xunit;
+using static TestGame;
 
 // The rules the jobs rest on in the game's state, input, time, sound, score, stats, goals and
 // store scripts, each driven through Play's scene.
 public class StateAndScoreTests {
-	// A fresh start with its own save and cloud folders, or a start again on those of dir.
-	static string Start(string dir = null) {
-		dir = dir ?? Path.Combine(Path.GetTempPath(), "state-tests-" + Guid.NewGuid().ToString("N"));
-		Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(dir, "save"));
-		Environment.SetEnvironmentVariable("GAME_ICLOUD_DIR", Path.Combine(dir, "icloud"));
-		Program.Start();
-		return dir;
-	}
-
-	// Runs the commands as Play reads them and returns what they printed.
-	static string Do(params string[] commands) {
-		StringWriter output = new StringWriter();
-		foreach (string command in commands) Program.Command(command, output);
-		return output.ToString();
-	}
-
-	static void WaitFor(Func<bool> condition, float seconds) {
-		for (float t = 0; t < seconds && !condition(); t += 0.1f) Do("wait 0.1");
-		Assert.True(condition());
-	}
-
 	static GameStateManager states { get { return Singleton<GameStateManager>.Instance; } }
 	static GameState state { get { return states.currentGameState; } }
 	static Player player { get { return Singleton<Player>.Instance; } }

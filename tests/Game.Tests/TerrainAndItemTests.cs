@@ -5,30 +5,14 @@ using System.Linq;
 using Options;
 using UnityEngine;
 using Xunit;
+using static TestGame;
 
 // The rules the ride rests on: the hill laid out ahead of the camera and its collider, the items
 // placed along it, the pickups and power-ups, and the character choice.
 public class TerrainAndItemTests {
-	// A fresh start with its own save and cloud folders.
-	static void Start() {
-		string dir = Path.Combine(Path.GetTempPath(), "terrain-tests-" + Guid.NewGuid().ToString("N"));
-		Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(dir, "save"));
-		Environment.SetEnvironmentVariable("GAME_ICLOUD_DIR", Path.Combine(dir, "icloud"));
-		Program.Start();
-	}
-
-	static void Do(params string[] commands) {
-		foreach (string command in commands) Program.Command(command, TextWriter.Null);
-	}
-
 	static Player player { get { return Singleton<Player>.Instance; } }
 	static List<Keypoint> keypoints { get { return TerrainManager.keypoints.list; } }
 	static Bounds view { get { return Singleton<CameraScript>.Instance.cameraBounds; } }
-
-	static void WaitFor(Func<bool> condition, float seconds) {
-		for (float t = 0; t < seconds && !condition(); t += 0.1f) Do("wait 0.1");
-		Assert.True(condition());
-	}
 
 	static StatsManager.RunStats run { get { return Singleton<StatsManager>.Instance.currentRun; } }
 	static SerializableClasses.StatProfile profile { get { return Singleton<StatsManager>.Instance.statsProfile; } }
