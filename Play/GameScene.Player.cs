@@ -58,19 +58,23 @@ public static partial class GameScene {
 		flare.AddComponent<MeshFilter>().sharedMesh = Quad();
 		color.glowFlare = flare.AddComponent<VertexColorGlobal>();
 
-		PlayerScarfs scarfs = Manager<PlayerScarfs>();
-		ScarfCustomLine scarf = Obj("Scarf", characters.characters[0].sprites.headTrans).AddComponent<ScarfCustomLine>();
-		scarf.scarfName = "Scarf Line";
+		Manager<PlayerScarfs>().scarfs = new ScarfCustomLine[] { Scarf("Scarf", characters.characters[0].sprites.headTrans, color.playerMaterial) };
+	}
+
+	// A scarf on parent, in the player's material.
+	static ScarfCustomLine Scarf(string name, Transform parent, Material material) {
+		ScarfCustomLine scarf = Obj(name, parent).AddComponent<ScarfCustomLine>();
+		scarf.scarfName = name + " Line";
 		scarf.scarfJointResolution = 4;
 		scarf.scarfLength = 3;
 		scarf.startThickness = 0.3f;
 		scarf.endThickness = 0.1f;
-		scarf.playerMaterial = color.playerMaterial;
+		scarf.playerMaterial = material;
 		scarf.uvScale = new Vector2(1, 1);
 		scarf.flutterHeight = 30;
 		scarf.flutterSpeed = 10;
 		scarf.attachedObject = scarf.transform;
-		scarfs.scarfs = new ScarfCustomLine[] { scarf };
+		return scarf;
 	}
 
 	// One playable character: its tuning and its sprites (board, body, head, leg).
@@ -83,6 +87,7 @@ public static partial class GameScene {
 		stats.speedLimit = new MinMaxFloat(10, 50);
 		stats.sonicBoomSize = new Vector3(4, 3, 1);
 		stats.jumpStrength = 14;
+		stats.canDoubleJump = true;
 		// Half a turn a second per unit: a whole backflip takes about a second.
 		stats.backflipSpeed = 2;
 		stats.unwindSpeed = 4;

@@ -27,6 +27,7 @@ public static partial class GameScene {
 		Rider();
 		Items();
 		Screens();
+		Ride();
 
 		// Unity's loader fills every serialized field (empty strings, arrays and lists, plain
 		// classes) before the scripts wake.
@@ -45,15 +46,25 @@ public static partial class GameScene {
 	}
 
 	/// <summary>
-	/// Prints what is on screen: the active labels (but those faded out to nothing) and buttons,
-	/// and the debug menu's lines while it is open.
+	/// Prints what is on screen: the active labels (but those faded out to nothing), the buttons
+	/// that take a tap, sliders and toggles, the sounds playing, and the debug menu's lines while
+	/// it is open.
 	/// </summary>
 	public static void Print(TextWriter output) {
 		foreach (UILabel label in Object.FindObjectsOfType(typeof(UILabel))) {
 			if (label.gameObject.activeInHierarchy && label.enabled && label.alpha > 0) output.WriteLine("label " + label.name + ": " + label.text);
 		}
 		foreach (UIButton button in Object.FindObjectsOfType(typeof(UIButton))) {
-			if (button.gameObject.activeInHierarchy) output.WriteLine("button " + button.name);
+			if (button.gameObject.activeInHierarchy && button.collider.enabled) output.WriteLine("button " + button.name);
+		}
+		foreach (UISlider slider in Object.FindObjectsOfType(typeof(UISlider))) {
+			if (slider.gameObject.activeInHierarchy) output.WriteLine("slider " + slider.name + ": " + slider.value.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture));
+		}
+		foreach (UIToggle toggle in Object.FindObjectsOfType(typeof(UIToggle))) {
+			if (toggle.gameObject.activeInHierarchy) output.WriteLine("toggle " + toggle.name + ": " + (toggle.value ? "on" : "off"));
+		}
+		foreach (AudioSource source in Object.FindObjectsOfType(typeof(AudioSource))) {
+			if (source.isPlaying) output.WriteLine("sound " + source.name);
 		}
 		if (Singleton<GameStateManager>.Instance.currentGameState != GameState.Debug) return;
 		foreach (string line in Host.guiLines) output.WriteLine("debug " + line);
@@ -92,7 +103,7 @@ public static partial class GameScene {
 		Manager<GraphicsManager>();
 		Manager<TutorialManager>();
 		Manager<StatsManager>();
-		Manager<ScoreManager>();
+		Manager<ScoreManager>().scoreEvents = ScoreEvents();
 		Manager<GoalManager>();
 		// The device's language (the setting GAME_LANGUAGE), where the localisation file has it.
 		LocalisationManager localisation = Manager<LocalisationManager>();
@@ -113,12 +124,13 @@ public static partial class GameScene {
 
 		// The sounds the code plays by name, each on its own source.
 		AudioManager audio = Manager<AudioManager>();
-		string[] names = { "Jump", "Ramp Hit", "HoverJump", "HoverLand", "CrashLand", "Boost", "BoostDecay", "RocketBoostStart", "CrashChasm", "RockCrash", "Board Thrum", "Land", "CountdownTick", "CountdownEnd", "Coin" };
+		string[] names = { "Jump", "Snow Jump", "Snow Land", "Ramp Hit", "HoverJump", "HoverLand", "CrashLand", "Boost", "BoostDecay", "RocketBoostStart", "WingsuitFill", "CrashChasm", "RockCrash", "Board Thrum", "Land", "CountdownTick", "CountdownEnd", "Coin" };
 		audio.sounds = new AudioManager.Sound[names.Length];
 		for (int i = 0; i < names.Length; i++) {
 			audio.sounds[i] = new AudioManager.Sound();
 			audio.sounds[i].name = names[i];
 			audio.sounds[i].source = Obj(names[i], audio.transform).AddComponent<AudioSource>();
+			audio.sounds[i].source.clip = Blank(names[i]);
 		}
 		audio.music = Obj("Music", audio.transform).AddComponent<AudioSource>();
 

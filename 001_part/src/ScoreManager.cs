@@ -9,23 +9,7 @@ using System.Collections.Generic;
 /// </summary>
 public class ScoreManager : Singleton<ScoreManager> {
 
-	public ScoreEvent[] scoreEvents = {
-		NewEvent("proxBackflip", ScoreEvent.Type.Trick, "Close Backflip", 150, 0),
-		NewEvent("backflip", ScoreEvent.Type.Trick, "Backflip", 100, 0),
-		NewEvent("doubleBackflip", ScoreEvent.Type.Trick, "Double Backflip", 250, 0),
-		NewEvent("tripleBackflip", ScoreEvent.Type.Trick, "Triple Backflip", 450, 0),
-		NewEvent("quadrupleBackflip", ScoreEvent.Type.Trick, "Quadruple Backflip", 700, 0),
-		NewEvent("rampKicker", ScoreEvent.Type.Trick, "Ramp", 50, 0),
-		NewEvent("grindKiss", ScoreEvent.Type.Trick, "Grind Kiss", 50, 0),
-		NewEvent("iceSlide", ScoreEvent.Type.Trick, "Ice Slide", 50, 0),
-		NewEvent("grindBoost", ScoreEvent.Type.Trick, "Grind", 100, 0),
-		NewEvent("chasmJump", ScoreEvent.Type.Trick, "Chasm Jump", 200, 0),
-		NewEvent("wingsuit", ScoreEvent.Type.Trick, "Wingsuit", 100, 0),
-		NewEvent("wingsuitProx", ScoreEvent.Type.Trick, "Low Flying", 50, 10),
-		NewEvent("wingsuitLoop", ScoreEvent.Type.Trick, "Loop", 200, 0),
-		NewEvent("wingsuitArch", ScoreEvent.Type.Trick, "Archway", 150, 0),
-		NewEvent("newDay", ScoreEvent.Type.Event, "New Day", 1000, 0)
-	};
+	public ScoreEvent[] scoreEvents;
 
 	[Header("Player pulse on scoring")]
 	public MinMaxFloat pulseSize = new MinMaxFloat(0, 6);
@@ -37,17 +21,6 @@ public class ScoreManager : Singleton<ScoreManager> {
 
 	// The tricks in the standing chain
 	List<ScoreEvent> chainEvents = new List<ScoreEvent>();
-
-	static ScoreEvent NewEvent(string id, ScoreEvent.Type type, string message, int score, int increment) {
-		ScoreEvent e = new ScoreEvent();
-		e.id = id;
-		e.name = message;
-		e.type = type;
-		e.eventMessage = message;
-		e.scoreValue = score;
-		e.scoreIncrementValue = increment;
-		return e;
-	}
 
 	public ScoreEvent GetEvent(string id) {
 		for (int i = 0; i < scoreEvents.Length; i++) {
