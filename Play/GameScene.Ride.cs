@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 
 // The ride in full: the rider's trails, sounds and wingsuit parts, the gameplay screen's speed
@@ -54,7 +55,7 @@ public static partial class GameScene {
 		Material material = Made<PlayerColor>().playerMaterial;
 		foreach (Character character in characters) {
 			GameObject suit = Obj("Wingsuit", character.transform);
-			character.sprites.sprites = Append(character.sprites.sprites, Sprite(suit, new Vector2(2, 1), false));
+			character.sprites.sprites = character.sprites.sprites.Append(Sprite(suit, new Vector2(2, 1), false)).ToArray();
 			character.wingsuitInflate = suit.transform;
 			ScarfCustomLine scarf = Scarf("Wingsuit Scarf", character.transform, material);
 			scarf.lengthScale = 1;
@@ -116,12 +117,6 @@ public static partial class GameScene {
 		return AudioClip.Create(name, 44100, 1, 44100, false);
 	}
 
-	static T[] Append<T>(T[] array, T item) {
-		T[] longer = new T[array.Length + 1];
-		array.CopyTo(longer, 0);
-		longer[array.Length] = item;
-		return longer;
-	}
 
 	// Every score event the game triggers, its message a key in the localisation file.
 	static ScoreEvent[] ScoreEvents() {
