@@ -1,9 +1,10 @@
+using System;
 using UnityEngine;
 using Xunit;
 using static TestGame;
 
 // The ride in full from the start: the double jump, a double flip banked into the boost, and the
-// wingsuit; then the rules it rests on. The timings fit the hill of the default seed.
+// wingsuit; then the rules it rests on.
 public class RideTests {
 	static Player player { get { return Singleton<Player>.Instance; } }
 	static StatsManager.RunStats run { get { return Singleton<StatsManager>.Instance.currentRun; } }
@@ -14,6 +15,16 @@ public class RideTests {
 		Singleton<StatsManager>.Instance.statsProfile.wingsuit = 1;
 		Singleton<iCloudSyncManager>.Instance.SaveProfile();
 		Start(dir);
+	}
+
+	// A steady slope with nothing on it, where a double flip held for two turns lands.
+	static void SteadySlope() {
+		TerrainManager.TerrainZone zone = TerrainManager.Instance.terrainZones[0];
+		zone.shapes = new HillShape[] { HillShape.Linear };
+		zone.hillWidth = new MinMaxFloat(40, 40);
+		zone.hillDrop = new MinMaxFloat(20, 20);
+		zone.chasmChance = 0;
+		Array.Find(ItemManager.Instance.terrainItems, item => item.isObstacle).enabled = false;
 	}
 
 	// A jump, a tap in the air, then two turns held and a release to land.
@@ -28,10 +39,13 @@ public class RideTests {
 	public void ADoubleJumpAndBankedDoubleFlipsChargeTheWingsuitThatTheButtonTogglesInAndOut() {
 		StartOwningTheWingsuit();
 		Assert.True(player.wingsuitAvailable);
+		SteadySlope();
 		Do("press", "release", "wait 3");
 		// Before the charge the button takes no tap.
-		Do("tap Wingsuit Button", "wait 0.8");
+		Do("tap Wingsuit Button", "wait 0.3");
 		Assert.Equal(Player.Movement.Snowboarding, player.currentMovement);
+		// On past the hill made before the slope was set.
+		WaitFor(() => player.transform.position.x > 250, 15);
 
 		Assert.Contains("sound Jump", DoubleFlip(1.9f));
 		// Backflip and double backflip, banked x2 on landing: two boost levels, and the sonic boom.
@@ -43,7 +57,7 @@ public class RideTests {
 		Assert.False(player.wingsuitCharged);
 
 		// A second one in a row, and the scarf has charged the wingsuit.
-		DoubleFlip(1.7f);
+		DoubleFlip(1.9f);
 		Assert.Equal(1400, run.score);
 		Assert.True(player.wingsuitCharged);
 		Assert.Contains("button Wingsuit Button", Do("screen"));
