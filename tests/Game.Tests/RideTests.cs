@@ -28,7 +28,7 @@ public class RideTests {
 	}
 
 	// A jump, a tap in the air, then two turns held and a release to land.
-	static string DoubleFlip(float hold) {
+	static string DoubleFlip(string hold) {
 		Do("press", "release", "wait 0.2", "press", "release");
 		string doubleJump = Do("screen");
 		Do("press", "wait " + hold, "release", "wait 1.5");
@@ -47,7 +47,7 @@ public class RideTests {
 		// On past the hill made before the slope was set.
 		WaitFor(() => player.transform.position.x > 250, 15);
 
-		Assert.Contains("sound Jump", DoubleFlip(1.9f));
+		Assert.Contains("sound Jump", DoubleFlip("1.9"));
 		// Backflip and double backflip, banked x2 on landing: two boost levels, and the sonic boom.
 		Assert.Equal(GameState.Gameplay, Singleton<GameStateManager>.Instance.currentGameState);
 		Assert.Equal(700, run.score);
@@ -57,7 +57,7 @@ public class RideTests {
 		Assert.False(player.wingsuitCharged);
 
 		// A second one in a row, and the scarf has charged the wingsuit.
-		DoubleFlip(1.9f);
+		DoubleFlip("1.9");
 		Assert.Equal(1400, run.score);
 		Assert.True(player.wingsuitCharged);
 		Assert.Contains("button Wingsuit Button", Do("screen"));
