@@ -14,16 +14,12 @@ public static partial class GameScene {
 
 		ItemManager items = Manager<ItemManager>();
 		Manager<ItemPoolManager>();
-		Manager<ItemZoneManager>().zoneSwitchingEnabled = false;
+		Manager<ItemZoneManager>();
 
-		// Coins come in rows of 4 to 7 points (ItemManager drops rows under 3), now and then.
-		GameObject coin = Prefab("Coin", 10);
-		coin.AddComponent<CircleCollider2D>().isTrigger = true;
-		Collectable collectable = coin.AddComponent<Collectable>();
-		collectable.permittedGameStates = new GameState[] { GameState.Gameplay };
-		collectable.collectSounds = new string[] { "Coin" };
-		collectable.incrementStat.stat = "coins";
-		collectable.disableOnCollect = new GameObject[] { Obj("Coin Sprite", coin.transform) };
+		// Coins come in rows of 4 to 7 points (ItemManager drops rows under 3), now and then; the
+		// magnet draws them in.
+		GameObject coin = Pickup("Coin", 10, Collectable.CollectableType.coin, "Coin", "coins", "");
+		coin.GetComponent<Collectable>().attractedToMagnet = true;
 		Item coins = NewItem(coin, new Vector3(0, 1.5f, 0));
 		coins.startClearance = -40;
 		coins.useSpacing = new MinRangeInt(10, 15);

@@ -26,6 +26,7 @@ public static partial class GameScene {
 		Managers();
 		Rider();
 		Items();
+		Pickups();
 		Screens();
 		Ride();
 
@@ -124,7 +125,7 @@ public static partial class GameScene {
 
 		// The sounds the code plays by name, each on its own source.
 		AudioManager audio = Manager<AudioManager>();
-		string[] names = { "Jump", "Snow Jump", "Snow Land", "Ramp Hit", "HoverJump", "HoverLand", "CrashLand", "Boost", "BoostDecay", "RocketBoostStart", "WingsuitFill", "CrashChasm", "RockCrash", "Board Thrum", "Land", "CountdownTick", "CountdownEnd", "Coin" };
+		string[] names = { "Jump", "Snow Jump", "Snow Land", "Ramp Hit", "HoverJump", "HoverLand", "CrashLand", "Boost", "BoostDecay", "RocketBoostStart", "WingsuitFill", "CrashChasm", "RockCrash", "Board Thrum", "Land", "CountdownTick", "CountdownEnd", "Coin", "Super Coin", "Power Up", "MagnetHum", "Llama" };
 		audio.sounds = new AudioManager.Sound[names.Length];
 		for (int i = 0; i < names.Length; i++) {
 			audio.sounds[i] = new AudioManager.Sound();
@@ -151,7 +152,6 @@ public static partial class GameScene {
 		zone.chasmWidth = new MinMaxFloat(8, 14);
 		zone.chasmDrop = new MinMaxFloat(1, 3);
 		zone.iceChance = 0;
-		zone.patternChance = 0;
 		terrain.terrainZones = new TerrainManager.TerrainZone[] { zone };
 		GameObject ground = Obj("Terrain");
 		ground.tag = "Terrain";

@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 using Xunit;
 using static TestGame;
@@ -17,15 +16,6 @@ public class RideTests {
 		Start(dir);
 	}
 
-	// A steady slope with nothing on it, where a double flip held for two turns lands.
-	static void SteadySlope() {
-		TerrainManager.TerrainZone zone = TerrainManager.Instance.terrainZones[0];
-		zone.shapes = new HillShape[] { HillShape.Linear };
-		zone.hillWidth = new MinMaxFloat(40, 40);
-		zone.hillDrop = new MinMaxFloat(20, 20);
-		zone.chasmChance = 0;
-		Array.Find(ItemManager.Instance.terrainItems, item => item.isObstacle).enabled = false;
-	}
 
 	// A jump, a tap in the air, then two turns held and a release to land.
 	static string DoubleFlip(string hold) {

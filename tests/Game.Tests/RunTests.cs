@@ -78,6 +78,7 @@ public class RunTests {
 	[Fact]
 	public void ALandingOutsideTheAllowedAngleCrashesAndTheChainIsNotBanked() {
 		Start();
+		SteadySlope();
 		// Each landing as judged: whether it held, and how far the rider's angle was off the slope.
 		List<bool> held = new List<bool>();
 		List<float> misses = new List<float>();
@@ -87,16 +88,20 @@ public class RunTests {
 		};
 		Player.landingCheckEvent += check;
 		try {
+			Do("press", "release", "wait 3");
+			WaitFor(() => player.transform.position.x > 250, 15);
 			// Still flipping when the board meets the snow.
-			Do("press", "release", "wait 3", "press", "wait 2.5", "release");
+			Do("press", "wait 2.5", "release");
 		} finally {
 			Player.landingCheckEvent -= check;
 		}
 		// The hop onto the board landed within the allowed angle, the flip far outside it.
 		int allowed = Singleton<CharacterManager>.Instance.currentCharacterStats.landingTargetSize;
-		Assert.Equal(new List<bool> { true, false }, held);
+		int last = held.Count - 1;
+		Assert.True(held[0] && !held.GetRange(0, last).Contains(false));
+		Assert.False(held[last]);
 		Assert.True(misses[0] < allowed);
-		Assert.True(misses[1] >= allowed);
+		Assert.True(misses[last] >= allowed);
 		Assert.Equal(GameState.GameOver, state);
 		Assert.Contains("label Game Over Message: You landed badly!", Do("screen"));
 		Assert.Equal(1, run.badLandings);
@@ -109,8 +114,7 @@ public class RunTests {
 	[Fact]
 	public void AnObstacleCrashThrowsTheRiderOffAndEndsTheRunWithTheObstaclesMessage() {
 		Start();
-		// Only rocks on this hill (the first chasms are still far ahead).
-		TerrainManager.Instance.terrainZones[0].chasmChance = 0;
+		SteadySlope(true);
 		Do("press", "release");
 		WaitFor(() => state == GameState.GameOver, 20);
 		// Thrown up off the board, not sat down as after a bad landing.
@@ -130,6 +134,7 @@ public class RunTests {
 	public void ARiderTooSlowForAChasmFallsIntoItAndTheRunEnds() {
 		Start();
 		Array.Find(ItemManager.Instance.terrainItems, item => item.isObstacle).enabled = false;
+		TerrainManager.Instance.terrainZones[0].chasmChance = 1;
 		Do("press", "release");
 		// The first chasm that ItemManager has put its fog in.
 		WaitFor(() => TerrainManager.keypoints.list.Exists(k => k.isChasm) && GameObject.Find("Chasm Fog_0") != null, 10);

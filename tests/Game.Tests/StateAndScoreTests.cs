@@ -176,7 +176,8 @@ public class StateAndScoreTests {
 	[Fact]
 	public void EachRunAddsItsScoreDistanceAndTimeToTheProfileOnceAndKeepsTheBest() {
 		Start();
-		// A long run with a new day in it, ended by the first rock or chasm.
+		// A long run with a new day in it, ended by the first rock or chasm (on every other hill).
+		TerrainManager.Instance.terrainZones[0].chasmChance = 1;
 		Do("press", "release", "wait 2");
 		scores.TriggerScoreEvent("newDay");
 		WaitFor(() => state == GameState.GameOver, 20);

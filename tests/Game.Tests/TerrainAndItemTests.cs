@@ -161,7 +161,8 @@ public class TerrainAndItemTests {
 	// Notes the newly placed items, each of which must sit at its offset above the hill.
 	static void Note(string prefab, Item item, List<Vector3> seen) {
 		foreach (Vector3 p in Placed(prefab)) {
-			if (Has(seen, p)) continue;
+			// (Coins in a pattern sit in its shape.)
+			if (Has(seen, p) || TerrainManager.GetKeypoint(p.x).hasPatterns) continue;
 			Assert.Equal(TerrainManager.GetTerrainHeight(p.x) + item.placements[0].position.min.y, p.y, 0.001f);
 			seen.Add(p);
 		}
@@ -177,6 +178,7 @@ public class TerrainAndItemTests {
 		terrain.terrainZones = new TerrainManager.TerrainZone[] { terrain.terrainZones[0], straight };
 		List<Vector3> coins = new List<Vector3>();
 		List<Vector3> rocks = new List<Vector3>();
+		NoPickups();
 		RideSafely(3, () => false);
 		// The items have been worked out up to meshWidth past the view (less the last frame's move).
 		float reached = view.max.x + terrain.meshWidth - 1;
@@ -204,6 +206,7 @@ public class TerrainAndItemTests {
 		List<Vector3> coins = new List<Vector3>();
 		List<Vector3> rocks = new List<Vector3>();
 		List<Keypoint> chasms = new List<Keypoint>();
+		NoPickups();
 		RideSafely(45, () => {
 			chasms.AddRange(keypoints.FindAll(k => k.isChasm && !chasms.Contains(k)));
 			Note("Coin", coin, coins);
@@ -231,6 +234,7 @@ public class TerrainAndItemTests {
 	[Fact]
 	public void AChasmGetsItsWallsSignRampAndFogWhenThePointsReachIt() {
 		Start();
+		TerrainManager.Instance.terrainZones[0].chasmChance = 1;
 		Predicate<Keypoint> inView = k => k.isChasm && k.endPoint.x < view.max.x - 2;
 		RideSafely(20, () => keypoints.Exists(inView));
 		Keypoint chasm = keypoints.Find(inView);
@@ -250,23 +254,20 @@ public class TerrainAndItemTests {
 	public void APowerUpStartsTheNamedTimerAndInvincibilityHoldsForItsUpgradedTime() {
 		Start();
 		CollectableManager collectables = Singleton<CollectableManager>.Instance;
-		TimedPowerUp magnet = collectables.gameObject.AddComponent<TimedPowerUp>();
-		magnet.powerupName = "magnet";
-		TimedPowerUp hover = collectables.gameObject.AddComponent<TimedPowerUp>();
-		hover.powerupName = "hover";
-		hover.invincibility = true;
-		collectables.timedPowerUps = new TimedPowerUp[] { magnet, hover };
+		TimedPowerUp magnet = collectables.timedPowerUps[0];
+		TimedPowerUp hover = collectables.timedPowerUps[1];
 		profile.hoverTimerLevel = 2;
+		SteadySlope(true);
 		Do("press", "release");
 
-		collectables.PowerUp("llama");
+		collectables.PowerUp("Llama");
 		Assert.False(magnet.isActive || hover.isActive || player.invincible);
-		collectables.PowerUp("hover");
+		collectables.PowerUp("Hover");
 		float started = Time.time;
 		Assert.True(hover.isActive && player.invincible);
 		Assert.False(magnet.isActive);
 		// Riding on through the first rock while it lasts
-		WaitFor(() => Placed("Rock").Count > 0, 10);
+		WaitFor(() => Placed("Rock").Count > 0, 12);
 		float rock = Placed("Rock")[0].x;
 		WaitFor(() => !player.invincible, 10);
 		// (to the tenth of a second that the wait steps by)

@@ -20,6 +20,32 @@ public static class TestGame {
 		return output.ToString();
 	}
 
+	// A steady slope from here on, where a jump lands the same for any seed, with nothing on it
+	// but coins, and rocks close together if asked.
+	public static void SteadySlope(bool rocks = false) {
+		TerrainManager.TerrainZone zone = TerrainManager.Instance.terrainZones[0];
+		zone.shapes = new HillShape[] { HillShape.Linear };
+		zone.hillWidth = new MinMaxFloat(40, 40);
+		zone.hillDrop = new MinMaxFloat(20, 20);
+		zone.chasmChance = 0;
+		Item rock = Array.Find(ItemManager.Instance.terrainItems, item => item.isObstacle);
+		rock.enabled = rocks;
+		rock.useSpacing = new MinRangeInt(5, 5);
+		NoPickups();
+	}
+
+	// No pickup but the coins on the hill from here on (no power-up to save the rider or pull the
+	// coins, no super coin's ring), and no coin pattern to keep the rocks off.
+	public static void NoPickups() {
+		ItemZoneManager.Instance.zoneSwitchingEnabled = false;
+		ItemZoneManager.Instance.InsertItemZone(-1);
+		TerrainManager.Instance.terrainZones[0].patternChance = 0;
+		foreach (Item item in ItemManager.Instance.terrainItems) {
+			Collectable pickup = item.prefabs[0].prefab.GetComponent<Collectable>();
+			if (pickup != null && pickup.collectableType != Collectable.CollectableType.coin) item.enabled = false;
+		}
+	}
+
 	// Plays on until the condition holds, at most seconds long.
 	public static void WaitFor(Func<bool> condition, float seconds) {
 		for (float t = 0; t < seconds && !condition(); t += 0.1f) Do("wait 0.1");
