@@ -59,14 +59,19 @@ public static partial class GameScene {
 		terrain.patternChance = 0.4f;
 		terrain.patterns = new ItemPatternEmbed[] { Embed(ItemPattern.Preset.Category.Small), Embed(ItemPattern.Preset.Category.Wide) };
 
-		// The magnet draws coins in with a humming ring round the rider; the hover lifts the rider
-		// over crashes. Each tints the rider while it runs.
+		// The ring round the rider while the magnet runs.
+		Obj("MagnetPulse", player.transform).AddComponent<Pulse>().loop = true;
+	}
+
+	// The timed power-ups that pickups start: the magnet draws coins in with a hum, the hover lifts
+	// the rider over crashes, and each tints the rider while it runs. They are made before the item
+	// pools, so that the magnet starts before the first coins register with it.
+	static void PowerUps() {
 		CollectableManager collectables = Made<CollectableManager>();
 		CoinMagnetEffect magnetEffect = Obj("Coin Magnet Effect", collectables.transform).AddComponent<CoinMagnetEffect>();
 		magnetEffect.powerupName = "Magnet";
 		magnetEffect.colorSlot = 0;
 		magnetEffect.color = new Color(1, 0.3f, 0.3f, 1);
-		Obj("MagnetPulse", player.transform).AddComponent<Pulse>().loop = true;
 		TimedPowerUp hoverEffect = Obj("Hover Effect", collectables.transform).AddComponent<TimedPowerUp>();
 		hoverEffect.powerupName = "Hover";
 		hoverEffect.invincibility = true;
@@ -103,12 +108,12 @@ public static partial class GameScene {
 		return zone;
 	}
 
-	// The item at index, placed three times as often.
+	// The item at index, placed about twice as often.
 	static ItemZone.ItemModifier Often(Item item, int index) {
 		ItemZone.ItemModifier modifier = new ItemZone.ItemModifier();
 		modifier.itemIndex = index;
 		modifier.newItem = NewItem(item.prefabs[0].prefab, item.placements[0].position.min);
-		modifier.newItem.useSpacing = new MinRangeInt(20, 20);
+		modifier.newItem.useSpacing = new MinRangeInt(40, 40);
 		modifier.newItem.maxInclineAngle = item.maxInclineAngle;
 		modifier.newItem.chasmClearance = item.chasmClearance;
 		return modifier;

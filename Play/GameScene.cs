@@ -24,6 +24,7 @@ public static partial class GameScene {
 		loading = holder.transform;
 
 		Managers();
+		PowerUps();
 		Rider();
 		Items();
 		Pickups();

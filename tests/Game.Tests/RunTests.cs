@@ -22,6 +22,9 @@ public class RunTests {
 		Start();
 		Assert.Contains("label Title Label: Tap to ride", Do("screen"));
 		Vector3 start = player.transform.position;
+		// A hill past the start that a rock or a chasm (on every other hill) soon ends.
+		NoPickups();
+		TerrainManager.Instance.terrainZones[0].chasmChance = 1;
 
 		Do("press", "release", "wait 3");
 		Assert.Equal(GameState.Gameplay, state);

@@ -17,16 +17,6 @@ public class TerrainAndItemTests {
 	static StatsManager.RunStats run { get { return Singleton<StatsManager>.Instance.currentRun; } }
 	static SerializableClasses.StatProfile profile { get { return Singleton<StatsManager>.Instance.statsProfile; } }
 
-	// The shown instances of the item pool of that prefab.
-	static List<GameObject> Shown(string prefab) {
-		ItemPoolManager.ItemPool pool = ItemPoolManager.Instance.itemPools.Find(p => p.name == prefab);
-		return pool == null ? new List<GameObject>() : pool.instances.FindAll(item => item.activeSelf);
-	}
-
-	static List<Vector3> Placed(string prefab) {
-		return Shown(prefab).ConvertAll(item => item.transform.position);
-	}
-
 	static bool Has(List<Vector3> placed, Vector3 at) {
 		return placed.Exists(p => (p - at).magnitude < 0.01f);
 	}
@@ -228,6 +218,37 @@ public class TerrainAndItemTests {
 		foreach (Vector3 c in coins) {
 			Assert.True(c.x > coin.startClearance);
 			Assert.DoesNotContain(chasms, k => c.x >= k.start - coin.chasmClearance && c.x <= k.endPoint.x + coin.chasmClearance);
+		}
+	}
+
+	[Fact]
+	public void CoinPatternsLieInTheirShapeWithNoRockNearThem() {
+		Start();
+		NoPickups();
+		TerrainManager.Instance.terrainZones[0].patternChance = 1;
+		List<Vector3> coins = new List<Vector3>();
+		List<Vector3> rocks = new List<Vector3>();
+		List<Keypoint> passed = new List<Keypoint>();
+		RideSafely(30, () => {
+			coins.AddRange(Placed("Coin").Where(c => !coins.Contains(c)));
+			rocks.AddRange(Placed("Rock").Where(r => !rocks.Contains(r)));
+			passed.AddRange(keypoints.FindAll(k => k.hasPatterns && k.start + 40 < player.transform.position.x && !passed.Contains(k)));
+			return false;
+		});
+		// The coins of each pattern passed are there, in its shape relative to the hill's start (x, y).
+		Assert.True(passed.Count >= 3);
+		foreach (Keypoint k in passed) {
+			float[,] shape = k.itemPatterns.category == ItemPattern.Preset.Category.Small
+				? new float[,] { { 4, 1.5f }, { 6, 2.427f }, { 8, 3.263f }, { 10, 3.927f }, { 12, 4.353f }, { 14, 4.5f } }
+				: new float[,] { { 8, 6 }, { 6, 4 }, { 8, 4 }, { 10, 4 }, { 8, 2 } };
+			for (int i = 0; i < shape.GetLength(0); i++) {
+				Vector2 at = k.startPoint + new Vector2(shape[i, 0], shape[i, 1]);
+				Assert.Contains(coins, c => ((Vector2)c - at).magnitude < 0.01f);
+			}
+			// No rock within the pattern coins' clearance.
+			Item.ExcludeEntry clearance = ItemManager.Instance.terrainItems.Last().itemsToExclude[0];
+			float reach = clearance.pointsBefore * ItemManager.Instance.itemSpacing;
+			Assert.DoesNotContain(rocks, r => r.x > k.start + shape[1, 0] - reach && r.x < k.start + shape[shape.GetLength(0) - 1, 0] + reach);
 		}
 	}
 

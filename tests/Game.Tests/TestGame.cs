@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using UnityEngine;
 using Xunit;
 
 // The start as the tests drive it: Play's scene with its own folders, and Play's commands.
@@ -44,6 +46,16 @@ public static class TestGame {
 			Collectable pickup = item.prefabs[0].prefab.GetComponent<Collectable>();
 			if (pickup != null && pickup.collectableType != Collectable.CollectableType.coin) item.enabled = false;
 		}
+	}
+
+	// The shown instances of the item pool of that prefab.
+	public static List<GameObject> Shown(string prefab) {
+		ItemPoolManager.ItemPool pool = ItemPoolManager.Instance.itemPools.Find(p => p.name == prefab);
+		return pool == null ? new List<GameObject>() : pool.instances.FindAll(item => item.activeSelf);
+	}
+
+	public static List<Vector3> Placed(string prefab) {
+		return Shown(prefab).ConvertAll(item => item.transform.position);
 	}
 
 	// Plays on until the condition holds, at most seconds long.
