@@ -15,7 +15,14 @@ public static partial class GameScene {
 		Item magnet = NewItem(Pickup("Coin Magnet", 2, Collectable.CollectableType.coinMagnet, "Power Up", "", "Magnet"), new Vector3(0, 1.5f, 0));
 		Item hover = NewItem(Pickup("Hover", 2, Collectable.CollectableType.invincibility, "Power Up", "", "Hover"), new Vector3(0, 1.5f, 0));
 		Item llama = NewItem(Pickup("Llama", 2, Collectable.CollectableType.llama, "Llama", "llamasSaved", ""), new Vector3(0, 1, 0));
-		// The coins that patterns lay out, with no rock near them.
+		Item[] pickups = { superCoin, magnet, hover, llama };
+		foreach (Item pickup in pickups) {
+			pickup.startClearance = 40;
+			pickup.useSpacing = new MinRangeInt(60, 60);
+			pickup.maxInclineAngle = 35;
+			pickup.chasmClearance = 8;
+		}
+		// The coins that the patterns lay out (placed by them only), with no rock near them.
 		Item patternCoins = NewItem(items.terrainItems[coinItem].prefabs[0].prefab, Vector3.zero);
 		patternCoins.autoSpawn = false;
 		Item.ExcludeEntry noRocks = new Item.ExcludeEntry();
@@ -23,15 +30,8 @@ public static partial class GameScene {
 		noRocks.pointsAfter = 6;
 		noRocks.items = 1 << rockItem;
 		patternCoins.itemsToExclude = new Item.ExcludeEntry[] { noRocks };
-		Item[] pickups = { superCoin, magnet, hover, llama, patternCoins };
-		foreach (Item pickup in pickups.Take(4)) {
-			pickup.startClearance = 40;
-			pickup.useSpacing = new MinRangeInt(60, 60);
-			pickup.maxInclineAngle = 35;
-			pickup.chasmClearance = 8;
-		}
 		int first = items.terrainItems.Length;
-		items.terrainItems = items.terrainItems.Concat(pickups).ToArray();
+		items.terrainItems = items.terrainItems.Concat(pickups).Append(patternCoins).ToArray();
 
 		// A power-up zone, where the magnet and the hover come often, and a super coin zone.
 		ItemZoneManager zones = Made<ItemZoneManager>();
