@@ -40,7 +40,7 @@ public static partial class GameScene {
 			Message("chasm", "You fell into a chasm!"),
 			Message("chasmEdge", "You hit the edge of the chasm!")
 		};
-		gameOver.nextButton = Button("Game Over Next", over.transform, "Next", () => Singleton<GameStateManager>.Instance.ChangeGameState(GameState.EndOfRun));
+		gameOver.nextButton = Button("Game Over Next", over.transform, "Next", () => Singleton<GameStateManager>.Instance.ChangeGameState(GameState.LevelUp));
 
 		// End of run: the run's distance, score and coins counted up, the best chain, the badge.
 		GuiScreen end = NewScreen("End Of Run", root.transform, gui, GameState.EndOfRun);

@@ -28,6 +28,7 @@ public static partial class GameScene {
 		Items();
 		Screens();
 		Ride();
+		Goals();
 
 		// Unity's loader fills every serialized field (empty strings, arrays and lists, plain
 		// classes) before the scripts wake.
@@ -46,16 +47,16 @@ public static partial class GameScene {
 	}
 
 	/// <summary>
-	/// Prints what is on screen: the active labels (but those faded out to nothing), the buttons
-	/// that take a tap, sliders and toggles, the sounds playing, and the debug menu's lines while
-	/// it is open.
+	/// Prints what is on screen: the active labels (but those faded or scaled out to nothing), the
+	/// buttons that take a tap, sliders and toggles, the sounds playing, what stands at the goal
+	/// flag, and the debug menu's lines while it is open.
 	/// </summary>
 	public static void Print(TextWriter output) {
 		foreach (UILabel label in Object.FindObjectsOfType(typeof(UILabel))) {
-			if (label.gameObject.activeInHierarchy && label.enabled && label.alpha > 0) output.WriteLine("label " + label.name + ": " + label.text);
+			if (Shown(label) && label.enabled && label.alpha > 0) output.WriteLine("label " + label.name + ": " + label.text);
 		}
 		foreach (UIButton button in Object.FindObjectsOfType(typeof(UIButton))) {
-			if (button.gameObject.activeInHierarchy && button.collider.enabled) output.WriteLine("button " + button.name);
+			if (Shown(button) && button.isEnabled) output.WriteLine("button " + button.name);
 		}
 		foreach (UISlider slider in Object.FindObjectsOfType(typeof(UISlider))) {
 			if (slider.gameObject.activeInHierarchy) output.WriteLine("slider " + slider.name + ": " + slider.value.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture));
@@ -66,8 +67,17 @@ public static partial class GameScene {
 		foreach (AudioSource source in Object.FindObjectsOfType(typeof(AudioSource))) {
 			if (source.isPlaying) output.WriteLine("sound " + source.name);
 		}
+		foreach (GoalFlag flag in Object.FindObjectsOfType(typeof(GoalFlag))) {
+			output.WriteLine("goal flag at x " + flag.transform.position.x + ": " + (flag.goalFlag.activeSelf ? "flag" : "bird"));
+		}
 		if (Singleton<GameStateManager>.Instance.currentGameState != GameState.Debug) return;
 		foreach (string line in Host.guiLines) output.WriteLine("debug " + line);
+	}
+
+	// Active and not scaled to nothing.
+	static bool Shown(Component c) {
+		Vector3 scale = c.transform.lossyScale;
+		return c.gameObject.activeInHierarchy && scale.x != 0 && scale.y != 0;
 	}
 
 	// A new object under parent (or at the scene's top).
@@ -115,7 +125,8 @@ public static partial class GameScene {
 		Manager<GCManager>();
 		iCloudSyncManager sync = Manager<iCloudSyncManager>();
 		sync.autoSync = true;
-		sync.serializer = iCloudSyncManager.Serializer.ProtoBuf;
+		// The save's format: protobuf, or XML with the setting GAME_SAVE_FORMAT=XML.
+		sync.serializer = System.Environment.GetEnvironmentVariable("GAME_SAVE_FORMAT") == "XML" ? iCloudSyncManager.Serializer.XML : iCloudSyncManager.Serializer.ProtoBuf;
 		DebugManager debug = Manager<DebugManager>();
 		debug.totalPages = 14;
 		ElderManager elders = Manager<ElderManager>();

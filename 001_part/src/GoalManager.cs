@@ -1,7 +1,4 @@
 using UnityEngine;
-using System.IO;
-using System.Xml;
-using System.Collections.Generic;
 using SerializableClasses;
 
 /// <summary>
@@ -17,17 +14,8 @@ public class GoalManager : Singleton<GoalManager> {
 		Release
 	}
 
-	// The goal list that ships with the game; text takes the target as {0}
-	const string defaultGoals = @"<goals>
-<level><goal text='Jump {0} times' stat='timesJumped' target='5'/><goal text='Land {0} backflip' stat='flipsLanded' target='1'/><goal text='Travel {0} m in one run' stat='distance' target='500' oneRun='true'/></level>
-<level><goal text='Land {0} backflips' stat='flipsLanded' target='10'/><goal text='Hit {0} ramps' stat='rampsJumped' target='3'/><goal text='Score {0} in one run' stat='score' target='1000' oneRun='true'/></level>
-<level><goal text='Jump {0} chasms' stat='chasmsJumped' target='2'/><goal text='Slide over {0} ice patches' stat='icePatchesSlid' target='3'/><goal text='Travel {0} m in one run' stat='distance' target='1500' oneRun='true'/></level>
-<level><goal text='Land {0} backflips in one run' stat='flipsLanded' target='3' oneRun='true'/><goal text='Bank a {0} point chain' stat='bestChainScore' target='1000' oneRun='true'/><goal text='Jump {0} times' stat='timesJumped' target='30'/></level>
-<level><goal text='Fly {0} m in the wingsuit' stat='metersFlown' target='1000'/><goal text='Loop the loop {0} times' stat='wingsuitLoops' target='3'/><goal text='See {0} new day' stat='dayCount' target='1'/></level>
-<level><goal text='Jump {0} chasms in one run' stat='chasmsJumped' target='5' oneRun='true'/><goal text='Score {0} in one run' stat='score' target='10000' oneRun='true'/><goal text='Travel {0} m in one run' stat='distance' target='5000' oneRun='true'/></level>
-</goals>";
-
-	public GoalLevel[] goalLevels = ReadGoalLevels(defaultGoals);
+	// Set in the scene; a goal's text takes the target as {0}
+	public GoalLevel[] goalLevels;
 	public int pressLevels = 4;
 	public GoalListType goalListType;
 
@@ -53,17 +41,6 @@ public class GoalManager : Singleton<GoalManager> {
 	// The level being played; once all are done, the last one (its goals all complete)
 	public GoalLevel currentGoalLevel {
 		get { return goalLevels[Mathf.Min(level, levelCount - 1)]; }
-	}
-
-	static GoalLevel[] ReadGoalLevels(string xml) {
-		List<GoalLevel> levels = new List<GoalLevel>();
-		XmlReader reader = XmlReader.Create(new StringReader(xml));
-		while (reader.ReadToFollowing("level")) {
-			GoalLevel goalLevel = new GoalLevel();
-			goalLevel.ReadXml(reader.ReadSubtree());
-			levels.Add(goalLevel);
-		}
-		return levels.ToArray();
 	}
 
 	void Update() {

@@ -53,7 +53,9 @@ public class RunTests {
 		Assert.Contains("label Game Over Message: " + message, Do("screen"));
 		WaitFor(() => Singleton<GuiGameOver>.Instance.nextButton.activeSelf, 5);
 
-		Do("tap Game Over Next", "wait 1");
+		Do("tap Game Over Next", "wait 2.5");
+		Assert.Equal(GameState.LevelUp, state);
+		Do("tap Level Up Next", "wait 1");
 		Assert.Equal(GameState.EndOfRun, state);
 		string end = Do("screen");
 		Assert.Contains("label Distance Label: " + Number(run.distance) + " m", end);

@@ -181,7 +181,7 @@ public class StateAndScoreTests {
 		scores.TriggerScoreEvent("newDay");
 		WaitFor(() => state == GameState.GameOver, 20);
 		WaitFor(() => Singleton<GuiGameOver>.Instance.nextButton.activeSelf, 5);
-		Do("tap Game Over Next", "wait 1");
+		Do("tap Game Over Next", "wait 2.5", "tap Level Up Next", "wait 1");
 		int score1 = run.score, distance1 = run.distance;
 		Assert.Contains("label High Score Label", Do("screen"));
 		Do("tap End Of Run Next", "wait 0.5");
@@ -192,7 +192,7 @@ public class StateAndScoreTests {
 		Do("press", "wait 2.5", "release");
 		WaitFor(() => state == GameState.GameOver, 5);
 		WaitFor(() => Singleton<GuiGameOver>.Instance.nextButton.activeSelf, 5);
-		Do("tap Game Over Next", "wait 1");
+		Do("tap Game Over Next", "wait 2.5", "tap Level Up Next", "wait 1");
 		int score2 = run.score, distance2 = run.distance;
 		Assert.True(score2 < score1 && distance2 < distance1);
 		Assert.DoesNotContain("label High Score Label", Do("screen"));
@@ -260,7 +260,7 @@ public class StateAndScoreTests {
 
 		// The next run's points count, the best run's, not their sum.
 		WaitFor(() => Singleton<GuiGameOver>.Instance.nextButton.activeSelf, 5);
-		Do("tap Game Over Next", "tap End Of Run Next", "wait 0.5");
+		Do("tap Game Over Next", "wait 2.5", "tap Level Up Next", "tap End Of Run Next", "wait 0.5");
 		score = Array.Find(Singleton<GoalManager>.Instance.currentGoalLevel.goals, g => g.stat == "score");
 		Ride();
 		scores.TriggerScoreEvent("backflip", true);
