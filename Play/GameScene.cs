@@ -68,7 +68,7 @@ public static partial class GameScene {
 			if (source.isPlaying) output.WriteLine("sound " + source.name);
 		}
 		foreach (GoalFlag flag in Object.FindObjectsOfType(typeof(GoalFlag))) {
-			output.WriteLine("goal flag at x " + flag.transform.position.x + ": " + (flag.goalFlag.activeSelf ? "flag" : "bird"));
+			output.WriteLine("goal flag at x " + flag.transform.position.x.ToString(System.Globalization.CultureInfo.InvariantCulture) + ": " + (flag.goalFlag.activeSelf ? "flag" : "bird"));
 		}
 		if (Singleton<GameStateManager>.Instance.currentGameState != GameState.Debug) return;
 		foreach (string line in Host.guiLines) output.WriteLine("debug " + line);
