@@ -17,9 +17,12 @@ public class GoalTests {
 	static StatProfile profile { get { return Singleton<StatsManager>.Instance.statsProfile; } }
 	static StatsManager.RunStats run { get { return Singleton<StatsManager>.Instance.currentRun; } }
 
-	// A flip held into the snow ends the run; then the game over's next button leads to level up.
+	// A flip held into the snow of a steady slope ends the run; then the game over's next button
+	// leads to level up.
 	static string CrashAndLevelUp(string wait) {
-		Do("wait 2", "press", "wait 2.5", "release");
+		SteadySlope();
+		WaitFor(() => Singleton<Player>.Instance.transform.position.x > 250, 15);
+		Do("press", "wait 2.5", "release");
 		WaitFor(() => Singleton<GuiGameOver>.Instance.nextButton.activeSelf, 8);
 		return Do("tap Game Over Next", "wait " + wait, "screen");
 	}

@@ -64,7 +64,7 @@ public class PickupTests {
 		Do("wait 0.5");
 		Assert.False(coin.GetComponent<Collectable>().isCollected);
 		Assert.Equal(coins, run.coins);
-		Do("tap Game Over Next", "wait 1");
+		Do("tap Game Over Next", "wait 2.5", "tap Level Up Next", "wait 1");
 		Assert.Contains("label Coins Label: " + coins.ToString("n0", LocalisationManager.currentCulture) + " coins", Do("screen"));
 	}
 
