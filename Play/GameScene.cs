@@ -31,6 +31,7 @@ public static partial class GameScene {
 		Screens();
 		Ride();
 		Goals();
+		World();
 
 		// Unity's loader fills every serialized field (empty strings, arrays and lists, plain
 		// classes) before the scripts wake.
@@ -72,6 +73,7 @@ public static partial class GameScene {
 		foreach (GoalFlag flag in Object.FindObjectsOfType(typeof(GoalFlag))) {
 			output.WriteLine("goal flag at x " + flag.transform.position.x.ToString(System.Globalization.CultureInfo.InvariantCulture) + ": " + (flag.goalFlag.activeSelf ? "flag" : "bird"));
 		}
+		output.WriteLine(string.Format(System.Globalization.CultureInfo.InvariantCulture, "sky {0:0.00} {1:0.00} {2:0.00}{3}", Camera.main.backgroundColor.r, Camera.main.backgroundColor.g, Camera.main.backgroundColor.b, Object.FindObjectsOfType(typeof(BuildingLight)).Length > 0 ? ", lights on" : ""));
 		if (Singleton<GameStateManager>.Instance.currentGameState != GameState.Debug) return;
 		foreach (string line in Host.guiLines) output.WriteLine("debug " + line);
 	}

@@ -70,12 +70,12 @@ public static class Utilities {
 		return from + (to - from) * e;
 	}
 
-	// A 0..360 clock as 24-hour time, "HH:mm" (0 is midnight, 15 units an hour)
+	// A 0..360 clock as 24-hour time, "HH:mm" (0 is noon, 15 units an hour)
 	public static StringBuilder FormatTime(float clock, ref StringBuilder sb) {
 		if (sb == null) {
 			sb = new StringBuilder(5);
 		}
-		int minutes = (int)(Mathf.Repeat(clock, 360) * 4) % 1440;
+		int minutes = (int)(Mathf.Repeat(clock + 180, 360) * 4) % 1440;
 		sb.Length = 0;
 		sb.Append((minutes / 60).ToString("00")).Append(':').Append((minutes % 60).ToString("00"));
 		return sb;
