@@ -52,7 +52,7 @@ public static partial class GameScene {
 	/// <summary>
 	/// Prints what is on screen: the active labels (but those faded or scaled out to nothing), the
 	/// buttons that take a tap, sliders and toggles, the sounds playing, what stands at the goal
-	/// flag, and the debug menu's lines while it is open.
+	/// flag, the sky's colour and the town's lights, and the debug menu's lines while it is open.
 	/// </summary>
 	public static void Print(TextWriter output) {
 		foreach (UILabel label in Object.FindObjectsOfType(typeof(UILabel))) {

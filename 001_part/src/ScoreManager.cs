@@ -62,7 +62,9 @@ public class ScoreManager : Singleton<ScoreManager> {
 			messages.SpawnMessage(text, e.scoreValue);
 		} else {
 			Singleton<StatsManager>.Instance.currentRun.score += e.scoreValue;
-			if (e.type != ScoreEvent.Type.Silent) {
+			// The messages belong to the gameplay screen: none shows for an event while it is
+			// hidden (a new day on the title screen)
+			if (e.type != ScoreEvent.Type.Silent && messages != null) {
 				messages.SpawnMessage(text, e.scoreValue, single, e.type == ScoreEvent.Type.Event);
 			}
 		}
