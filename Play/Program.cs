@@ -1,5 +1,7 @@
 using System;
+using System.Globalization;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 
 /// <summary>
@@ -47,6 +49,28 @@ public static class Program {
 			string name = words.Length > 1 ? words[1] : "";
 			if (!UICamera.Tap(name)) Host.Click(name);
 			Host.Frame();
+			break;
+		case "add":
+			// The game's script on a new object at the rider's position, as a user adds it in a scene.
+			GameObject added = new GameObject(words[1]);
+			added.transform.position = Singleton<Player>.Instance.transform.position;
+			added.AddComponent(Type.GetType(words[1] + ", Assembly-CSharp"));
+			Host.Frame();
+			break;
+		case "set":
+		case "inspect":
+			// The script's public fields, as the inspector shows them; set writes one first.
+			string[] args = words[1].Split(' ');
+			Component script = GameObject.Find(args[0]).GetComponent(Type.GetType(args[0] + ", Assembly-CSharp"));
+			if (words[0] == "set") {
+				FieldInfo field = script.GetType().GetField(args[1]);
+				field.SetValue(script, field.FieldType.IsEnum ? Enum.Parse(field.FieldType, args[2]) : field.FieldType == typeof(LayerMask) ? (LayerMask)int.Parse(args[2]) : Convert.ChangeType(args[2], field.FieldType, CultureInfo.InvariantCulture));
+				Host.Frame();
+			}
+			foreach (FieldInfo f in script.GetType().GetFields()) {
+				object value = f.GetValue(script);
+				output.WriteLine(args[0] + "." + f.Name + ": " + Convert.ToString(value is LayerMask ? (int)(LayerMask)value : value, CultureInfo.InvariantCulture));
+			}
 			break;
 		case "screen":
 			GameScene.Print(output);

@@ -80,6 +80,7 @@ public class GameStateManager : Singleton<GameStateManager> {
 		runStarted = true;
 		Singleton<Player>.Instance.snowboard.ResetSpeed();
 		Singleton<AudioManager>.Instance.musicStarted = true;
+		Singleton<WaypointManager>.Instance.CreateBestDistanceWaypoint();
 		if (!Singleton<TutorialManager>.Instance.tutorialComplete) {
 			Singleton<TutorialManager>.Instance.StartTutorial();
 		}

@@ -2,8 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// A marker on the course at a distance (world x), made from WaypointManager.waypointPrefab: its
-/// labels show the text and its textures the image (hidden when there is none). It sits on the
-/// terrain when the terrain there exists, else at the prefab's height.
+/// first label shows the text, a second the distance, and its textures the image (hidden when
+/// there is none). It sits on the terrain when the terrain there exists, else at the prefab's height.
 /// </summary>
 public class Waypoint {
 
@@ -20,8 +20,9 @@ public class Waypoint {
 		obj.name = "Waypoint " + label;
 
 		UILabel[] labels = obj.GetComponentsInChildren<UILabel>(true);
-		for (int i = 0; i < labels.Length; i++) {
-			labels[i].text = label;
+		labels[0].text = label;
+		if (labels.Length > 1) {
+			labels[1].text = distance + " m";
 		}
 		UITexture[] textures = obj.GetComponentsInChildren<UITexture>(true);
 		for (int i = 0; i < textures.Length; i++) {

@@ -1,5 +1,6 @@
 // Stand-in for Prime31's GameCenterBinding (iOS Game Center plug-in): a local player who signs in when
-// asked and has no friends; the player's scores and achievements are kept for the run.
+// asked, with the friends that the GAME_FRIENDS setting names ("Name:value,...", each friend's value
+// on every leaderboard); the player's scores and achievements are kept for the run.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -33,7 +34,27 @@ public static class GameCenterBinding {
     }
 
     public static void retrieveFriends(bool loadProfileImages) {
-        GameCenterManager.PlayerDataLoaded(new List<GameCenterPlayer>());
+        List<GameCenterPlayer> players = new List<GameCenterPlayer>();
+        foreach (GameCenterScore friend in Friends()) {
+            GameCenterPlayer player = new GameCenterPlayer();
+            player.playerId = friend.playerId;
+            player.displayName = friend.alias;
+            players.Add(player);
+        }
+        GameCenterManager.PlayerDataLoaded(players);
+    }
+
+    static List<GameCenterScore> Friends() {
+        List<GameCenterScore> friends = new List<GameCenterScore>();
+        foreach (string entry in Settings.friends.Split(new[] { ',' }, System.StringSplitOptions.RemoveEmptyEntries)) {
+            string[] parts = entry.Split(':');
+            GameCenterScore friend = new GameCenterScore();
+            friend.playerId = "G:" + parts[0].Trim();
+            friend.alias = parts[0].Trim();
+            friend.value = long.Parse(parts[1]);
+            friends.Add(friend);
+        }
+        return friends;
     }
 
     // The leaderboard keeps the player's best.
@@ -49,12 +70,13 @@ public static class GameCenterBinding {
         if (score > best.value) best.value = score;
     }
 
-    // With no friends, the board holds only the player's score (rank 1, inside any time scope and
-    // the ranks the game asks for), once one is reported.
+    // The friends' values and the player's score once one is reported, best first (the time scope
+    // and the ranks asked for hold them all).
     public static void retrieveScores(bool friendsOnly, GameCenterLeaderboardTimeScope timeScope, int start, int end, string leaderboardId) {
-        List<GameCenterScore> board = new List<GameCenterScore>();
+        List<GameCenterScore> board = Friends();
         GameCenterScore best;
         if (scores.TryGetValue(leaderboardId, out best)) board.Add(best);
+        board.Sort((a, b) => b.value.CompareTo(a.value));
         GameCenterManager.ScoresLoaded(board);
     }
 

@@ -63,7 +63,7 @@ namespace UnityEngine {
             return default(T);
         }
 
-        Component GetComponent(Type type) {
+        public Component GetComponent(Type type) {
             foreach (Component c in components) {
                 if (type.IsInstanceOfType(c)) {
                     return c;
@@ -98,7 +98,7 @@ namespace UnityEngine {
 
         // Adds the component that [RequireComponent] asks for first; on an active object the new
         // script gets Awake and OnEnable before this returns.
-        Component AddComponent(Type type) {
+        public Component AddComponent(Type type) {
             foreach (RequireComponent require in type.GetCustomAttributes(typeof(RequireComponent), true)) {
                 if (GetComponent(require.type) == null) {
                     AddComponent(require.type);

@@ -11,6 +11,7 @@ namespace UnityEngine {
         internal static string deviceModel;  // GAME_DEVICE_MODEL
         internal static string language;     // GAME_LANGUAGE: a SystemLanguage name
         internal static int seed;            // GAME_SEED: UnityEngine.Random's seed
+        internal static string friends;      // GAME_FRIENDS: Game Center friends, "Name:value,..."
 
         static Settings() {
             Load();
@@ -23,6 +24,7 @@ namespace UnityEngine {
             deviceModel = Get("GAME_DEVICE_MODEL", "Desktop");
             language = Get("GAME_LANGUAGE", "English");
             seed = int.Parse(Get("GAME_SEED", "1"));
+            friends = Get("GAME_FRIENDS", "");
         }
 
         static string Get(string name, string fallback) {
