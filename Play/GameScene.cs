@@ -32,6 +32,7 @@ public static partial class GameScene {
 		Ride();
 		Goals();
 		World();
+		Markers();
 
 		// Unity's loader fills every serialized field (empty strings, arrays and lists, plain
 		// classes) before the scripts wake.
