@@ -33,6 +33,7 @@ public static partial class GameScene {
 		Goals();
 		World();
 		Markers();
+		if (level == 1) Capture();
 
 		// Unity's loader fills every serialized field (empty strings, arrays and lists, plain
 		// classes) before the scripts wake.

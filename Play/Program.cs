@@ -23,7 +23,8 @@ public static class Program {
 	public static void Start() {
 		Host.Reset();
 		Host.buildLevel = GameScene.Build;
-		GameScene.Build(0);
+		// The level that opens: the game, or the capture scene with GAME_LEVEL=1.
+		GameScene.Build(Environment.GetEnvironmentVariable("GAME_LEVEL") == "1" ? 1 : 0);
 		Host.Frame();
 	}
 

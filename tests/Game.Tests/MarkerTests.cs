@@ -1,11 +1,13 @@
 using System;
+using System.IO;
+using System.Linq;
 using SerializableClasses;
 using UnityEngine;
 using Xunit;
 using static TestGame;
 
 // The markers from the start: the best distance and the friends' distances stand on the hill and
-// the rider passes them; then the rules they rest on.
+// the rider passes them; then the rules they rest on, and the capture scene's numbered frames.
 public class MarkerTests {
 	static Player player { get { return Singleton<Player>.Instance; } }
 	static StatProfile profile { get { return Singleton<StatsManager>.Instance.statsProfile; } }
@@ -51,5 +53,28 @@ public class MarkerTests {
 		markers.CreateBestDistanceWaypoint();
 		Do("wait 0.1");
 		Assert.Null(GameObject.Find("Waypoint Best Distance"));
+	}
+
+	[Fact]
+	public void TheCaptureSceneRunsItsEventsAndWritesFramesNumberedToFourDigits() {
+		Environment.SetEnvironmentVariable("GAME_LEVEL", "1");
+		try {
+			string dir = Start();
+			Do("wait 10");
+			Assert.Equal(GameState.Capture, Singleton<GameStateManager>.Instance.currentGameState);
+			Assert.All(Singleton<ScriptedEventManager>.Instance.scriptedEvents, e => Assert.True(e.executed));
+			Assert.True(Singleton<StatsManager>.Instance.currentRun.timesFlipped > 0);
+			// Recording over, the frame rate is the graphics settings' again.
+			Assert.Equal(Singleton<GraphicsManager>.Instance.currentGraphicsSettings.framerate, Time.captureFramerate);
+			string[] frames = Directory.GetFiles(Path.Combine(dir, "save", "CaptureOutput", "Take")).Select(Path.GetFileName).OrderBy(f => f).ToArray();
+			Assert.True(frames.Length > 30);
+			for (int i = 0; i < frames.Length; i++) Assert.Equal("shot" + i.ToString("0000") + ".png", frames[i]);
+			// Each a blank PNG of the screen's size.
+			byte[] png = File.ReadAllBytes(Path.Combine(dir, "save", "CaptureOutput", "Take", frames[0]));
+			Assert.Equal(Screen.width, png[18] << 8 | png[19]);
+			Assert.Equal(Screen.height, png[22] << 8 | png[23]);
+		} finally {
+			Environment.SetEnvironmentVariable("GAME_LEVEL", null);
+		}
 	}
 }
