@@ -20,7 +20,7 @@ public static partial class GameScene {
 			Level(Goal("Land {0} backflips", "flipsLanded", 3, false), Goal("Jump {0} times", "timesJumped", 30, false), Goal("Travel {0} m in one run", "distance", 1000, true))
 		};
 
-		// The tutorial's steps (its popups) are not in this scene: it ends as the first run starts.
+		// The tutorial's trigger; its steps come with the popups (GameScene.Tutorial.cs).
 		Made<TutorialManager>().tutorialTrigger = Obj("Tutorial").AddComponent<PopupTrigger>();
 
 		// The sound of a finished goal list.

@@ -31,6 +31,7 @@ public static partial class GameScene {
 		Screens();
 		Ride();
 		Goals();
+		Tutorial();
 
 		// Unity's loader fills every serialized field (empty strings, arrays and lists, plain
 		// classes) before the scripts wake.
@@ -50,8 +51,8 @@ public static partial class GameScene {
 
 	/// <summary>
 	/// Prints what is on screen: the active labels (but those faded or scaled out to nothing), the
-	/// buttons that take a tap, sliders and toggles, the sounds playing, what stands at the goal
-	/// flag, and the debug menu's lines while it is open.
+	/// buttons that take a tap, sliders and toggles, the sounds playing, the low-pass filters on,
+	/// the panels faded, what stands at the goal flag, and the debug menu's lines while it is open.
 	/// </summary>
 	public static void Print(TextWriter output) {
 		foreach (UILabel label in Object.FindObjectsOfType(typeof(UILabel))) {
@@ -68,6 +69,12 @@ public static partial class GameScene {
 		}
 		foreach (AudioSource source in Object.FindObjectsOfType(typeof(AudioSource))) {
 			if (source.isPlaying) output.WriteLine("sound " + source.name);
+		}
+		foreach (AudioLowPassFilter filter in Object.FindObjectsOfType(typeof(AudioLowPassFilter))) {
+			if (filter.enabled) output.WriteLine("low-pass " + filter.name + ": " + filter.cutoffFrequency.ToString("0", System.Globalization.CultureInfo.InvariantCulture) + " Hz");
+		}
+		foreach (UIPanel panel in Object.FindObjectsOfType(typeof(UIPanel))) {
+			if (panel.alpha < 1) output.WriteLine("panel " + panel.name + ": " + panel.alpha.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture));
 		}
 		foreach (GoalFlag flag in Object.FindObjectsOfType(typeof(GoalFlag))) {
 			output.WriteLine("goal flag at x " + flag.transform.position.x.ToString(System.Globalization.CultureInfo.InvariantCulture) + ": " + (flag.goalFlag.activeSelf ? "flag" : "bird"));

@@ -31,11 +31,14 @@ public static class Program {
 		if (words.Length == 0) return true;
 		switch (words[0]) {
 		case "press":
-			Host.mouseDown = true;
-			Host.Frame();
-			break;
 		case "release":
-			Host.mouseDown = false;
+			// On the NGUI object named, or on the screen, where a popup that covers it takes the touch.
+			bool down = words[0] == "press";
+			if (words.Length > 1) UICamera.Press(words[1], down);
+			else {
+				Host.mouseDown = down;
+				UICamera.Touch(down, Singleton<GUIManager>.Instance.screenSizeUI);
+			}
 			Host.Frame();
 			break;
 		case "wait":

@@ -2,8 +2,9 @@ using UnityEngine;
 
 /// <summary>
 /// A sequence of popups, one a step. TriggerStep spawns the step's popup and tells it what its
-/// dismissal does: go on to the next step, pass the tap to the player, or nothing. A step number
-/// past the last ends the sequence; for the tutorial's trigger that completes the tutorial.
+/// dismissal does: go on to the next step, pass the tap to the player (the step then goes on once
+/// its popup has gone), or nothing. A step number past the last ends the sequence; for the
+/// tutorial's trigger that completes the tutorial.
 /// </summary>
 public class PopupTrigger : MonoBehaviour {
 
@@ -17,6 +18,13 @@ public class PopupTrigger : MonoBehaviour {
 	public Step[] steps;
 
 	PopupNotification currentPopup;
+	int currentStep;
+
+	void Update() {
+		if (currentPopup != null && !currentPopup.obj.activeSelf && steps[currentStep].dismissType == PopupNotification.DismissType.SendClick) {
+			TriggerStep(steps[currentStep].nextStep);
+		}
+	}
 
 	public void TriggerStep(int step) {
 		bool tutorial = Singleton<TutorialManager>.Instance.tutorialTrigger == this;
@@ -33,6 +41,7 @@ public class PopupTrigger : MonoBehaviour {
 			return;
 		}
 		if (tutorial) Singleton<TutorialManager>.Instance.SetStep(step);
+		currentStep = step;
 
 		// Spawned hidden so the tutorial fields are set before Show.
 		currentPopup = Singleton<PopupNotificationManager>.Instance.SpawnPopup(steps[step].popup, true);

@@ -3,7 +3,7 @@ using UnityEngine;
 
 public class UICamera : MonoBehaviour {
     public static Camera currentCamera;
-    public static GameObject hoveredObject; // the object being touched, while its messages go out
+    public static GameObject hoveredObject; // what the finger on the screen is on, while it is down
 
     void Awake() {
         currentCamera = GetComponent<Camera>();
@@ -12,15 +12,35 @@ public class UICamera : MonoBehaviour {
     // The host's tap on the active object of that name with an enabled collider (what NGUI's ray
     // would hit): OnPress(true), OnPress(false) and OnClick go to its scripts. False when there is none.
     public static bool Tap(string objectName) {
+        return Press(objectName, true, false);
+    }
+
+    // The host's finger down on that object, or lifted from it (or both, in turn).
+    public static bool Press(string objectName, params bool[] downs) {
         foreach (Collider c in UnityEngine.Object.FindObjectsOfType(typeof(Collider))) {
             if (c.name != objectName || !c.enabled) continue;
-            hoveredObject = c.gameObject;
-            hoveredObject.SendMessage("OnPress", true);
-            hoveredObject.SendMessage("OnPress", false);
-            hoveredObject.SendMessage("OnClick");
-            hoveredObject = null;
+            foreach (bool down in downs) Send(c.gameObject, down);
             return true;
         }
         return false;
+    }
+
+    // The host's finger on the screen has no place there, so NGUI's ray surely meets only a box
+    // collider as large as the UI screen (screenSize), such as a popup's tap-anywhere box: that
+    // takes the touch, and is hoveredObject while the finger is down.
+    public static void Touch(bool down, Vector2 screenSize) {
+        foreach (BoxCollider c in UnityEngine.Object.FindObjectsOfType(typeof(BoxCollider))) {
+            Vector3 size = Vector3.Scale(c.size, c.transform.lossyScale);
+            if (down && c.enabled && size.x >= screenSize.x && size.y >= screenSize.y) hoveredObject = c.gameObject;
+        }
+        if (hoveredObject != null) Send(hoveredObject, down);
+    }
+
+    // OnPress goes to the object's scripts, and OnClick as the finger lifts.
+    static void Send(GameObject go, bool down) {
+        go.SendMessage("OnPress", down);
+        if (down) return;
+        go.SendMessage("OnClick");
+        hoveredObject = null;
     }
 }

@@ -110,6 +110,7 @@ public class GoalTests {
 		try {
 			dir = Start();
 			Fill(profile, 1000);
+			profile._tutorialComplete = 1;	// done (a flag), so that the title shows the best distance
 			// Saved as is (SaveProfile would write this device's goal progress over it).
 			Singleton<iCloudSyncManager>.Instance.SerializeAndSave(profile);
 		} finally {
@@ -118,9 +119,10 @@ public class GoalTests {
 		Start(dir);
 		Assert.Contains("label Best Distance Label: Best " + (1000 + Array.FindIndex(Saved(), f => f.Name == "_bestDistance")).ToString("n0", LocalisationManager.currentCulture) + " m", Do("wait 0.5", "screen"));
 
-		// This device's own values are below the other's: a best is the other's, a sum both.
+		// This device's own values are below the other's (but the tutorial's flag): a best is the
+		// larger, a sum both.
 		Fill(profile, 1);
-		string[] best = { "wingsuit", "coinDoubler", "magicScarf", "magnetTimerLevel", "hoverTimerLevel", "flipSpeedLevel", "jumpStrengthLevel", "bestChainScore", "bestChainMultiplier", "bestTotalScore", "bestDistance", "goalListType", "currentGoalLevel", "tutorialComplete", "mostFlipsWithoutCrashing", "mostFlipsInOneJump", "highestBoostLevel", "highestSpeed", "highestJump", "furthestJump", "shownCharacterSelectPopup" };
+		string[] best = { "wingsuit", "coinDoubler", "magicScarf", "magnetTimerLevel", "hoverTimerLevel", "flipSpeedLevel", "jumpStrengthLevel", "bestChainScore", "bestChainMultiplier", "bestTotalScore", "bestDistance", "goalListType", "currentGoalLevel", "mostFlipsWithoutCrashing", "mostFlipsInOneJump", "highestBoostLevel", "highestSpeed", "highestJump", "furthestJump", "shownCharacterSelectPopup" };
 		// Goal progress is the device's on the higher goal level; these two stay this device's.
 		string[] goal = { "goal1Progress", "goal2Progress", "goal3Progress" };
 		string[] own = { "useGameCenter", "savedCharacter" };
@@ -128,7 +130,7 @@ public class GoalTests {
 		for (int i = 0; i < fields.Length; i++) {
 			string name = fields[i].Name.Substring(1);
 			int merged = (int)typeof(StatProfile).GetProperty(name).GetValue(profile);
-			int expected = own.Contains(name) ? 1 + i : best.Contains(name) || goal.Contains(name) ? 1000 + i : 1001 + 2 * i;
+			int expected = own.Contains(name) || name == "tutorialComplete" ? 1 + i : best.Contains(name) || goal.Contains(name) ? 1000 + i : 1001 + 2 * i;
 			Assert.True(expected == merged, name + ": " + merged);
 		}
 	}

@@ -6,12 +6,14 @@ using Xunit;
 
 // The start as the tests drive it: Play's scene with its own folders, and Play's commands.
 public static class TestGame {
-	// A fresh start with its own save and cloud folders, or a start again on those of dir.
-	public static string Start(string dir = null) {
+	// A fresh start with its own save and cloud folders, or a start again on those of dir; a new
+	// profile is past the tutorial, as the profile keeps it, unless tutorial is asked for.
+	public static string Start(string dir = null, bool tutorial = false) {
 		dir = dir ?? Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
 		Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(dir, "save"));
 		Environment.SetEnvironmentVariable("GAME_ICLOUD_DIR", Path.Combine(dir, "icloud"));
 		Program.Start();
+		if (!tutorial && StatsManager.Instance.statsProfile.tutorialComplete == 0) { StatsManager.Instance.statsProfile.tutorialComplete = 1; iCloudSyncManager.Instance.PropigateChanges(); }
 		return dir;
 	}
 
