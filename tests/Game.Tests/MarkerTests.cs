@@ -39,14 +39,15 @@ public class MarkerTests {
 
 	[Fact]
 	public void ABestDistanceMarkerStandsOnlyInGameplayAfterTheTutorialAndForABestDistance() {
-		Start();
+		Start(null, true);
 		WaypointManager markers = Singleton<WaypointManager>.Instance;
 		profile.bestDistance = 300;
 		markers.CreateBestDistanceWaypoint();
 		Assert.Null(markers.bestDistanceWaypoint);
 		// The first run starts before the tutorial is done.
-		Do("press", "release", "wait 0.5");
+		Do("wait 0.5", "press", "release", "wait 0.5");
 		Assert.Null(markers.bestDistanceWaypoint);
+		Singleton<TutorialManager>.Instance.tutorialComplete = true;
 		markers.CreateBestDistanceWaypoint();
 		Assert.NotNull(GameObject.Find("Waypoint Best Distance"));
 		profile.bestDistance = 0;
