@@ -76,6 +76,12 @@ public static class Program {
 				output.WriteLine(args[0] + "." + f.Name + ": " + Convert.ToString(value is LayerMask ? (int)(LayerMask)value : value, CultureInfo.InvariantCulture));
 			}
 			break;
+		case "slide":
+			// The Nth slider drawn (from the top of the debug menu's page) slides to VALUE.
+			string[] slide = words[1].Split(' ');
+			Host.Slide(int.Parse(slide[0]), float.Parse(slide[1], CultureInfo.InvariantCulture));
+			Host.Frame();
+			break;
 		case "screen":
 			GameScene.Print(output);
 			break;

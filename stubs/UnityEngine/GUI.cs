@@ -11,6 +11,7 @@ namespace UnityEngine {
         public static Color contentColor = Color.white;
         static List<string> shown = new List<string>();
         static int linesFrame = -1;
+        internal static int sliders;   // the sliders drawn so far this frame
         static bool mEnabled = true;
 
         static GUI() {
@@ -46,6 +47,7 @@ namespace UnityEngine {
                 linesFrame = Time.frameCount;
                 shown.Clear();
                 mEnabled = true;
+                sliders = 0;
             }
         }
 

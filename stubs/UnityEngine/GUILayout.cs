@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.GUILayout (Unity IMGUI): layout does nothing; controls show their text in
-// GUI.lines and take the host's queued clicks by label (see GUI).
+// GUI.lines and take the host's queued clicks by label (see GUI), and sliders the values it slid.
 using System.Globalization;
 
 namespace UnityEngine {
@@ -51,9 +51,13 @@ namespace UnityEngine {
             return selected;
         }
 
-        // Nothing drags it, so the value stays as given.
+        // The value the host slid this frame's Nth slider to (Host.Slide), else the value given.
         public static float HorizontalSlider(float value, float leftValue, float rightValue, params GUILayoutOption[] options) {
             GUI.Show(string.Format(CultureInfo.InvariantCulture, "<{0} in {1}..{2}>", value, leftValue, rightValue));
+            float slid;
+            if (Host.guiSlides.TryGetValue(++GUI.sliders, out slid)) {
+                value = Mathf.Clamp(slid, Mathf.Min(leftValue, rightValue), Mathf.Max(leftValue, rightValue));
+            }
             return value;
         }
     }

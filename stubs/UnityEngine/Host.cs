@@ -17,6 +17,8 @@ namespace UnityEngine {
         // Labels of the IMGUI buttons and toggles the host has clicked; GUI/GUILayout take them out,
         // and what is left is dropped after the frame's OnGUI.
         internal static List<string> guiClicks = new List<string>();
+        // Values the host has slid IMGUI sliders to, by the slider's number in the frame (from 1).
+        internal static Dictionary<int, float> guiSlides = new Dictionary<int, float>();
 
         // What the IMGUI calls wrote in the last frame (the debug menu's lines), for the host to print.
         public static IEnumerable<string> guiLines { get { return GUI.lines; } }
@@ -32,6 +34,7 @@ namespace UnityEngine {
             mouseDown = false;
             mousePosition = Vector3.zero;
             guiClicks.Clear();
+            guiSlides.Clear();
             if (resetting != null) {
                 resetting();
             }
@@ -53,6 +56,11 @@ namespace UnityEngine {
         // Queues a click on the IMGUI button or toggle with that label for the next OnGUI.
         public static void Click(string label) {
             guiClicks.Add(label);
+        }
+
+        // Slides the Nth IMGUI slider of the next OnGUI to value.
+        public static void Slide(int n, float value) {
+            guiSlides[n] = value;
         }
 
         // Sends OnApplicationQuit, as closing the app does.

@@ -31,6 +31,7 @@ namespace UnityEngine {
             Render();
             Each("OnGUI");
             Host.guiClicks.Clear();
+            Host.guiSlides.Clear();
             while (doomed.Count > 0) {
                 GameObject go = doomed[0];
                 doomed.RemoveAt(0);
