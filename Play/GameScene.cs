@@ -31,6 +31,7 @@ public static partial class GameScene {
 		Screens();
 		Ride();
 		Goals();
+		Menus();
 
 		// Unity's loader fills every serialized field (empty strings, arrays and lists, plain
 		// classes) before the scripts wake.

@@ -48,6 +48,15 @@ public static class Program {
 			if (!UICamera.Tap(name)) Host.Click(name);
 			Host.Frame();
 			break;
+		case "swipe":
+			// A finger drawn three quarters across the screen, left or right; NGUI passes the drag
+			// to the scroll views.
+			Host.mouseDown = true;
+			Host.Frame();
+			UICamera.Drag(new Vector2(Screen.width * (words[1] == "left" ? -0.75f : 0.75f), 0));
+			Host.mouseDown = false;
+			Host.Frame();
+			break;
 		case "screen":
 			GameScene.Print(output);
 			break;

@@ -1,4 +1,4 @@
-// Stand-in for NGUI's UICamera (NGUI 3.x): the UI camera, and the host's taps sent to objects as NGUI sends touches.
+// Stand-in for NGUI's UICamera (NGUI 3.x): the UI camera, and the host's taps and drags sent to objects as NGUI sends touches.
 using UnityEngine;
 
 public class UICamera : MonoBehaviour {
@@ -22,5 +22,10 @@ public class UICamera : MonoBehaviour {
             return true;
         }
         return false;
+    }
+
+    // The host's drag of delta pixels (UI units at this screen's height) goes to the active scroll views.
+    public static void Drag(Vector2 delta) {
+        foreach (UIScrollView view in UnityEngine.Object.FindObjectsOfType(typeof(UIScrollView))) view.Drag(delta);
     }
 }

@@ -1,6 +1,22 @@
-// Stand-in for NGUI's UIToggle (NGUI 3.x): a checkbox that keeps the value the game sets.
+// Stand-in for NGUI's UIToggle (NGUI 3.x): a checkbox that a click flips; a change of value runs onChange.
+using System.Collections.Generic;
 using UnityEngine;
 
 public class UIToggle : MonoBehaviour {
-    public bool value { get; set; }
+    public List<EventDelegate> onChange = new List<EventDelegate>();
+
+    bool mValue;
+
+    public bool value {
+        get { return mValue; }
+        set {
+            if (mValue == value) return;
+            mValue = value;
+            EventDelegate.Execute(onChange);
+        }
+    }
+
+    void OnClick() {
+        if (enabled) value = !value;
+    }
 }
