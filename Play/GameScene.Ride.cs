@@ -70,7 +70,7 @@ public static partial class GameScene {
 		// The speed meter: speed, boost and boost level; the debug menu shows and hides it.
 		BoostMeter meter = Obj("Speed Meter", gameplay.transform).AddComponent<BoostMeter>();
 		SpeedBarObjects bar = meter.speedBarObjects = new SpeedBarObjects();
-		bar.panel = meter.gameObject;
+		bar.panel = Obj("Speed Bar", meter.transform);
 		bar.slider = Obj("Speed Slider", bar.panel.transform).AddComponent<UISlider>();
 		bar.boostNeedle = Obj("Boost Needle", bar.panel.transform).AddComponent<UISlider>();
 		bar.boostLabel = Label("Boost Level Label", bar.panel.transform, "");

@@ -35,6 +35,7 @@ public class MenuTests {
 		Assert.Equal(at, player.transform.position);
 		Do("wait 1");
 		Assert.True(player.transform.position.x > at.x);
+		Assert.Contains("label Speed Label", Do("screen"));
 
 		string dir = Start();
 		profile._coins = 400;
