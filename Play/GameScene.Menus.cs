@@ -4,8 +4,8 @@ using UnityEngine;
 
 // The pause menu (Pause, with its sidebar) and the main menu (Menu, from the title): one
 // GuiPauseMenu whose pages (goals, shop, stats, scores, credits, settings) change by a tap on a
-// title or a swipe; the pause and menu buttons; the shop's tiles; character select, its button and
-// one-time popup on the title.
+// title or a swipe; the pause and menu buttons; the shop's tiles; character select, opened from
+// the main menu and, once the second character unlocks, by the title's button with its popup.
 public static partial class GameScene {
 
 	static void Menus() {
