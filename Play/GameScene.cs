@@ -34,6 +34,7 @@ public static partial class GameScene {
 		World();
 		Markers();
 		Tutorial();
+		Menus();
 		if (level == 1) Capture();
 
 		// Unity's loader fills every serialized field (empty strings, arrays and lists, plain

@@ -82,6 +82,15 @@ public static class Program {
 			Host.Slide(int.Parse(slide[0]), float.Parse(slide[1], CultureInfo.InvariantCulture));
 			Host.Frame();
 			break;
+		case "swipe":
+			// A finger drawn three quarters across the screen, left or right; NGUI passes the drag
+			// to the scroll views.
+			Host.mouseDown = true;
+			Host.Frame();
+			UICamera.Drag(new Vector2(Screen.width * (words[1] == "left" ? -0.75f : 0.75f), 0));
+			Host.mouseDown = false;
+			Host.Frame();
+			break;
 		case "screen":
 			GameScene.Print(output);
 			break;

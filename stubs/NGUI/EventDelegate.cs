@@ -25,13 +25,14 @@ public class EventDelegate {
         mMethodName = methodName;
     }
 
-    // Runs the callback, or the method with its parameters' defaults; one that was never given
+    // Runs the callback, or else the method with its parameters' defaults; one that was never given
     // either (as the scene loads it) does nothing.
     public void Execute() {
         if (mCallback != null) mCallback();
-        if (mTarget == null) return;
-        MethodInfo m = mTarget.GetType().GetMethod(mMethodName);
-        m.Invoke(mTarget, Array.ConvertAll(m.GetParameters(), p => p.DefaultValue));
+        else if (mTarget != null) {
+            MethodInfo m = mTarget.GetType().GetMethod(mMethodName);
+            m.Invoke(mTarget, Array.ConvertAll(m.GetParameters(), p => p.DefaultValue));
+        }
     }
 
     public static void Execute(List<EventDelegate> list) {
