@@ -28,6 +28,7 @@ public static partial class GameScene {
 		Items();
 		Screens();
 		Ride();
+		Hazards();
 
 		// Unity's loader fills every serialized field (empty strings, arrays and lists, plain
 		// classes) before the scripts wake.
@@ -118,8 +119,7 @@ public static partial class GameScene {
 		sync.serializer = iCloudSyncManager.Serializer.ProtoBuf;
 		DebugManager debug = Manager<DebugManager>();
 		debug.totalPages = 14;
-		ElderManager elders = Manager<ElderManager>();
-		elders.eldersEnabled = false;
+		Manager<ElderManager>();
 		Manager<CollectableManager>();
 
 		// The sounds the code plays by name, each on its own source.
@@ -150,7 +150,7 @@ public static partial class GameScene {
 		zone.chasmChance = 0.3f;
 		zone.chasmWidth = new MinMaxFloat(8, 14);
 		zone.chasmDrop = new MinMaxFloat(1, 3);
-		zone.iceChance = 0;
+		zone.iceChance = 0.2f;
 		zone.patternChance = 0;
 		terrain.terrainZones = new TerrainManager.TerrainZone[] { zone };
 		GameObject ground = Obj("Terrain");

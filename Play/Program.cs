@@ -42,8 +42,10 @@ public static class Program {
 			Host.Run(float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture));
 			break;
 		case "tap":
-			// An NGUI object by that name takes the touch; otherwise it is a debug menu button.
-			if (!UICamera.Tap(words[1])) Host.Click(words[1]);
+			// An NGUI object by that name takes the touch; otherwise it is a debug menu button (with
+			// no name, the debug menu's unlabelled hot zone).
+			if (words.Length < 2) Host.Click("");
+			else if (!UICamera.Tap(words[1])) Host.Click(words[1]);
 			Host.Frame();
 			break;
 		case "screen":

@@ -1,8 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// A llama herd. Once spooked it runs off ahead along the terrain at runSpeed, each spook at a
-/// slightly different speed when asked.
+/// A llama herd. Once spooked (by a scripted event, or by the rider passing through it) it runs
+/// off ahead along the terrain at runSpeed, each spook at a slightly different speed when asked.
+/// A herd placed again grazes again.
 /// </summary>
 public class Llamas : MonoBehaviour {
 
@@ -20,6 +21,16 @@ public class Llamas : MonoBehaviour {
 	public void ChangeState(State newState, bool randomSpeed) {
 		state = newState;
 		speed = runSpeed * (randomSpeed ? Random.Range(1 - speedVariance, 1 + speedVariance) : 1);
+	}
+
+	void OnEnable() {
+		state = State.Grazing;
+	}
+
+	void OnTriggerEnter2D(Collider2D col) {
+		if (state == State.Grazing && col.tag == "Player") {
+			ChangeState(State.Spooked, true);
+		}
 	}
 
 	void Update() {

@@ -24,7 +24,9 @@ public class RideTests {
 		zone.hillWidth = new MinMaxFloat(40, 40);
 		zone.hillDrop = new MinMaxFloat(20, 20);
 		zone.chasmChance = 0;
-		Array.Find(ItemManager.Instance.terrainItems, item => item.isObstacle).enabled = false;
+		zone.iceChance = 0;
+		Item coins = ItemManager.Instance.terrainItems[ItemManager.Instance.coin.index];
+		foreach (Item item in ItemManager.Instance.terrainItems) item.enabled = item == coins;
 	}
 
 	// A jump, a tap in the air, then two turns held and a release to land.

@@ -20,6 +20,8 @@ public class RunTests {
 	[Fact]
 	public void ARunGoesFromTheTitleDownTheHillToTheEndOfRunAndBack() {
 		Start();
+		// No chasm rescue: the first chasm ends the run too.
+		Singleton<CharacterManager>.Instance.currentCharacterStats.chasmRescues = 0;
 		Assert.Contains("label Title Label: Tap to ride", Do("screen"));
 		Vector3 start = player.transform.position;
 
@@ -129,6 +131,7 @@ public class RunTests {
 	[Fact]
 	public void ARiderTooSlowForAChasmFallsIntoItAndTheRunEnds() {
 		Start();
+		Singleton<CharacterManager>.Instance.currentCharacterStats.chasmRescues = 0;
 		Array.Find(ItemManager.Instance.terrainItems, item => item.isObstacle).enabled = false;
 		Do("press", "release");
 		// The first chasm that ItemManager has put its fog in.

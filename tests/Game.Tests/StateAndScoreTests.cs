@@ -176,7 +176,8 @@ public class StateAndScoreTests {
 	[Fact]
 	public void EachRunAddsItsScoreDistanceAndTimeToTheProfileOnceAndKeepsTheBest() {
 		Start();
-		// A long run with a new day in it, ended by the first rock or chasm.
+		// A long run with a new day in it, ended by the first rock or chasm (with no rescue).
+		Singleton<CharacterManager>.Instance.currentCharacterStats.chasmRescues = 0;
 		Do("press", "release", "wait 2");
 		scores.TriggerScoreEvent("newDay");
 		WaitFor(() => state == GameState.GameOver, 20);

@@ -257,6 +257,8 @@ public class TerrainAndItemTests {
 		hover.invincibility = true;
 		collectables.timedPowerUps = new TimedPowerUp[] { magnet, hover };
 		profile.hoverTimerLevel = 2;
+		// A rock just past the hill laid out at the start.
+		Array.Find(ItemManager.Instance.terrainItems, item => item.isObstacle).spacingCounter = 0;
 		Do("press", "release");
 
 		collectables.PowerUp("llama");
@@ -268,7 +270,7 @@ public class TerrainAndItemTests {
 		// Riding on through the first rock while it lasts
 		WaitFor(() => Placed("Rock").Count > 0, 10);
 		float rock = Placed("Rock")[0].x;
-		WaitFor(() => !player.invincible, 10);
+		WaitFor(() => !player.invincible, 15);
 		// (to the tenth of a second that the wait steps by)
 		Assert.Equal(hover.baseTime + 2 * hover.timePerLevel, Time.time - started, 0.11f);
 		Assert.False(hover.isActive);
