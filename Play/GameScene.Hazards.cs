@@ -1,9 +1,9 @@
 using System.Linq;
 using UnityEngine;
 
-// What the rider meets on the hill besides pickups: the rocks' bounce and smash, the chasm rescue,
-// the rails (bunting lines with flags, and roofs), the ice's sound, a hand-made stretch of hill,
-// the elder, llamas and birds, the shadows, and the difficulty rising along a run.
+// What the rider meets on the hill besides pickups: the rocks that bounce, smash or crash, the
+// chasm rescue, the rails (bunting lines with flags, and roofs), the ice's sound, a hand-made
+// stretch of hill, the elder, llamas and birds, the shadows, and the difficulty rising along a run.
 public static partial class GameScene {
 	const int grindLayer = 9;
 	const float railLength = 30, railHeight = 1.5f;
@@ -11,6 +11,7 @@ public static partial class GameScene {
 	static void Hazards() {
 		Player player = Made<Player>();
 		ItemManager items = Made<ItemManager>();
+		GuiGameOver gameOver = Made<GuiGameOver>();
 		Sounds("Crash Rock", "Rock Bounce", "Rock Smash", "Flag Rip");
 
 		// Sheet 1 holds the items' sprites, sheet 2 the shadows.
@@ -111,20 +112,20 @@ public static partial class GameScene {
 		gap.keypoints[1].chasmWarningSignDistance = 15;
 		Made<TerrainManager>().customSequences = new CustomSequence[] { gap };
 
-		// The elder: it chases from 300 m on, shown by the gameplay screen's warning, and ends the
-		// run on contact.
+		// The elder: it chases from 300 m on, faster than the rider on the board, shows the gameplay
+		// screen's warning, and ends the run on contact.
 		GameObject elderObj = Obj("Elder");
 		elderObj.tag = "Elder";
 		elderObj.AddComponent<BoxCollider2D>().size = new Vector2(2, 3);
 		elderObj.GetComponent<BoxCollider2D>().isTrigger = true;
 		Elder elder = elderObj.AddComponent<Elder>();
+		elder.elderSpeed = 40;
 		Shadowed(elderObj, new Vector2(2, 3));
 		elderObj.SetActive(false);
 		ElderManager elders = Made<ElderManager>();
 		elders.elder = elder;
 		elders.firstElderInsert = 300;
 		Label("Elder Warning Label", Made<GuiGameplay>().elderSprite.transform, "The elder is coming!");
-		GuiGameOver gameOver = Made<GuiGameOver>();
 		gameOver.gameOverMessages = gameOver.gameOverMessages.Append(Message("elder", "The elder caught you!")).ToArray();
 	}
 

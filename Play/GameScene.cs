@@ -148,7 +148,7 @@ public static partial class GameScene {
 		zone.hillWidth = new MinMaxFloat(40, 80);
 		zone.hillDrop = new MinMaxFloat(8, 24);
 		zone.chasmChance = 0.3f;
-		zone.chasmWidth = new MinMaxFloat(8, 14);
+		zone.chasmWidth = new MinMaxFloat(12, 20);
 		zone.chasmDrop = new MinMaxFloat(1, 3);
 		zone.iceChance = 0.2f;
 		zone.patternChance = 0;

@@ -3,7 +3,9 @@ using UnityEngine;
 /// <summary>
 /// A prop tagged "Obstacle" that the rider can bounce off, smash through (with the sonic boom) or
 /// crash into. Each outcome plays its sound and counts its stat; a smash also removes the prop
-/// (it goes back to its item pool). crashMessageId names the game-over message of a crash.
+/// (it goes back to its item pool), and a bounce switches its collider off until it is placed
+/// again, so that the rider thrown on over it is not met by it again. crashMessageId names the
+/// game-over message of a crash.
 /// </summary>
 public class Obstacle : MonoBehaviour {
 
@@ -22,9 +24,14 @@ public class Obstacle : MonoBehaviour {
 	public StatValue smashStat;
 	public StatValue crashStat;
 
+	void OnEnable () {
+		collider2D.enabled = true;
+	}
+
 	public void Bounce () {
 		Singleton<AudioManager>.Instance.PlaySound(bounceSound, 1, transform);
 		bounceStat.Add(1);
+		collider2D.enabled = false;
 	}
 
 	public void Smash () {

@@ -553,7 +553,7 @@ public void TeleportComplete () {
   snowboard.customPlayerSpeed = speedLimit.min;
   // Syncing currentPosition prevents a huge velocity spike from the teleport distance.
   currentPosition = thisTrans.position;
-  currentPlayerState = PlayerState.boarding;
+  snowboard.ChangePlayerState(PlayerState.boarding);
 
   if (Singleton<TutorialManager>.Instance.tutorialActive) {
     Singleton<TutorialManager>.Instance.TeleportComplete();
