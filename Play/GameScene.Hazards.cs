@@ -6,7 +6,7 @@ using UnityEngine;
 // stretch of hill, the elder, llamas and birds, the shadows, and the difficulty rising along a run.
 public static partial class GameScene {
 	const int grindLayer = 9;
-	const float railLength = 30, railHeight = 1.5f;
+	const float railLength = 30, railHeight = 2.5f;
 
 	static void Hazards() {
 		Player player = Made<Player>();
@@ -111,6 +111,14 @@ public static partial class GameScene {
 		gap.keypoints[1].chasmHasWarningSign = true;
 		gap.keypoints[1].chasmWarningSignDistance = 15;
 		Made<TerrainManager>().customSequences = new CustomSequence[] { gap };
+		// The debug menu's settings page, which switches its picker on, also shows or hides the
+		// slow-motion button.
+		GuiGameplay gameplay = Made<GuiGameplay>();
+		GameObject slowmo = Obj("Slow Motion Button", gameplay.transform);
+		slowmo.AddComponent<BoxCollider>();
+		slowmo.AddComponent<SlowDownButton>().pausePanel = gameplay.gameObject;
+		slowmo.SetActive(false);
+		Made<DebugManager>().slowDownButton = slowmo;
 
 		// The elder: it chases from 300 m on, faster than the rider on the board, shows the gameplay
 		// screen's warning, and ends the run on contact.
@@ -125,7 +133,7 @@ public static partial class GameScene {
 		ElderManager elders = Made<ElderManager>();
 		elders.elder = elder;
 		elders.firstElderInsert = 300;
-		Label("Elder Warning Label", Made<GuiGameplay>().elderSprite.transform, "The elder is coming!");
+		Label("Elder Warning Label", gameplay.elderSprite.transform, "The elder is coming!");
 		gameOver.gameOverMessages = gameOver.gameOverMessages.Append(Message("elder", "The elder caught you!")).ToArray();
 	}
 
