@@ -23,14 +23,6 @@ public static partial class GameScene {
 		// The tutorial's trigger; its steps come with the popups (GameScene.Tutorial.cs).
 		Made<TutorialManager>().tutorialTrigger = Obj("Tutorial").AddComponent<PopupTrigger>();
 
-		// The sound of a finished goal list.
-		AudioManager audio = Made<AudioManager>();
-		AudioManager.Sound sound = new AudioManager.Sound();
-		sound.name = "TrickLandLarge";
-		sound.source = Obj(sound.name, audio.transform).AddComponent<AudioSource>();
-		sound.source.clip = Blank(sound.name);
-		audio.sounds = audio.sounds.Append(sound).ToArray();
-
 		// The goal flag at the top of the hill, where the run starts: the flag stands once every
 		// goal is done, the bird sits there until then.
 		GoalFlag flag = Obj("Goal Flag", null, terrainStart).AddComponent<GoalFlag>();

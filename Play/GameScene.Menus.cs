@@ -12,12 +12,6 @@ public static partial class GameScene {
 		GUIManager gui = Made<GUIManager>();
 		Transform root = gui.GetScreen(GameState.TitleScreen).transform.parent;
 		Manager<StoreManager>();
-		AudioManager audio = Made<AudioManager>();
-		AudioManager.Sound tap = new AudioManager.Sound();
-		tap.name = "UI Tap";
-		tap.source = Obj(tap.name, audio.transform).AddComponent<AudioSource>();
-		tap.source.clip = Blank(tap.name);
-		audio.sounds = audio.sounds.Append(tap).ToArray();
 
 		// One screen for both states, pausing the game; pages sort by their object names. The main
 		// menu also opens character select, the pause menu doesn't.

@@ -11,7 +11,6 @@ public static partial class GameScene {
 	static void World() {
 		Camera cam = Made<CameraScript>().camera;
 		Manager<LightingPersist>();
-		Manager<ShadowManager>();
 
 		GameObject lightingObj = Obj("Lighting");
 		Transform sky = Obj("Sky", lightingObj.transform).transform;
@@ -111,15 +110,6 @@ public static partial class GameScene {
 		GameObject title = Obj("Title Camera");
 		title.AddComponent<Camera>();
 		title.AddComponent<UpdateTitleFov>();
-
-		AudioManager audio = Made<AudioManager>();
-		foreach (string name in new string[] { "Thunder", "Crash Rock", "UI Tap", "Flag Rip" }) {
-			AudioManager.Sound sound = new AudioManager.Sound();
-			sound.name = name;
-			sound.source = Obj(name, audio.transform).AddComponent<AudioSource>();
-			sound.source.clip = Blank(name);
-			audio.sounds = audio.sounds.Append(sound).ToArray();
-		}
 
 		foreach (UILabel label in loading.GetComponentsInChildren<UILabel>(true)) {
 			if (Localization.Exists(label.text)) label.gameObject.AddComponent<UILocalize>().key = label.text;

@@ -30,6 +30,7 @@ public static partial class GameScene {
 		Pickups();
 		Screens();
 		Ride();
+		Hazards();
 		Goals();
 		World();
 		Markers();
@@ -144,13 +145,12 @@ public static partial class GameScene {
 		sync.serializer = System.Environment.GetEnvironmentVariable("GAME_SAVE_FORMAT") == "XML" ? iCloudSyncManager.Serializer.XML : iCloudSyncManager.Serializer.ProtoBuf;
 		DebugManager debug = Manager<DebugManager>();
 		debug.totalPages = 14;
-		ElderManager elders = Manager<ElderManager>();
-		elders.eldersEnabled = false;
+		Manager<ElderManager>();
 		Manager<CollectableManager>();
 
 		// The sounds the code plays by name, each on its own source.
 		AudioManager audio = Manager<AudioManager>();
-		string[] names = { "Jump", "Snow Jump", "Snow Land", "Ramp Hit", "HoverJump", "HoverLand", "CrashLand", "Boost", "BoostDecay", "RocketBoostStart", "WingsuitFill", "CrashChasm", "RockCrash", "Board Thrum", "Land", "CountdownTick", "CountdownEnd", "Coin", "Super Coin", "Power Up", "MagnetHum", "Llama" };
+		string[] names = { "Jump", "Snow Jump", "Snow Land", "Ramp Hit", "HoverJump", "HoverLand", "CrashLand", "Boost", "BoostDecay", "RocketBoostStart", "WingsuitFill", "CrashChasm", "RockCrash", "Board Thrum", "Land", "CountdownTick", "CountdownEnd", "Coin", "Super Coin", "Power Up", "MagnetHum", "Llama", "TrickLandLarge", "Thunder", "UI Tap", "Crash Rock", "Rock Bounce", "Rock Smash", "Flag Rip" };
 		audio.sounds = new AudioManager.Sound[names.Length];
 		for (int i = 0; i < names.Length; i++) {
 			audio.sounds[i] = new AudioManager.Sound();
@@ -174,9 +174,9 @@ public static partial class GameScene {
 		zone.hillWidth = new MinMaxFloat(40, 80);
 		zone.hillDrop = new MinMaxFloat(8, 24);
 		zone.chasmChance = 0.3f;
-		zone.chasmWidth = new MinMaxFloat(8, 14);
+		zone.chasmWidth = new MinMaxFloat(12, 20);
 		zone.chasmDrop = new MinMaxFloat(1, 3);
-		zone.iceChance = 0;
+		zone.iceChance = 0.2f;
 		terrain.terrainZones = new TerrainManager.TerrainZone[] { zone };
 		GameObject ground = Obj("Terrain");
 		ground.tag = "Terrain";

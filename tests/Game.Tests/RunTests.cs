@@ -20,6 +20,8 @@ public class RunTests {
 	[Fact]
 	public void ARunGoesFromTheTitleDownTheHillToTheEndOfRunAndBack() {
 		Start();
+		// No chasm rescue: the first chasm ends the run too.
+		Singleton<CharacterManager>.Instance.currentCharacterStats.chasmRescues = 0;
 		Assert.Contains("label Title Label: Tap to ride", Do("screen"));
 		Vector3 start = player.transform.position;
 		// A hill past the start that a rock or a chasm (on every other hill) soon ends.
@@ -138,6 +140,7 @@ public class RunTests {
 	[Fact]
 	public void ARiderTooSlowForAChasmFallsIntoItAndTheRunEnds() {
 		Start();
+		Singleton<CharacterManager>.Instance.currentCharacterStats.chasmRescues = 0;
 		Array.Find(ItemManager.Instance.terrainItems, item => item.isObstacle).enabled = false;
 		TerrainManager.Instance.terrainZones[0].chasmChance = 1;
 		Do("press", "release");

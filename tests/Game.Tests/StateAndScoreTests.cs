@@ -176,8 +176,10 @@ public class StateAndScoreTests {
 	[Fact]
 	public void EachRunAddsItsScoreDistanceAndTimeToTheProfileOnceAndKeepsTheBest() {
 		Start();
-		// A long run with a new day in it, ended by the first rock or chasm (on every other hill).
+		// A long run with a new day in it, ended by the first rock or chasm (on every other hill, with
+		// no rescue).
 		TerrainManager.Instance.terrainZones[0].chasmChance = 1;
+		Singleton<CharacterManager>.Instance.currentCharacterStats.chasmRescues = 0;
 		Do("press", "release", "wait 2");
 		scores.TriggerScoreEvent("newDay");
 		WaitFor(() => state == GameState.GameOver, 20);
@@ -242,7 +244,9 @@ public class StateAndScoreTests {
 	public void AOneRunGoalCountsOnlyRunsPlayedOnItsLevel() {
 		Start();
 		GoalManager goals = Singleton<GoalManager>.Instance;
+		SteadySlope();
 		Ride();
+		WaitFor(() => player.transform.position.x > 250, 15);
 		// A run of 1000 points that travels 500 m, ended by a flip into the snow.
 		scores.TriggerScoreEvent("newDay");
 		run.distance = 500;

@@ -26,6 +26,7 @@ public class TerrainAndItemTests {
 	static void RideSafely(float seconds, Func<bool> done) {
 		Do("press", "release");
 		player.invincible = true;
+		Singleton<ElderManager>.Instance.eldersEnabled = false;
 		Singleton<CharacterManager>.Instance.currentCharacterStats.chasmRescues = 1000;
 		for (float t = 0; t < seconds; t += 0.25f) {
 			Do("wait 0.25");
@@ -180,7 +181,7 @@ public class TerrainAndItemTests {
 		Assert.True(before.FindIndex(k => k.start < reached && !keypoints.Contains(k)) < 0);
 		Keypoint last = keypoints[keypoints.Count - 1];
 		// The items are worked out on the new hill.
-		RideSafely(10, () => {
+		RideSafely(15, () => {
 			Assert.DoesNotContain(keypoints, k => k.start >= last.endPoint.x && k.shape != HillShape.Linear);
 			Note("Coin", coin, coins);
 			Note("Rock", rock, rocks);
@@ -246,7 +247,7 @@ public class TerrainAndItemTests {
 				Assert.Contains(coins, c => ((Vector2)c - at).magnitude < 0.01f);
 			}
 			// No rock within the pattern coins' clearance.
-			Item.ExcludeEntry clearance = ItemManager.Instance.terrainItems.Last().itemsToExclude[0];
+			Item.ExcludeEntry clearance = ItemManager.Instance.terrainItems[ItemManager.Instance.itemPatternPresets[0].patterns[0].item.index].itemsToExclude[0];
 			float reach = clearance.pointsBefore * ItemManager.Instance.itemSpacing;
 			Assert.DoesNotContain(rocks, r => r.x > k.start + shape[1, 0] - reach && r.x < k.start + shape[shape.GetLength(0) - 1, 0] + reach);
 		}
@@ -290,7 +291,7 @@ public class TerrainAndItemTests {
 		// Riding on through the first rock while it lasts
 		WaitFor(() => Placed("Rock").Count > 0, 12);
 		float rock = Placed("Rock")[0].x;
-		WaitFor(() => !player.invincible, 10);
+		WaitFor(() => !player.invincible, 15);
 		// (to the tenth of a second that the wait steps by)
 		Assert.Equal(hover.baseTime + 2 * hover.timePerLevel, Time.time - started, 0.11f);
 		Assert.False(hover.isActive);

@@ -35,10 +35,12 @@ public static class TestGame {
 		zone.hillWidth = new MinMaxFloat(40, 40);
 		zone.hillDrop = new MinMaxFloat(20, 20);
 		zone.chasmChance = 0;
-		Item rock = Array.Find(ItemManager.Instance.terrainItems, item => item.isObstacle);
-		rock.enabled = rocks;
-		rock.useSpacing = new MinRangeInt(5, 5);
+		zone.iceChance = 0;
 		NoPickups();
+		Item coin = ItemManager.Instance.terrainItems[ItemManager.Instance.coin.index];
+		Item rock = Array.Find(ItemManager.Instance.terrainItems, item => item.isObstacle);
+		rock.useSpacing = new MinRangeInt(5, 5);
+		foreach (Item item in ItemManager.Instance.terrainItems) item.enabled = item == coin || rocks && item == rock;
 	}
 
 	// No pickup but the coins on the hill from here on (no power-up to save the rider or pull the
