@@ -58,7 +58,7 @@ public static partial class GameScene {
 	/// Prints what is on screen: the active labels (but those faded or scaled out to nothing), the
 	/// buttons that take a tap, sliders and toggles, the sounds playing, the low-pass filters on,
 	/// the panels faded, what stands at the goal flag, the sky's colour and the town's lights, and
-	/// the debug menu's lines while it is open.
+	/// the debug menu's lines.
 	/// </summary>
 	public static void Print(TextWriter output) {
 		foreach (UILabel label in Object.FindObjectsOfType(typeof(UILabel))) {
@@ -86,8 +86,10 @@ public static partial class GameScene {
 			output.WriteLine("goal flag at x " + flag.transform.position.x.ToString(System.Globalization.CultureInfo.InvariantCulture) + ": " + (flag.goalFlag.activeSelf ? "flag" : "bird"));
 		}
 		output.WriteLine(string.Format(System.Globalization.CultureInfo.InvariantCulture, "sky {0:0.00} {1:0.00} {2:0.00}{3}", Camera.main.backgroundColor.r, Camera.main.backgroundColor.g, Camera.main.backgroundColor.b, Object.FindObjectsOfType(typeof(BuildingLight)).Length > 0 ? ", lights on" : ""));
-		if (Singleton<GameStateManager>.Instance.currentGameState != GameState.Debug) return;
-		foreach (string line in Host.guiLines) output.WriteLine("debug " + line);
+		// The debug menu's lines, open or in play (but its invisible hot zone).
+		foreach (string line in Host.guiLines) {
+			if (line != "[]") output.WriteLine("debug " + line);
+		}
 	}
 
 	// Active and not scaled to nothing.
