@@ -36,6 +36,7 @@ public static partial class GameScene {
 		Markers();
 		Tutorial();
 		Menus();
+		DebugMenu();
 		if (level == 1) Capture();
 
 		// Unity's loader fills every serialized field (empty strings, arrays and lists, plain
