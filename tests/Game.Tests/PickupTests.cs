@@ -69,8 +69,11 @@ public class PickupTests {
 	}
 
 	[Fact]
-	public void TheMagnetPullsOnlyTheCoinsInReachAndStopsWithItsHumAtItsTimer() {
+	public void TheMagnetOfALaterRunPullsOnlyTheCoinsInReachAndStopsWithItsHumAtItsTimer() {
 		Start();
+		// The level loaded again, as for each new run.
+		Application.LoadLevel(0);
+		Do("wait 0.1");
 		NoPickups();
 		CoinMagnetEffect effect = (CoinMagnetEffect)magnet;
 		profile.magnetTimerLevel = 1;
