@@ -35,8 +35,10 @@ public class GameStateManager : Singleton<GameStateManager> {
 	public void ChangeGameState(GameState newState) {
 		GameState previousState = currentGameState;
 
-		// A played run is left by reloading the level, which opens on the title screen.
+		// A played run is left by reloading the level, which opens on the title screen and reads the
+		// profile back, so it is saved first.
 		if (newState == GameState.TitleScreen && runStarted) {
+			Singleton<iCloudSyncManager>.Instance.SaveProfile();
 			Application.LoadLevel(0);
 			return;
 		}

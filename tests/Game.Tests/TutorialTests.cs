@@ -20,7 +20,8 @@ public class TutorialTests {
 		Do("press", "release");
 		Assert.Equal(1, Singleton<StatsManager>.Instance.statsProfile.tutorialComplete);
 
-		Host.Quit();
+		// Left from the pause menu, and started again.
+		Do("tap Pause", "tap Back", "wait 0.5");
 		Start(dir, true);
 		Assert.Contains("label Best Distance Label", Do("wait 0.5", "screen"));
 		Assert.DoesNotContain("Popup", Do("press", "release", "wait 2", "screen"));
