@@ -75,7 +75,7 @@ public static partial class GameScene {
 		module.barInactive = Color.grey;
 
 		menu.stats = List(Page(menu, "3 Stats", "Stats"), row);
-		menu.statsToUse = new[] { Stat("coins", "Coins", ""), Stat("bestDistance", "Best distance", " m"), Stat("timesJumped", "Jumps", "") };
+		menu.statsToUse = new[] { Stat("coins", "stat_coins", ""), Stat("bestDistance", "stat_bestDistance", " m"), Stat("timesJumped", "stat_timesJumped", "") };
 
 		// Friends' scores once signed in to Game Center, else a message.
 		page = Page(menu, "4 Scores", "Scores");

@@ -127,6 +127,13 @@ public static partial class GameScene {
 		cameraScript.blur.enabled = false;
 		cameraScript.trackingTrans = Obj("Tracking Point").transform;
 
+		// The device's language (the setting GAME_LANGUAGE), where the localisation file has it; set
+		// first, before the first screen shows its labels.
+		LocalisationManager localisation = Manager<LocalisationManager>();
+		localisation.detectOnStart = true;
+		localisation.availableLanguages = new System.Collections.Generic.List<SystemLanguage> {
+			SystemLanguage.English, SystemLanguage.French, SystemLanguage.Spanish, SystemLanguage.Italian, SystemLanguage.German
+		};
 		Manager<GameStateManager>();
 		Manager<TimeManager>();
 		Manager<GraphicsManager>();
@@ -134,12 +141,6 @@ public static partial class GameScene {
 		Manager<StatsManager>();
 		Manager<ScoreManager>().scoreEvents = ScoreEvents();
 		Manager<GoalManager>();
-		// The device's language (the setting GAME_LANGUAGE), where the localisation file has it.
-		LocalisationManager localisation = Manager<LocalisationManager>();
-		localisation.detectOnStart = true;
-		localisation.availableLanguages = new System.Collections.Generic.List<SystemLanguage> {
-			SystemLanguage.English, SystemLanguage.French, SystemLanguage.Spanish, SystemLanguage.Italian, SystemLanguage.German
-		};
 		// The run's score and distance go to the leaderboards (once the player signs in).
 		Manager<GCManager>();
 		iCloudSyncManager sync = Manager<iCloudSyncManager>();

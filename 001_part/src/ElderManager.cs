@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// Sends the elder after the rider during play: the first time at firstElderInsert, then every
-/// elderSpacing further on. The elder starts startDistance behind the rider.
+/// elderSpacing further on. The elder starts startDistance behind the rider. The gameplay
+/// screen's warning shows while he chases.
 /// </summary>
 public class ElderManager : Singleton<ElderManager> {
 
@@ -25,6 +26,12 @@ public class ElderManager : Singleton<ElderManager> {
 	void Update() {
 		if (eldersEnabled && Singleton<GameStateManager>.Instance.currentGameState == GameState.Gameplay && Singleton<Player>.Instance.thisTrans.position.x >= nextElderInsert) {
 			InsertElder();
+		}
+		// The gameplay screen's warning shows while the elder chases (the screen, when it opens,
+		// sets it itself).
+		GuiGameplay gameplay = Singleton<GuiGameplay>.Instance;
+		if (gameplay != null) {
+			gameplay.elderSprite.SetActive(elderChasing);
 		}
 	}
 

@@ -36,8 +36,11 @@ public class GameStateManager : Singleton<GameStateManager> {
 		GameState previousState = currentGameState;
 
 		// A played run is left by reloading the level, which opens on the title screen and reads the
-		// profile back, so it is saved first.
+		// profile back, so a run still going ends first and the profile is saved.
 		if (newState == GameState.TitleScreen && runStarted) {
+			if (Singleton<StatsManager>.Instance.runActive) {
+				Singleton<StatsManager>.Instance.EndRun();
+			}
 			Singleton<iCloudSyncManager>.Instance.SaveProfile();
 			Application.LoadLevel(0);
 			return;

@@ -45,6 +45,11 @@ public class PopupTrigger : MonoBehaviour {
 
 		// Spawned hidden so the tutorial fields are set before Show.
 		currentPopup = Singleton<PopupNotificationManager>.Instance.SpawnPopup(steps[step].popup, true);
+		// A hide tween still running from the pool's Init would switch the popup off and reset it
+		// when it ends: it ends here instead, and the settings are set again after the reset.
+		LeanTween.cancel(currentPopup.obj);
+		currentPopup.Reset();
+		currentPopup.settings = steps[step].popup;
 		currentPopup.tutorialEvent = this;
 		currentPopup.nextStep = steps[step].nextStep;
 		currentPopup.dismissType = steps[step].dismissType;

@@ -8,7 +8,7 @@ public class StatValueLabel : MonoBehaviour {
 
 	public StatValue stat;
 	public UILabel label;
-	// {0} is the number, e.g. "{0} m".
+	// A localisation key or text; {0} is the number, e.g. "{0} m".
 	public string format = "{0}";
 	[Range(0, 1)]
 	public float scale = 1;
@@ -18,7 +18,7 @@ public class StatValueLabel : MonoBehaviour {
 	public void UpdateLabels() {
 		int value = currentRun ? RunValue() : stat.currentValue;
 		int shown = (int)Mathf.Round((float)value * scale);
-		label.text = string.Format(format, shown.ToString("n0", LocalisationManager.currentCulture));
+		label.text = string.Format(Localization.Get(format), shown.ToString("n0", LocalisationManager.currentCulture));
 	}
 
 	// 0 when the run does not count the stat

@@ -116,7 +116,7 @@ public class StatsManager : Singleton<StatsManager> {
 	/// <summary>
 	/// Adds the run to the profile, reports it to the leaderboards and saves the profile.
 	/// </summary>
-	void EndRun() {
+	public void EndRun() {
 		runActive = false;
 		RunStats r = currentRun;
 		StatProfile p = statsProfile;

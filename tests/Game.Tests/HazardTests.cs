@@ -4,7 +4,8 @@ using Xunit;
 using static TestGame;
 
 // What the rider meets on the hill: a rail ground with its sound and score, tearing its flag;
-// then the rules: bounce against crash, the smash, the chasm rescues and the grind's score.
+// then the rules: bounce against crash, the smash, the elder's warning, the chasm rescues and the
+// grind's score.
 public class HazardTests {
 	static GameState state { get { return Singleton<GameStateManager>.Instance.currentGameState; } }
 	static Player player { get { return Singleton<Player>.Instance; } }
@@ -116,6 +117,21 @@ public class HazardTests {
 		Assert.Equal(0, profile._rocksHit);
 		Assert.Equal(GameState.Gameplay, state);
 		Assert.Equal(Player.PlayerState.boarding, player.currentPlayerState);
+	}
+
+	[Fact]
+	public void TheElderChasesWithItsWarningUntilHeFallsBehind() {
+		Start();
+		SlopeWith("Coin");
+		Singleton<ElderManager>.Instance.eldersEnabled = true;
+		Assert.DoesNotContain("Elder Warning", Do("press", "release", "wait 2", "screen"));
+		WaitFor(() => Singleton<ElderManager>.Instance.elderChasing, 30);
+		Assert.Contains("label Elder Warning Label: The elder is coming!", Do("wait 0.1", "screen"));
+		// Left far behind, he gives up, and the warning goes.
+		Singleton<ElderManager>.Instance.elder.transform.position -= Vector3.right * 200;
+		Assert.DoesNotContain("Elder Warning", Do("wait 0.1", "screen"));
+		Assert.Equal(Elder.State.escaped, Singleton<ElderManager>.Instance.elder.state);
+		Assert.Equal(GameState.Gameplay, state);
 	}
 
 	// The next chasm ahead of the rider that has its fog (its trigger) in place.

@@ -36,6 +36,9 @@ public class MenuTests {
 		Do("wait 1");
 		Assert.True(player.transform.position.x > at.x);
 		Assert.Contains("label Speed Label", Do("screen"));
+		// Left by Back, the run's distance is the best.
+		int distance = Singleton<StatsManager>.Instance.currentRun.distance;
+		Assert.Contains("label Best Distance Label: Best " + distance + " m", Do("tap Pause", "tap Back", "wait 1", "screen"));
 
 		string dir = Start();
 		profile._coins = 400;

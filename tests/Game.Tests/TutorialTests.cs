@@ -11,7 +11,8 @@ public class TutorialTests {
 	public void AFirstRunTeachesTheJumpTheFlipAndTheLandingOnce() {
 		string dir = Start(tutorial: true);
 		SteadySlope();
-		Assert.DoesNotContain("Best Distance", Do("wait 0.5", "screen"));
+		// A tap at once, as the title shows.
+		Assert.DoesNotContain("Best Distance", Do("screen"));
 		Assert.Contains("label Popup Message: Tap to jump", Do("press", "release", "wait 2", "screen"));
 		Do("press", "release");
 		Assert.False(riding);
