@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Reflection;
@@ -9,6 +10,9 @@ using UnityEngine;
 /// player's input from standard input, one command a line, until quit or the end of input.
 /// </summary>
 public static class Program {
+	// The scripts that add made, by name: the only ones that set and inspect reach.
+	static Dictionary<string, Component> addedScripts = new Dictionary<string, Component>();
+
 	public static int Main(string[] args) {
 		Start();
 		string line;
@@ -22,6 +26,7 @@ public static class Program {
 	/// <summary>Resets the engine and loads the scene, as the app does when it opens.</summary>
 	public static void Start() {
 		Host.Reset();
+		addedScripts.Clear();
 		Host.buildLevel = GameScene.Build;
 		// The level that opens: the game, or the capture scene with GAME_LEVEL=1.
 		GameScene.Build(Environment.GetEnvironmentVariable("GAME_LEVEL") == "1" ? 1 : 0);
@@ -58,14 +63,19 @@ public static class Program {
 			// The game's script on a new object at the rider's position, as a user adds it in a scene.
 			GameObject added = new GameObject(words[1]);
 			added.transform.position = Singleton<Player>.Instance.transform.position;
-			added.AddComponent(Type.GetType(words[1] + ", Assembly-CSharp"));
+			addedScripts[words[1]] = added.AddComponent(Type.GetType(words[1] + ", Assembly-CSharp"));
 			Host.Frame();
 			break;
 		case "set":
 		case "inspect":
-			// The script's public fields, as the inspector shows them; set writes one first.
+			// The public fields of a script that add made, as the inspector shows them; set writes
+			// one first.
 			string[] args = words[1].Split(' ');
-			Component script = GameObject.Find(args[0]).GetComponent(Type.GetType(args[0] + ", Assembly-CSharp"));
+			Component script;
+			if (!addedScripts.TryGetValue(args[0], out script) || script == null) {
+				output.WriteLine("unknown script: " + args[0]);
+				break;
+			}
 			if (words[0] == "set") {
 				FieldInfo field = script.GetType().GetField(args[1]);
 				field.SetValue(script, field.FieldType.IsEnum ? Enum.Parse(field.FieldType, args[2]) : field.FieldType == typeof(LayerMask) ? (LayerMask)int.Parse(args[2]) : Convert.ChangeType(args[2], field.FieldType, CultureInfo.InvariantCulture));

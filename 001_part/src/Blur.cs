@@ -4,8 +4,8 @@ using System.Collections.Generic;
 /// <summary>
 /// The blur image effect on the main camera, used behind the GUI screens. Screens add a request
 /// each; the strongest request's scale (1 = full) sets the blur. With smart scaling on it works
-/// out the downsample, iterations and size it would draw with; drawing is left to the engine, so
-/// here it draws nothing.
+/// out the downsample, iterations and size of the blur from its strength. With no request left it
+/// switches itself off.
 /// </summary>
 public class Blur : MonoBehaviour {
 
@@ -48,7 +48,7 @@ public class Blur : MonoBehaviour {
 	public FilterMode filterMode = FilterMode.Bilinear;
 	public bool fragDownSample;
 
-	// How often the effect would redraw; the debug page sets them, nothing draws here.
+	// How often the effect redraws; the debug page sets them.
 	public bool autoFrameRate = true;
 	public int pausedFrameRate = 0;	// 0 = draw once and keep the image
 	public int unpausedFrameRate = 30;

@@ -54,8 +54,6 @@ public class CoinMagnetEffect : TimedPowerUp
 		Singleton<AudioManager>.Instance.StopSound("MagnetHum");
 		playerTrans = Singleton<Player>.Instance.gameObject.transform;
 		
-		// A fresh scene runs Init twice (on load, then Start); the pulse hidden the first time is
-		// kept, as Find sees only active objects.
 		if (pulseObj == null)
 			pulseObj = GameObject.Find(pulseObjectName);
 		if (pulseObj != null)

@@ -2,5 +2,5 @@
 using UnityEngine;
 
 public class UIAnchor : MonoBehaviour {
-    public enum Side { BottomLeft, Left, TopLeft, Top, TopRight, Right, BottomRight, Bottom, Center }
+    public enum Side { Left, TopLeft, Top, TopRight, Right, BottomRight, Bottom, Center }
 }

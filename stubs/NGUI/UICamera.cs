@@ -5,10 +5,6 @@ public class UICamera : MonoBehaviour {
     public static Camera currentCamera;
     public static GameObject hoveredObject; // what the finger on the screen is on, while it is down
 
-    void Awake() {
-        currentCamera = GetComponent<Camera>();
-    }
-
     // The host's tap on the active object of that name with an enabled collider (what NGUI's ray
     // would hit): OnPress(true), OnPress(false) and OnClick go to its scripts. False when there is none.
     public static bool Tap(string objectName) {

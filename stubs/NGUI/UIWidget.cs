@@ -28,7 +28,6 @@ public class UIWidget : UIRect {
 
     // Setting the pivot keeps the widget where it is: the transform moves by the corner's shift.
     public Pivot pivot {
-        get { return rawPivot; }
         set {
             if (rawPivot == value) return;
             Vector3 before = localCorners[0];

@@ -11,7 +11,6 @@ namespace UnityEngine {
 
         public override string name {
             get { return owner.name; }
-            set { owner.name = value; }
         }
 
         public string tag { get { return owner.tag; } }

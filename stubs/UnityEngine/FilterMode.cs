@@ -1,6 +1,6 @@
-// Stand-in for UnityEngine.FilterMode (Unity engine): texture filtering modes, in Unity's order.
+// Stand-in for UnityEngine.FilterMode (Unity engine): the texture filtering mode the game names.
 namespace UnityEngine {
     public enum FilterMode {
-        Point, Bilinear, Trilinear
+        Bilinear
     }
 }

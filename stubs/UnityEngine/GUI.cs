@@ -24,10 +24,6 @@ namespace UnityEngine {
 
         // Unity turns controls back on at the start of each GUI pass.
         public static bool enabled {
-            get {
-                NewFrame();
-                return mEnabled;
-            }
             set {
                 NewFrame();
                 mEnabled = value;

@@ -93,7 +93,7 @@ public class GoalTests {
 				Fill(profile, 7);
 				Singleton<iCloudSyncManager>.Instance.SaveProfile();
 				object[] saved = Saved().Select(f => f.GetValue(profile)).ToArray();
-				Assert.Single(Directory.GetFiles(Path.Combine(dir, "save"), format == "XML" ? "*.xml" : "*.alto"));
+				Assert.Single(Directory.GetFiles(Path.Combine(dir, "save"), "*" + Singleton<iCloudSyncManager>.Instance.extention));
 
 				Start(dir);
 				Assert.Equal(saved, Saved().Select(f => f.GetValue(profile)).ToArray());

@@ -165,7 +165,10 @@ public class HazardTests {
 		// Set down past the far side, still riding.
 		WaitFor(() => !player.teleporting, 3);
 		Assert.True(player.transform.position.x > chasm.endPoint.x);
+		// A moment later, still riding on his board.
+		Do("wait 0.5");
 		Assert.Equal(GameState.Gameplay, state);
+		Assert.Contains(player.currentPlayerState, new[] { Player.PlayerState.boarding, Player.PlayerState.jumping });
 
 		// Down into the next one: none left, so no rescue, and the run ends.
 		chasm = ChasmAhead();

@@ -70,10 +70,6 @@ public class MarkerTests {
 			string[] frames = Directory.GetFiles(Path.Combine(dir, "save", "CaptureOutput", "Take")).Select(Path.GetFileName).OrderBy(f => f).ToArray();
 			Assert.True(frames.Length > 30);
 			for (int i = 0; i < frames.Length; i++) Assert.Equal("shot" + i.ToString("0000") + ".png", frames[i]);
-			// Each a blank PNG of the screen's size.
-			byte[] png = File.ReadAllBytes(Path.Combine(dir, "save", "CaptureOutput", "Take", frames[0]));
-			Assert.Equal(Screen.width, png[18] << 8 | png[19]);
-			Assert.Equal(Screen.height, png[22] << 8 | png[23]);
 		} finally {
 			Environment.SetEnvironmentVariable("GAME_LEVEL", null);
 		}

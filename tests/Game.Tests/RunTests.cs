@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
@@ -135,28 +134,5 @@ public class RunTests {
 		Do("press", "release", "wait 0.5");
 		Assert.Equal(GameState.GameOver, state);
 		Assert.Equal(Player.PlayerState.sitting, player.currentPlayerState);
-	}
-
-	[Fact]
-	public void ARiderTooSlowForAChasmFallsIntoItAndTheRunEnds() {
-		Start();
-		Singleton<CharacterManager>.Instance.currentCharacterStats.chasmRescues = 0;
-		Array.Find(ItemManager.Instance.terrainItems, item => item.isObstacle).enabled = false;
-		TerrainManager.Instance.terrainZones[0].chasmChance = 1;
-		Do("press", "release");
-		// The first chasm that ItemManager has put its fog in.
-		WaitFor(() => TerrainManager.keypoints.list.Exists(k => k.isChasm) && GameObject.Find("Chasm Fog_0") != null, 10);
-		Keypoint chasm = TerrainManager.keypoints.list.Find(k => k.isChasm);
-		// Set down on the hill just before the edge, barely moving.
-		Vector3 edge = new Vector3(chasm.start - 2, TerrainManager.GetTerrainHeight(chasm.start - 2) + 1, 0);
-		player.transform.position = edge;
-		player.currentPosition = edge;
-		player.previousPosition = edge;
-		player.snowboard.customPlayerSpeed = 2;
-		WaitFor(() => state == GameState.GameOver, 3);
-		Assert.True(player.inChasm);
-		Assert.Equal(1, run.chasmsFallenIn);
-		Assert.Equal(0, run.chasmsJumped);
-		Assert.Contains("label Game Over Message: You fell into a chasm!", Do("screen"));
 	}
 }

@@ -4,6 +4,9 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
+// The engine and the game keep their state in statics, so the tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 // The start as the tests drive it: Play's scene with its own folders, and Play's commands.
 public static class TestGame {
 	// A fresh start with its own save and cloud folders, or a start again on those of dir; a new
