@@ -110,10 +110,6 @@ public static partial class GameScene {
 		GameObject title = Obj("Title Camera");
 		title.AddComponent<Camera>();
 		title.AddComponent<UpdateTitleFov>();
-
-		foreach (UILabel label in loading.GetComponentsInChildren<UILabel>(true)) {
-			if (Localization.Exists(label.text)) label.gameObject.AddComponent<UILocalize>().key = label.text;
-		}
 	}
 
 	// A blank mesh of that many vertices, coloured by its vertex colours.

@@ -38,6 +38,10 @@ public static partial class GameScene {
 		Menus();
 		DebugMenu();
 		if (level == 1) Capture();
+		// A label whose text is a key of the localisation file follows the language.
+		foreach (UILabel label in loading.GetComponentsInChildren<UILabel>(true)) {
+			if (Localization.Exists(label.text)) label.gameObject.AddComponent<UILocalize>().key = label.text;
+		}
 
 		// Unity's loader fills every serialized field (empty strings, arrays and lists, plain
 		// classes) before the scripts wake.

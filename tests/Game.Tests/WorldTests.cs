@@ -73,13 +73,15 @@ public class WorldTests {
 			Start();
 			Assert.Contains("label Title Label: Tippen und losfahren", Do("wait 0.1", "screen"));
 			Assert.Equal("1.234", 1234.ToString("n0", LocalisationManager.currentCulture));
-			// The title's label format and the stats' captions too.
+			// The title's label format, the stats' captions and the menu's page titles too.
 			Environment.SetEnvironmentVariable("GAME_LANGUAGE", "French");
 			string dir = Start();
 			Singleton<iCloudSyncManager>.Instance.SaveProfile();
 			Start(dir);
 			Assert.Contains("label Best Distance Label: Meilleure : 0 m", Do("wait 0.1", "screen"));
-			Assert.Contains("label Caption: Pièces", Do("tap Menu", "wait 1", "tap 3 Stats", "wait 1", "screen"));
+			string stats = Do("tap Menu", "wait 1", "tap 3 Stats", "wait 1", "screen");
+			Assert.Contains("label Caption: Pièces", stats);
+			Assert.Contains("label 3 Stats: Statistiques", stats);
 		} finally {
 			Environment.SetEnvironmentVariable("GAME_LANGUAGE", null);
 		}
