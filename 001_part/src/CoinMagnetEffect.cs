@@ -68,10 +68,11 @@ public class CoinMagnetEffect : TimedPowerUp
 		base.StartTimer();
 
 		// Plays the pulse and hum only while the pulse object is inactive, so restarting the timer
-		// does not stack them.
-		if (!pulseObj.activeSelf)
+		// does not stack them. Without a pulse object only the hum plays.
+		if (pulseObj == null || !pulseObj.activeSelf)
 		{
-			pulse.Play();
+			if (pulse != null)
+				pulse.Play();
 			Singleton<AudioManager>.Instance.PlaySound("MagnetHum", 1, playerTrans, 0);
 		}
 	}
@@ -80,7 +81,8 @@ public class CoinMagnetEffect : TimedPowerUp
 	{
 		base.StopTimer();
 		Singleton<AudioManager>.Instance.StopSound("MagnetHum");
-		pulse.Stop();
+		if (pulse != null)
+			pulse.Stop();
 	}
 
 	public void AddCoin(GameObject coinObject)

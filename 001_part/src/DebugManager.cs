@@ -121,10 +121,10 @@ public class DebugManager : Singleton<DebugManager>
 
 	public void FlipCamera ()
 	{
-		// A scale of -1 on x in the projection matrix mirrors the image horizontally. The mirror
-		// flag records which factor the next call will apply.
+		// A scale of -1 on x in the projection matrix mirrors the image horizontally; applied again,
+		// it undoes the mirror. The mirror flag records whether the image is mirrored.
 		Matrix4x4 mat = Camera.main.projectionMatrix;
-        mat *= Matrix4x4.Scale(new Vector3(mirror ? 1 : -1, 1, 1));
+        mat *= Matrix4x4.Scale(new Vector3(-1, 1, 1));
 		Camera.main.projectionMatrix = mat;
         mirror = !mirror;
 	}
@@ -280,16 +280,18 @@ public class DebugManager : Singleton<DebugManager>
                     }
                 }
                 string[] contents = new string[activeZones];
-                for(int i = 0; i < activeZones; i ++) {
+                int[] zoneIndices = new int[activeZones];
+                for(int i = 0, j = 0; i < TerrainManager.Instance.terrainZones.Length; i ++) {
                     if(TerrainManager.Instance.terrainZones[i].enabled) {
-                        contents[i] = TerrainManager.Instance.terrainZones[i].name;
+                        contents[j] = TerrainManager.Instance.terrainZones[i].name;
+                        zoneIndices[j ++] = i;
                     }
                 }
                 selection = GUILayout.SelectionGrid(selection, contents, 3);
                 if(selection > -1) {
                     terrainDropDown = false;
                     GameStateManager.Instance.PauseGame(false);
-                    TerrainManager.Instance.ChangeTerrainZone(selection);
+                    TerrainManager.Instance.ChangeTerrainZone(zoneIndices[selection]);
                 }
             } else {
                 int selection = -1;

@@ -33,8 +33,8 @@ public class Flag : MonoBehaviour {
 
 	void OnTriggerEnter2D(Collider2D col)
 	{
-		// Only a grinding rider tears the flag off; any other contact leaves it hanging.
-		if (playerScript.currentPlayerState == Player.PlayerState.grinding)
+		// Only a grinding rider tears the flag off, once; any other contact leaves it as it is.
+		if (col.tag == "Player" && thisRigid.gravityScale == 0 && playerScript.currentPlayerState == Player.PlayerState.grinding)
 		{
 			thisRigid.gravityScale = gravity.random;
 			thisRigid.AddForce(Vector2.right * force.random);

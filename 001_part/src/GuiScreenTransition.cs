@@ -80,6 +80,8 @@ public class GuiScreenTransition : GuiAnimation
 	
 	public void Show(float thisDuration = -1)
 	{
+		// A hide still tweening would switch the object off when it ends.
+		LeanTween.cancel(obj);
 		obj.SetActive(true);
 
 		// If blur was already at full scale, this screen holds it at 1 instead of tweening it from
@@ -113,6 +115,7 @@ public class GuiScreenTransition : GuiAnimation
 	
 	public void Hide(float thisDuration = -1)
 	{
+		LeanTween.cancel(obj);
 		blurAlreadyActive = false;
 		
 		if (thisDuration == 0)

@@ -57,9 +57,9 @@ public class GuiShop : Singleton<GuiShop>
 			
 			if (!product.hasVariable)
 			{
-				// Stops at the first product without a variable and leaves later entries null;
-				// later update loops skip nulls.
-				return;
+				// A product without a variable gets no module and its entry stays null; later
+				// update loops skip nulls.
+				continue;
 			}
 			
 			product.activeModule = Instantiate(productModulePrefab) as GameObject;

@@ -766,7 +766,7 @@ public class LightingManager : Singleton<LightingManager>
 			{
 				startEnd += startEnd < 180.0f ? 360 : 0;
 				endStart += endStart < 180.0f ? 360 : 0;
-				time += time > endStart ? 360 : 0;
+				time += time < 180.0f ? 360 : 0;
 			}
 
 			if (time > lastEnd && time <= startStart)

@@ -60,8 +60,9 @@ public class LightningBolt : MonoBehaviour
 		// Resets this object to the origin so the world-space points set below are drawn where
 		// they were computed.
 		transform.position = Vector3.zero;
-		// With randomiseOnEnable off, the previously generated points are drawn again.
-		if (randomiseOnEnable)
+		// With randomiseOnEnable off, the previously generated points are drawn again once there
+		// are some.
+		if (randomiseOnEnable || points == null)
 			points = CalculateBoltPoints(lightningOrigin.transform.position + Vector3.right * UnityEngine.Random.Range(-1000f, 1000f), lightningOrigin.transform.position - Vector3.up * boltHeight);
 
 		lineRenderer.SetVertexCount(points.Count);

@@ -69,7 +69,10 @@ public class MenuPage : MonoBehaviour
 			titleLabel = titleTransform.GetComponent<UILabel>();
 		}
 
-		pageTitle = titleLabel.text;
+		if (titleLabel != null)
+		{
+			pageTitle = titleLabel.text;
+		}
 
 		// hasPanel is derived from whether the panel child exists, overriding the inspector value.
 		panelTrans = rootTransform.Find("2 Draggable Panel");

@@ -900,6 +900,7 @@ public class MovementSnowboard : MonoBehaviour
 			Vector3 jumpDistance = thisTrans.position - jumpStartPosition;
 			if ((int) jumpDistance.x > Singleton<StatsManager>.Instance.statsProfile._furthestJump)
 				Singleton<StatsManager>.Instance.statsProfile._furthestJump = (int) jumpDistance.x;
+			jumpStartPosition = Vector3.zero;
 		}
 		
 		// increase check speed in look ahead						
@@ -988,7 +989,7 @@ public class MovementSnowboard : MonoBehaviour
 					
 					// landing
 					Singleton<StatsManager>.Instance.currentRun.flipsLanded += flipCounter;
-					Singleton<StatsManager>.Instance.statsProfile._flipsLanded ++;
+					Singleton<StatsManager>.Instance.statsProfile._flipsLanded += flipCounter;
 					
 					// backflip until crash
 					Singleton<StatsManager>.Instance.flipsSinceLastCrash += flipCounter;

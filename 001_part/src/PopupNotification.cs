@@ -385,6 +385,16 @@ public class PopupNotification : MonoBehaviour
 				timeRequest.obj = null;
 			}
 
+			// The dismiss action fires as soon as hiding starts, not when the tween ends.
+			if ( dismissType == DismissType.NextStep && tutorialEvent != null )
+			{
+				tutorialEvent.TriggerStep( nextStep );
+			}
+			else if ( dismissType == DismissType.SendClick )
+			{
+				Singleton<Player>.Instance.TouchDown();
+			}
+
 			if ( Application.isPlaying && animate )
 			{
 				LeanTween.scale( obj, Vector3.zero, animationTime ).setUseEstimatedTime( true ).setEase( tweenTypeHide ).setOnComplete( AnimationComplete ).setOnCompleteParam( true );
@@ -395,16 +405,7 @@ public class PopupNotification : MonoBehaviour
 				obj.SetActive( false );
 				// Reset clears settings, so nothing after this may read settings.
 				Reset();
-			}
-
-			// The dismiss action fires as soon as hiding starts, not when the tween ends.
-			if ( dismissType == DismissType.NextStep && tutorialEvent != null )
-			{
-				tutorialEvent.TriggerStep( nextStep );
-			}
-			else if ( dismissType == DismissType.SendClick )
-			{
-				Singleton<Player>.Instance.TouchDown();
+				animating = false;
 			}
 		}
 	}

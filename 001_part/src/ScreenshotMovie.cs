@@ -56,10 +56,11 @@ public class ScreenshotMovie : Singleton<ScreenshotMovie> {
 	}
 	
 	/// <summary>
-	/// Restores the settings from GraphicsManager, not the values in place before OnEnable.
+	/// Lets game time follow real time again and restores the settings from GraphicsManager, not
+	/// the values in place before OnEnable.
 	/// </summary>
 	void OnDisable () {
-		Time.captureFramerate = Singleton<GraphicsManager>.Instance.currentGraphicsSettings.framerate;
+		Time.captureFramerate = 0;
 		
 		Application.targetFrameRate = Singleton<GraphicsManager>.Instance.currentGraphicsSettings.framerate;
 

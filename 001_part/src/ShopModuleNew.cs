@@ -41,7 +41,14 @@ public class ShopModuleNew : MonoBehaviour
 		int eachSegmentWidth = barWidth / totalLevels;
 		if ( levelSegments.Length != totalLevels )
 		{
-			// A new array drops the references to the old segments without destroying them.
+			// The old segments go with the old array.
+			for ( int i = 0; i < levelSegments.Length; i++ )
+			{
+				if ( levelSegments[ i ] != null )
+				{
+					DestroyImmediate( levelSegments[ i ] );
+				}
+			}
 			levelSegments = new GameObject[ totalLevels ];
 		}
 		for ( int i = 0; i < levelSegments.Length; i++ )

@@ -19,12 +19,13 @@ public class SlowDownButton : MonoBehaviour {
 		
 		if (isDown)
 		{
+			StopCoroutine("FadeInUI");
 			FadeOutUI();
 			timeRequest.Lerp(1, slowmoSpeed, lerpSpeed);
 		}
 		else
 		{
-			StartCoroutine(FadeInUI());
+			StartCoroutine("FadeInUI");
 			timeRequest.Lerp(slowmoSpeed, 1,lerpSpeed);
 		}
 	}

@@ -37,7 +37,7 @@ public class Snowboard : MonoBehaviour
 
 		// Offset by 90 so the board's up side is compared against the contact normal.
 		float boardAngle = thisTrans.localEulerAngles.z + 90;
-		float normalAngle = Quaternion.Euler(col.contacts[0].normal).z;
+		float normalAngle = Mathf.Atan2(col.contacts[0].normal.y, col.contacts[0].normal.x) * Mathf.Rad2Deg;
 		float angleDiff = Mathf.Abs(Mathf.DeltaAngle(boardAngle, normalAngle));
 
 		// Sticks only when it lands roughly square and fast; kinematic freezes it in place.

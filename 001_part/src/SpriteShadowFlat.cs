@@ -219,7 +219,8 @@ public class SpriteShadowFlat : MonoBehaviour {
 				previousRotation = currentRotation;
 			}
 			
-			if(hasChanged){
+			// A lerping normal goes on skewing until it reaches the sprite's.
+			if(hasChanged || (lerpNormal && terrainNormal != sprite.terrainNormal)){
 				SkewSprite();
 			}
 			

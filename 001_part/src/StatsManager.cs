@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections.Generic;
 using SerializableClasses;
 
 /// <summary>
@@ -57,11 +56,6 @@ public class StatsManager : Singleton<StatsManager> {
 		}
 		set {
 			profile = value;
-			// A profile that is new or read from a file has no linked-profile list yet, and the
-			// profile's getters need one
-			if (profile != null && profile.referenceProfiles == null) {
-				profile.referenceProfiles = new List<StatProfile>();
-			}
 		}
 	}
 

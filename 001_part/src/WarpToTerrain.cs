@@ -93,18 +93,21 @@ public class WarpToTerrain : MonoBehaviour {
 		if(warpCollider){
 			// When no EdgeCollider2D is found, warpCollider is switched off for good, so later
 			// Warp calls skip the collider without re-running Init.
-			edgeCollider = (EdgeCollider2D)collider2D;
+			edgeCollider = collider2D as EdgeCollider2D;
 			if(edgeCollider == null){
 				warpCollider = false;
 				return;
 			}
 			
-			referenceColliderPoints = new Vector2[edgeCollider.points.Length];
-			modifiedColliderPoints = new Vector2[edgeCollider.points.Length];
-			
-			for(int i = 0;i < edgeCollider.points.Length;i++){
-				referenceColliderPoints[i] = edgeCollider.points[i];
-				modifiedColliderPoints[i] = edgeCollider.points[i];
+			// Points already taken are kept: the collider's own points may be warped by now.
+			if(referenceColliderPoints == null || referenceColliderPoints.Length != edgeCollider.points.Length){
+				referenceColliderPoints = new Vector2[edgeCollider.points.Length];
+				modifiedColliderPoints = new Vector2[edgeCollider.points.Length];
+				
+				for(int i = 0;i < edgeCollider.points.Length;i++){
+					referenceColliderPoints[i] = edgeCollider.points[i];
+					modifiedColliderPoints[i] = edgeCollider.points[i];
+				}
 			}
 		}
 	}
@@ -211,6 +214,14 @@ public class WarpToTerrain : MonoBehaviour {
 					
 					modifiedVertices[vertInGroup] = initalVertices[vertInGroup];
 					modifiedVertices[vertInGroup].y += height;
+					
+					// Pushed down by the group centre's depth, so the group stays on the mesh and keeps
+					// its shape.
+					if(warpDepth){
+						modifiedVertices[vertInGroup].y -= (Utilities.EaseCurve(HillShape.CircIn, 0, Singleton<MeshGenerator>.Instance.curveDepth, -vertexGroups[i].center.z, Singleton<MeshGenerator>.Instance.curveDepth) + -vertexGroups[i].center.z * Singleton<MeshGenerator>.Instance.slopeAdjust);
+					}
+					
+					modifiedVertices[vertInGroup] += offset;
 					
 				}
 			}

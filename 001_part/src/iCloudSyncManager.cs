@@ -711,16 +711,13 @@ public class iCloudSyncManager : Singleton<iCloudSyncManager>
 		try
 		{
 			File.Copy(source, destination, true);
+			File.SetLastWriteTime(destination, lastWriteTime);
+			fileCopied = true;
 		}
 		catch(Exception e)
 		{
 			log = string.Format("Could not copy file from: \n{0} \nto: \n{1}\ndue to the following exception: {2}", 
 								 source, destination, e.ToString());
-		}
-		finally
-		{
-			File.SetLastWriteTime(destination, lastWriteTime);
-			fileCopied = true;
 		}
 		return fileCopied;
 	}

@@ -21,12 +21,11 @@ namespace SerializableClasses
     public class StatProfile
     {
         /// <summary>
-        /// Not written to XML, so it is empty or null after loading until the linked profiles are
-        /// attached again. GetSum, GetMax and GetGoal read its Count without a null check, so
-        /// nearly every getter throws while this is null.
+        /// Not written to XML, so it is empty after loading until the linked profiles are attached
+        /// again.
         /// </summary>
         [XmlIgnore]
-        public List<StatProfile> referenceProfiles;
+        public List<StatProfile> referenceProfiles = new List<StatProfile>();
 
         /// <summary>
         /// Has no ProtoMember, so the binary format does not keep it; only the XML form does.

@@ -74,6 +74,8 @@ public class HazardTests {
 		WaitFor(() => player.currentPlayerState == Player.PlayerState.boarding, 3);
 		Assert.DoesNotContain("sound Metal Loop", Do("wait 0.1", "screen"));
 		Assert.Equal(1, profile._buntingLinesGrinded);
+		// Torn once: the falling flag meeting the hill tears nothing.
+		Assert.Equal(1, profile._flagsRipped);
 		Assert.True(profile._metersGrinded >= 20);
 		Assert.Equal(GameState.Gameplay, state);
 	}

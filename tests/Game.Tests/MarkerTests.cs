@@ -65,8 +65,8 @@ public class MarkerTests {
 			Assert.Equal(GameState.Capture, Singleton<GameStateManager>.Instance.currentGameState);
 			Assert.All(Singleton<ScriptedEventManager>.Instance.scriptedEvents, e => Assert.True(e.executed));
 			Assert.True(Singleton<StatsManager>.Instance.currentRun.timesFlipped > 0);
-			// Recording over, the frame rate is the graphics settings' again.
-			Assert.Equal(Singleton<GraphicsManager>.Instance.currentGraphicsSettings.framerate, Time.captureFramerate);
+			// Recording over, game time follows real time again.
+			Assert.Equal(0, Time.captureFramerate);
 			string[] frames = Directory.GetFiles(Path.Combine(dir, "save", "CaptureOutput", "Take")).Select(Path.GetFileName).OrderBy(f => f).ToArray();
 			Assert.True(frames.Length > 30);
 			for (int i = 0; i < frames.Length; i++) Assert.Equal("shot" + i.ToString("0000") + ".png", frames[i]);

@@ -115,6 +115,13 @@ public class RunTests {
 		Assert.Equal(0, run.score);
 		Assert.Equal(0, Singleton<StatsManager>.Instance.statsProfile._bestChainScore);
 		Assert.Equal(0, Singleton<ScoreManager>.Instance.currentTrickPoints);
+		// The board thrown off sticks in the snow where it meets the slope square and fast.
+		Snowboard board = player.boardObj.GetComponent<Snowboard>();
+		WaitFor(() => board.rigidbody2D.isKinematic, 1);
+		float x = board.transform.position.x;
+		float normal = 90 + Mathf.Atan2(TerrainManager.GetTerrainHeight(x + 0.5f) - TerrainManager.GetTerrainHeight(x - 0.5f), 1) * Mathf.Rad2Deg;
+		Assert.True(Mathf.Abs(Mathf.DeltaAngle(board.transform.eulerAngles.z + 90, normal)) < board.stickingRange);
+		Assert.Equal(1, Singleton<StatsManager>.Instance.statsProfile._snowboardsStuckInSnow);
 	}
 
 	[Fact]

@@ -60,6 +60,11 @@ public class WorldTests {
 			lighting.CalculateLighting(true);
 			Assert.Equal(reds[i], Camera.main.backgroundColor.r, 3);
 		}
+		// Just past midnight, inside the last scheme's window that runs across it.
+		lighting.weatherSystems[0].lightSchemes = new LightScheme[] { Scheme(40, 100, 0), Scheme(200, 240, 1), Scheme(300, 20, 0.5f) };
+		lighting.currentTime = 10;
+		lighting.CalculateLighting(true);
+		Assert.Equal(0.5f, Camera.main.backgroundColor.r, 3);
 	}
 
 	[Fact]
