@@ -101,9 +101,9 @@ public class GUIManager : Singleton<GUIManager> {
 		}
 	}
 
-	// A running show or hide is cut off before the next one starts, so two tweens never fight.
+	// A running show or hide that the next one cuts off (Show and Hide end its tween) no longer
+	// holds back game-state changes.
 	void StopTransition(GuiScreenTransition transition) {
-		LeanTween.cancel(transition.obj);
 		transition.RegisterAnimation(false);
 	}
 }
