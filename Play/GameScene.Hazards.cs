@@ -40,8 +40,7 @@ public static partial class GameScene {
 
 		// Rails: a bunting line with a flag the grind tears, and a slate roof, each bent along the
 		// hill; none near a chasm, no rock under them.
-		MovementSnowboard snowboard = player.snowboard;
-		snowboard.grindBoostDistance = 20;
+		player.snowboard.grindBoostDistance = 20;
 		player.grindLayerMask = 1 << grindLayer;
 		GameObject bunting = Rail("Bunting Line", "buntingLinesGrinded");
 		GameObject pole = Obj("Flag Pole", bunting.transform, new Vector3(railLength / 2, 0, 0));

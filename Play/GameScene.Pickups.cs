@@ -43,11 +43,11 @@ public static partial class GameScene {
 		};
 
 		// Coins in shapes on a hill now and then: a rising line, or a diamond to jump through.
-		ItemPattern line = Pattern(ItemPattern.Type.Chain, first + 4, new Vector3(4, 1.5f, 0));
+		ItemPattern line = Pattern(ItemPattern.Type.Chain, first + pickups.Length, new Vector3(4, 1.5f, 0));
 		line.count = 6;
 		line.distance = new Vector3(10, 3, 0);
 		line.shape = HillShape.SineOut;
-		ItemPattern diamond = Pattern(ItemPattern.Type.Grid, first + 4, new Vector3(8, 4, 0));
+		ItemPattern diamond = Pattern(ItemPattern.Type.Grid, first + pickups.Length, new Vector3(8, 4, 0));
 		diamond.matrix.rows = 3;
 		diamond.matrix.columns = new int[] { 1, 3, 1 };
 		diamond.matrix.values = new int[] { 2, 14, 2 };

@@ -43,8 +43,7 @@ public static partial class GameScene {
 		// The board thrown off in a crash, and its spray.
 		GameObject spray = Obj("BoardParticles");
 		GameObject board = Obj("Board");
-		Rigidbody2D boardBody = board.AddComponent<Rigidbody2D>();
-		boardBody.gravityScale = 2;
+		board.AddComponent<Rigidbody2D>().gravityScale = 2;
 		board.AddComponent<BoxCollider2D>().size = new Vector2(2, 0.3f);
 		board.AddComponent<Snowboard>().boardParticles = spray.AddComponent<ParticleSystem>();
 		board.SetActive(false);

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-// The NGUI interface: the screens of this job (title, gameplay, game over, end of run) that
+// The NGUI interface: the screens of a run (title, gameplay, game over, end of run) that
 // GUIManager shows one a state, and the score messages. UICamera needs no object here: the host's
 // taps go to the named object directly.
 public static partial class GameScene {

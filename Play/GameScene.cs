@@ -151,8 +151,7 @@ public static partial class GameScene {
 		sync.autoSync = true;
 		// The save's format: protobuf, or XML with the setting GAME_SAVE_FORMAT=XML.
 		sync.serializer = System.Environment.GetEnvironmentVariable("GAME_SAVE_FORMAT") == "XML" ? iCloudSyncManager.Serializer.XML : iCloudSyncManager.Serializer.ProtoBuf;
-		DebugManager debug = Manager<DebugManager>();
-		debug.totalPages = 14;
+		Manager<DebugManager>().totalPages = 14;
 		Manager<ElderManager>();
 		Manager<CollectableManager>();
 

@@ -50,7 +50,7 @@ public static class Program {
 			Host.Frame();
 			break;
 		case "wait":
-			Host.Run(float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture));
+			Host.Run(float.Parse(words[1], CultureInfo.InvariantCulture));
 			break;
 		case "tap":
 			// An NGUI object by that name takes the touch; otherwise it is a debug menu button (with

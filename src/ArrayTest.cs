@@ -16,7 +16,7 @@ public class ArrayTest : MonoBehaviour {
 	
 	void Start ()
 	{
-		array = new Vector3[10000];
+		array = new Vector3[listCount];
 		list = new List<Vector3>();
 		for (int i = 0; i < listCount; i++)
 		{

@@ -138,7 +138,7 @@ public class DebugManager : Singleton<DebugManager>
 
         // Uniform scale taken from the width only. For example, a 1800x1200 screen gives a scale
         // of 2 and a virtual size of 900x600, so a 160-wide button is 320 real pixels.
-        screenScale.x = (screenSize.x / (float)originalWidth);
+        screenScale.x = (screenSize.x / originalWidth);
         screenScale.y = screenScale.x;
         screenScale.z = 1;
 
@@ -197,7 +197,7 @@ public class DebugManager : Singleton<DebugManager>
 		screenSize.x = Screen.width;
 		screenSize.y = Screen.height;
 
-        screenScale.x = (screenSize.x / (float)originalWidth);
+        screenScale.x = (screenSize.x / originalWidth);
         screenScale.y = screenScale.x;
         screenScale.z = 1;
 
@@ -522,10 +522,10 @@ public class DebugManager : Singleton<DebugManager>
                                 // The combined value comes from a property named like the field
                                 // with its underscores removed. A field with no such property gets
                                 // no combined cell, and its row also gets no line break.
-                                PropertyInfo maxFI = typeof(SerializableClasses.StatProfile).GetProperty(fi.Name.Replace("_", string.Empty));
-                                if(maxFI != null) {
+                                PropertyInfo combinedProperty = typeof(SerializableClasses.StatProfile).GetProperty(fi.Name.Replace("_", string.Empty));
+                                if(combinedProperty != null) {
                                     // The combined value is read from the first profile only.
-                                    int val = (int)maxFI.GetValue(profiles[0], null);
+                                    int val = (int)combinedProperty.GetValue(profiles[0], null);
                                     sb = "  ";
                                     for(int j = 0; j < 9 - val.ToString().Length; j ++) {
                                         sb = " ";
@@ -618,13 +618,13 @@ public class DebugManager : Singleton<DebugManager>
                     // The "x" is placed over the top-right corner of the file list label just
                     // drawn, using that label's layout rect. It deletes the local files, and the
                     // second "x" deletes the cloud files.
-                    var vector = GUILayoutUtility.GetLastRect();
-                    var closeCloudLocalButton = new Rect(vector.x +
-                                                    vector.width - 25,
-                                                    vector.y - 15,
+                    var lastRect = GUILayoutUtility.GetLastRect();
+                    var deleteButtonRect = new Rect(lastRect.x +
+                                                    lastRect.width - 25,
+                                                    lastRect.y - 15,
                                                     40,
                                                     40);
-                    if (GUI.Button(closeCloudLocalButton, "x"))
+                    if (GUI.Button(deleteButtonRect, "x"))
                     {
                         iCloudSyncManager.Instance.DeleteFiles(true);
                     }
@@ -637,13 +637,13 @@ public class DebugManager : Singleton<DebugManager>
                     GUILayout.BeginVertical( GUILayout.Width(buttonSize.x*0.5f) );
                     scrollPosCode = GUILayout.BeginScrollView(scrollPosCode, "Box");
                     GUILayout.Label( cloudString, "Code" );
-                    vector = GUILayoutUtility.GetLastRect();
-                    closeCloudLocalButton = new Rect(vector.x +
-                                                    vector.width - 25,
-                                                    vector.y - 15,
+                    lastRect = GUILayoutUtility.GetLastRect();
+                    deleteButtonRect = new Rect(lastRect.x +
+                                                    lastRect.width - 25,
+                                                    lastRect.y - 15,
                                                     40,
                                                     40);
-                    if (GUI.Button(closeCloudLocalButton, "x"))
+                    if (GUI.Button(deleteButtonRect, "x"))
                     {
                         iCloudSyncManager.Instance.DeleteFiles(false);
                     }
@@ -1096,8 +1096,8 @@ public class DebugManager : Singleton<DebugManager>
 					// Anti-aliasing is edited as a power of two. The slider holds log2 of the
 					// sample count from 0 to 3, which maps to 1, 2, 4 or 8. For example, 2 gives
 					// 4x. A fractional position is cut down, so 1.5 gives (int)2.83 = 2.
-					float val = Mathf.Log ( (float) QualitySettings.antiAliasing ) / Mathf.Log ( 2f );
-					val  = GUILayout.HorizontalSlider ( val, 0, (int) 3 );
+					float val = Mathf.Log ( QualitySettings.antiAliasing ) / Mathf.Log ( 2f );
+					val  = GUILayout.HorizontalSlider ( val, 0, 3 );
 					Singleton<GraphicsManager>.Instance.currentGraphicsSettings.antiAliasing = (int) Mathf.Pow ( 2f, val );
 					
 					GUILayout.EndVertical ();

@@ -35,11 +35,9 @@ public class GuiCharacterSelect : Singleton<GuiCharacterSelect> {
 	}
 	
 	public void ResizePanel(Vector2 screenSize) {
-		Vector2 newSize = screenSize;
-		
 		// The clip region is centred on the panel with the full screen size, so the grid clips at
 		// the screen edges.
-		characterPanel.baseClipRegion = new Vector4(0, 0, newSize.x, newSize.y);
+		characterPanel.baseClipRegion = new Vector4(0, 0, screenSize.x, screenSize.y);
 		characterPanel.clipOffset = Vector2.zero;
 		
 		// The grid is repositioned after the clip change so its layout is recomputed.

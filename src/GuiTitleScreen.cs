@@ -20,10 +20,10 @@ public class GuiTitleScreen : Singleton<GuiTitleScreen>
 		{
 			// The second character's button shows once the tutorial is done and the next level
 			// reaches its unlock level.
-			characterSelectButton.SetActive(Singleton<TutorialManager>.Instance.tutorialComplete && Singleton<CharacterManager>.Instance.characters[1].characterStats.unlockLevel <= Singleton<GoalManager>.Instance.currentLevel + 1);
+			characterSelectButton.SetActive(Singleton<TutorialManager>.Instance.tutorialComplete && Singleton<CharacterManager>.Instance.characters[(int)Character.Type.Izel].characterStats.unlockLevel <= Singleton<GoalManager>.Instance.currentLevel + 1);
 		}
 		
-		if (showCharacterPopup && Singleton<TutorialManager>.Instance.tutorialComplete && Singleton<CharacterManager>.Instance.characters[1].characterStats.unlockLevel <= Singleton<GoalManager>.Instance.currentLevel + 1)
+		if (showCharacterPopup && Singleton<TutorialManager>.Instance.tutorialComplete && Singleton<CharacterManager>.Instance.characters[(int)Character.Type.Izel].characterStats.unlockLevel <= Singleton<GoalManager>.Instance.currentLevel + 1)
 		{
 			if (Singleton<StatsManager>.Instance.statsProfile.shownCharacterSelectPopup == 0)
 			{

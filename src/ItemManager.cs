@@ -149,7 +149,7 @@ public class ItemManager : Singleton<ItemManager> {
 			int spawnListExcludeMask = GetSpawnListExcludeMask(itemPosition.x);
 			
 			// Get Angle
-			float angle = Quaternion.LookRotation((Vector3)((Vector2)itemPosition - previousVert)).eulerAngles.x;
+			float angle = Quaternion.LookRotation((Vector2)itemPosition - previousVert).eulerAngles.x;
 
 			// Check for hill terrain to avoid spawning obstacles
 			if (angle >= hillObstaclePreventAngle && angle < 180 && !steepHillFound) {
@@ -217,7 +217,7 @@ public class ItemManager : Singleton<ItemManager> {
 				// No obstacles inside obstacle free zones
 				if (addThisItem) {
 					if (item.isObstacle) {
-						for (int z = obstacleFreeZones.Count, j = 0 ; j < z ; j++) {
+						for (int count = obstacleFreeZones.Count, j = 0 ; j < count ; j++) {
 							if (itemPosition.x >= obstacleFreeZones[j].min && itemPosition.x <= obstacleFreeZones[j].max) {
 								addThisItem = false;
 							}
@@ -308,10 +308,10 @@ public class ItemManager : Singleton<ItemManager> {
 		
 		for (int i = 0 ; i < terrainItems.Length ; i++) {
 			
-			int bin = 1 << i;
+			int itemFlag = 1 << i;
 
 			// if item doesnt exist, and has no exlude masks, just skip it
-			if ((itemsToCheck & bin) > 0) {
+			if ((itemsToCheck & itemFlag) > 0) {
 				if (terrainItems[i].itemsToExclude.Length > 0) {
 
 					for (int j = 0 ; j < terrainItems[i].itemsToExclude.Length ; j++) {
@@ -445,7 +445,7 @@ public class ItemManager : Singleton<ItemManager> {
 		}
 
 		// Also remove obstacle free zones
-		RemoveObstableFreeZonesBehindPoint(CameraScript.Instance.cameraBoundsItems.min.x);
+		RemoveObstacleFreeZonesBehindPoint(CameraScript.Instance.cameraBoundsItems.min.x);
 	}
 
 
@@ -455,7 +455,7 @@ public class ItemManager : Singleton<ItemManager> {
 	/// </summary>
 	public void AddObsticleFreeZone (float zoneStart, float zoneEnd) {
 		
-		for (int z = obstacleFreeZones.Count, i = 0 ; i < z ; i++) {
+		for (int count = obstacleFreeZones.Count, i = 0 ; i < count ; i++) {
 			// If its inside, dont do anything
 			if (zoneStart >= obstacleFreeZones[i].min && zoneEnd <= obstacleFreeZones[i].max) {
 				return;
@@ -480,7 +480,7 @@ public class ItemManager : Singleton<ItemManager> {
 		obstacleFreeZones.Add(new MinMaxFloat(zoneStart, zoneEnd));
 	}
 
-	void RemoveObstableFreeZonesBehindPoint (float point) {
+	void RemoveObstacleFreeZonesBehindPoint (float point) {
 		
 		int count = obstacleFreeZones.Count;
 		for (int i = count-1 ; i >= 0 ; i--) {

@@ -93,18 +93,18 @@ public class ItemPoolManager : Singleton<ItemPoolManager> {
 
 	// Search existing pool
 	ItemPool GetExistingPool (GameObject searchPrefab) {
-		ItemPool retItem = null;
+		ItemPool existingPool = null;
 
 		for (int i = 0 ; i < itemPools.Count ; i++) {
 			
 			// If two pools share a prefab, the last one wins. Pools created through CreateItemPool
 			// reuse an existing pool, so such duplicates don't arise there.
 			if (itemPools[i].prefab == searchPrefab) {
-				retItem = itemPools[i];
+				existingPool = itemPools[i];
 			}
 		}
 
-		return retItem;
+		return existingPool;
 	}
 
 	// Simply spawns an Item with the default prefab its pool was created with

@@ -40,7 +40,7 @@ public class KeypointVsRay : MonoBehaviour {
 				// NaN.
 				Vector3 rayPos = (thisTrans.position + Vector3.up * 100) ;
 
-				RaycastHit2D hit = Physics2D.Raycast((Vector2)rayPos, -Vector3.up, Mathf.Infinity, raycastLayerMask);
+				RaycastHit2D hit = Physics2D.Raycast(rayPos, -Vector3.up, Mathf.Infinity, raycastLayerMask);
 			
 				if (hit.collider != null)
 				{

@@ -370,7 +370,7 @@ public class LightingManager : Singleton<LightingManager>
 			LeanTween.value(gameObject, "LightningBrightnessUpdate", lightningStrength, 0.0f, lightningActiveTimer, new object[] { "ease", LeanTweenType.easeOutQuad });
 		}
 
-		Singleton<AudioManager>.Instance.PlaySound("Thunder", 1.0f, (Transform)null, UnityEngine.Random.Range(2.0f, 1.0f));
+		Singleton<AudioManager>.Instance.PlaySound("Thunder", 1.0f, null, UnityEngine.Random.Range(2.0f, 1.0f));
 	}
 
 	private void LightningBrightnessUpdate(float value)
@@ -798,14 +798,14 @@ public class LightingManager : Singleton<LightingManager>
 
 	private void SaveWeatherSystems()
 	{
-		XmlSerializer xmlDoc = new XmlSerializer(typeof(WeatherSystem[]));
+		XmlSerializer serializer = new XmlSerializer(typeof(WeatherSystem[]));
 		Utf8StringWriter fakeWriter = new Utf8StringWriter();
 		// UTF-8 is used without a byte order mark, and the file is overwritten each time.
 		UTF8Encoding encoding = new UTF8Encoding(false);
 		StringBuilder sb = fakeWriter.GetStringBuilder();
 		string result = string.Empty;
 		sb.Length = 0;
-		xmlDoc.Serialize(fakeWriter, weatherSystems);
+		serializer.Serialize(fakeWriter, weatherSystems);
 		result = sb.ToString();
 
 		string pathdir = Application.dataPath + "/XML";

@@ -93,7 +93,7 @@ public class LoopingSound : MonoBehaviour {
 				// Weight crossfades across the sets as a triangle: set i is loudest at weight
 				// i/(n-1). With 3 sets and weight 0.25, set 0 gets 0.5 and set 1 gets 0.5 of full,
 				// before the modifiers below.
-				soundSets[i].volume = (weight < ((float)1f / (soundSets.Length - 1) * i)) ? weight * (soundSets.Length - 1) + (1 - i) : (-weight * (soundSets.Length - 1)) + i + 1;
+				soundSets[i].volume = (weight < (1f / (soundSets.Length - 1) * i)) ? weight * (soundSets.Length - 1) + (1 - i) : (-weight * (soundSets.Length - 1)) + i + 1;
 				
 				soundSets[i].volume *= soundSets[i].volumeModifier;
 				

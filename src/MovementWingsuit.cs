@@ -110,7 +110,7 @@ private void Update () {
   player.SetSonicBoom(player.speedScale > 0.5f ? (player.speedScale - 0.5f) : 0, 0.1f);
 
   // ROTATE PLAYER
-  Utilities.RotateToFaceDirection(rotateTrans, (Vector3)thisRigidbody.velocity, 10, 0, true);
+  Utilities.RotateToFaceDirection(rotateTrans, thisRigidbody.velocity, 10, 0, true);
 
   // SET TERRAIN TO BE BELOW WHATEVER PLAYER IS FLYING OVER
   player.terrainBelow = player.snowboard.GetTerrainBelow(thisTrans.position, player.terrainLayerMask, 10);

@@ -518,9 +518,9 @@ IEnumerator BeginTeleport (Vector3 targetPoint) {
   Vector3 targetPos = targetPoint + Vector3.up*2;
   Vector3 startHandle;
   if (inChasm) {
-    int KeypointIndex = TerrainManager.InKeypoint(thisTrans.position.x);
-    var targetKps = TerrainManager.keypoints.list[KeypointIndex];
-    startHandle = targetKps.position - targetKps.size/2 + Vector2.up* 10;
+    int keypointIndex = TerrainManager.InKeypoint(thisTrans.position.x);
+    var chasmKeypoint = TerrainManager.keypoints.list[keypointIndex];
+    startHandle = chasmKeypoint.position - chasmKeypoint.size/2 + Vector2.up* 10;
   } else {
     startHandle = startPos + Vector3.up * 10;
   }

@@ -28,7 +28,7 @@ public class PopupNotificationManager : Singleton<PopupNotificationManager> {
 	public void Init() {
 		// Deactivates and hides every pooled popup, so a level load never leaves a notice showing
 		// from the previous scene.
-		for (int f = popupInstances.Count, i = 0; i < f; i++) {
+		for (int count = popupInstances.Count, i = 0; i < count; i++) {
 			popupInstances[i].obj.SetActive(false);
 			popupInstances[i].Hide(true);
 		}
@@ -103,8 +103,8 @@ public class PopupNotificationManager : Singleton<PopupNotificationManager> {
 		newPopupObject.name = "Popup_"+currentPoolSize;
 		
 		// Add the instance to the pool
-		PopupNotification poppup = newPopupObject.GetComponent<PopupNotification>();
-		popupInstances.Add(poppup);
+		PopupNotification popup = newPopupObject.GetComponent<PopupNotification>();
+		popupInstances.Add(popup);
 		
 		currentPoolSize++;
 		
@@ -112,7 +112,7 @@ public class PopupNotificationManager : Singleton<PopupNotificationManager> {
 		newPopupObject.SetActive(makeActive);
 		
 		// Return
-		return poppup;
+		return popup;
 	}
 	
 }

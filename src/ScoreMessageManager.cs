@@ -53,8 +53,8 @@ public class ScoreMessageManager : Singleton<ScoreMessageManager> {
 	
 	void Init() {
 		// clear all active messages
-		for (int i = messageInstances.Count, j = 0; j < i; j++) {
-			messageInstances[j].gameObject.SetActive(false);
+		for (int count = messageInstances.Count, i = 0; i < count; i++) {
+			messageInstances[i].gameObject.SetActive(false);
 		}
 		activeMessageCount = 0;
 		
@@ -78,10 +78,10 @@ public class ScoreMessageManager : Singleton<ScoreMessageManager> {
 			return;
 		}
 		
-		int f = messageInstances.Count;
+		int count = messageInstances.Count;
 		bool hasPlacedMessage = false;
 		
-		for (int i = 0; i < f; i++) {
+		for (int i = 0; i < count; i++) {
 			// Only the first inactive instance is used; if none is free the message is not shown,
 			// because this pool never grows.
 			if (!messageInstances[i].gameObject.activeSelf && !hasPlacedMessage) {
@@ -171,8 +171,7 @@ public class ScoreMessageManager : Singleton<ScoreMessageManager> {
 			chainTotal.sprite.width = 0;
 		}
 				
-		TweenWidth twW = TweenWidth.Begin(chainTotal.sprite, messageInSpeed/2, newMessage.label.width);
-		twW.method = UITweener.Method.EaseInOut;	
+		TweenWidth.Begin(chainTotal.sprite, messageInSpeed/2, newMessage.label.width).method = UITweener.Method.EaseInOut;	
 		
 	}
 	
@@ -247,9 +246,9 @@ public class ScoreMessageManager : Singleton<ScoreMessageManager> {
 	
 	// Animate all the outstanding messages into the total
 	IEnumerator AnimateListCollapse(bool chainWasSuccessful = true) {		
-		int f = messageInstances.Count;
+		int count = messageInstances.Count;
 		// Walks the pool backwards, so instances later in the list leave first.
-		for (int i = f-1; i >= 0; i--) {
+		for (int i = count-1; i >= 0; i--) {
 			if (messageInstances[i].thisObj.activeSelf && messageInstances[i].type == ScoreMessage.Type.Chain) {
 				GameObject msgObj = messageInstances[i].thisObj;
 				Transform msgTrans = messageInstances[i].thisTrans;
@@ -358,7 +357,6 @@ public class ScoreMessageManager : Singleton<ScoreMessageManager> {
 	/// Alpha tweens follow scaled time, so they freeze with the game.
 	/// </summary>
 	void TweenAlphaScore(GameObject obj, float duration, float alpha) {
-		TweenAlpha twA = TweenAlpha.Begin(obj, duration, alpha);
-		twA.ignoreTimeScale = false;
+		TweenAlpha.Begin(obj, duration, alpha).ignoreTimeScale = false;
 	}
 }

@@ -153,12 +153,12 @@ public class ShopModuleNew : MonoBehaviour
 		}
 		
 		// Tiles with level bars move the title and description to make room for the bars.
-		Vector3 pos = description.transform.localPosition;
-		pos.y = product.type == Product.Type.LevelUp ? descriptionPositionWithBars : descriptionPosition;
-		description.transform.localPosition = pos;
+		Vector3 descriptionPos = description.transform.localPosition;
+		descriptionPos.y = product.type == Product.Type.LevelUp ? descriptionPositionWithBars : descriptionPosition;
+		description.transform.localPosition = descriptionPos;
 		
-		Vector3 pos2 = title.transform.localPosition;
-		pos2.y = product.type == Product.Type.LevelUp ? titlePositionWithBars : titlePosition;
-		title.transform.localPosition = pos2;
+		Vector3 titlePos = title.transform.localPosition;
+		titlePos.y = product.type == Product.Type.LevelUp ? titlePositionWithBars : titlePosition;
+		title.transform.localPosition = titlePos;
 	}
 }

@@ -321,11 +321,11 @@ public class SpriteInstance : MonoBehaviour {
 			grid = (grid == Vector2.zero) ? grid = frameGrid : grid;
 			
 			currentFrame = frame;
-			float foo = (float)(frame % grid.x);
+			float column = frame % grid.x;
 			// For a 4x2 grid, frame 5 is column 1 and top-based row 1, so its UV row is 2 - 1 - 1
 			// = 0, the bottom row.
-			float foo2 = (float)(grid.y - 1) - Mathf.Floor( (float)frame / grid.x);
-			Vector2 newFrame = new Vector2(foo / grid.x, foo2 / grid.y);
+			float uvRow = (grid.y - 1) - Mathf.Floor( frame / grid.x);
+			Vector2 newFrame = new Vector2(column / grid.x, uvRow / grid.y);
 			// UvDimensions is one frame's size, so a column steps by one frame width, e.g. column
 			// 1 with width 0.25 moves 0.25 right.
 			newFrame = new Vector2(lowerLeftUV.x + (newFrame.x * UvDimensions.x * grid.x), lowerLeftUV.y + (newFrame.y * UvDimensions.y * grid.y));

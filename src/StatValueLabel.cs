@@ -17,7 +17,7 @@ public class StatValueLabel : MonoBehaviour {
 
 	public void UpdateLabels() {
 		int value = currentRun ? RunValue() : stat.currentValue;
-		int shown = (int)Mathf.Round((float)value * scale);
+		int shown = (int)Mathf.Round(value * scale);
 		label.text = string.Format(Localization.Get(format), shown.ToString("n0", LocalisationManager.currentCulture));
 	}
 

@@ -353,8 +353,8 @@ public class TerrainManager : Singleton<TerrainManager> {
 		} else {
 			y = k.HeightAt(p.x);
 			// The slope is sampled over 0.02 units inside the keypoint
-			float a = Mathf.Clamp(p.x - 0.01f, k.start, k.endPoint.x - 0.02f);
-			direction = new Vector2(0.02f, k.HeightAt(a + 0.02f) - k.HeightAt(a));
+			float sampleX = Mathf.Clamp(p.x - 0.01f, k.start, k.endPoint.x - 0.02f);
+			direction = new Vector2(0.02f, k.HeightAt(sampleX + 0.02f) - k.HeightAt(sampleX));
 		}
 		direction.Normalize();
 

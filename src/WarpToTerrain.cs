@@ -48,7 +48,7 @@ public class WarpToTerrain : MonoBehaviour {
 	Transform thisTrans;
 	Mesh thisMesh;
 	
-	Vector3[] initalVertices;
+	Vector3[] initialVertices;
 	Vector3[] modifiedVertices;
 	
 	EdgeCollider2D edgeCollider;
@@ -82,11 +82,11 @@ public class WarpToTerrain : MonoBehaviour {
 		
 		thisMesh.name = referenceMesh.name + " Warped";
 		
-		initalVertices = new Vector3[referenceMesh.vertices.Length];
+		initialVertices = new Vector3[referenceMesh.vertices.Length];
 		modifiedVertices = new Vector3[referenceMesh.vertices.Length];
 		
 		for(int i = 0;i < referenceMesh.vertices.Length;i++){
-			initalVertices[i] = referenceMesh.vertices[i];		
+			initialVertices[i] = referenceMesh.vertices[i];		
 			modifiedVertices[i] = referenceMesh.vertices[i];	
 		}
 		
@@ -115,7 +115,7 @@ public class WarpToTerrain : MonoBehaviour {
 	public void Warp (){
 		// Re-init whenever any cached array is missing or out of step, e.g. after a domain reload
 		// in the editor, where Init was never called.
-		if(referenceMesh == null || thisMesh == null || referenceMesh == thisMesh || thisTrans == null || initalVertices == null || modifiedVertices == null || initalVertices.Length != modifiedVertices.Length || (warpCollider && (edgeCollider == null || referenceColliderPoints == null || modifiedColliderPoints == null || referenceColliderPoints.Length != modifiedColliderPoints.Length)))
+		if(referenceMesh == null || thisMesh == null || referenceMesh == thisMesh || thisTrans == null || initialVertices == null || modifiedVertices == null || initialVertices.Length != modifiedVertices.Length || (warpCollider && (edgeCollider == null || referenceColliderPoints == null || modifiedColliderPoints == null || referenceColliderPoints.Length != modifiedColliderPoints.Length)))
 			Init ();
 		
 		#region MOVE COLLIDER TO FIT TERRAIN
@@ -140,7 +140,7 @@ public class WarpToTerrain : MonoBehaviour {
 		#endregion
 		
 		#region MOVE MESH TO FIT TERRAIN
-		for(int v = 0;v < initalVertices.Length;v++){
+		for(int v = 0;v < initialVertices.Length;v++){
 
 			// Grouped vertices are skipped here and moved as a rigid block further down, all by
 			// one height taken at the group centre.
@@ -159,32 +159,32 @@ public class WarpToTerrain : MonoBehaviour {
 			// Without checkEveryVert, every vertex reuses the keypoint found at the object's x,
 			// which is only right while the whole mesh lies within that one keypoint.
 			if(checkEveryVert){
-				Vector3 worldVertPosition = thisTrans.TransformPoint(initalVertices[v]);
+				Vector3 worldVertPosition = thisTrans.TransformPoint(initialVertices[v]);
 				k = TerrainManager.GetKeypoint(worldVertPosition.x);
 			}
 			
 			// Each pass starts again from the unwarped vertex, so repeated or per-frame warps
 			// never add up.
-			modifiedVertices[v] = initalVertices[v];
+			modifiedVertices[v] = initialVertices[v];
 			
-			modifiedVertices[v].y += Utilities.EaseCurve(k.shape, k.startPoint.y - thisTrans.position.y, k.height, thisTrans.TransformPoint (initalVertices[v]).x - k.start, k.width);
+			modifiedVertices[v].y += Utilities.EaseCurve(k.shape, k.startPoint.y - thisTrans.position.y, k.height, thisTrans.TransformPoint (initialVertices[v]).x - k.start, k.width);
 
 			// The slope is sampled 0.01 units to the left; the vertex's height above the curve is
 			// then pushed out along the perpendicular, so the mesh leans with the hill.
 			if(orientToNormals){
-				Vector3 p1 = initalVertices[v];
+				Vector3 p1 = initialVertices[v];
 				p1.y = Utilities.EaseCurve(k.shape, k.startPoint.y - thisTrans.position.y, k.height, thisTrans.TransformPoint (p1).x  - k.start, k.width);
-				Vector3 p2 = initalVertices[v];
+				Vector3 p2 = initialVertices[v];
 				p2.x -= 0.01f;
 				p2.y = Utilities.EaseCurve(k.shape, k.startPoint.y - thisTrans.position.y, k.height, thisTrans.TransformPoint (p2).x - k.start, k.width);
 				
 				Vector3 dir = p1 - p2;
 				dir.Normalize();
 				
-				Vector3 temp = Vector3.Cross(dir, Vector3.forward);
+				Vector3 normal = Vector3.Cross(dir, Vector3.forward);
 				float height = modifiedVertices[v].y - p1.y;
 				modifiedVertices[v].y = p1.y;
-				modifiedVertices[v] = modifiedVertices[v] - height*temp;
+				modifiedVertices[v] = modifiedVertices[v] - height*normal;
 			}
 			
 			// Pushes vertices down with depth (-z) to match the curved and sloped terrain mesh
@@ -210,18 +210,18 @@ public class WarpToTerrain : MonoBehaviour {
 				int vertCount = vertexGroups[i].vertices.Count;
 				for(int v = 0;v < vertCount;v++){
 					
-					int vertInGroup = vertexGroups[i].vertices[v];
+					int vertexIndex = vertexGroups[i].vertices[v];
 					
-					modifiedVertices[vertInGroup] = initalVertices[vertInGroup];
-					modifiedVertices[vertInGroup].y += height;
+					modifiedVertices[vertexIndex] = initialVertices[vertexIndex];
+					modifiedVertices[vertexIndex].y += height;
 					
 					// Pushed down by the group centre's depth, so the group stays on the mesh and keeps
 					// its shape.
 					if(warpDepth){
-						modifiedVertices[vertInGroup].y -= (Utilities.EaseCurve(HillShape.CircIn, 0, Singleton<MeshGenerator>.Instance.curveDepth, -vertexGroups[i].center.z, Singleton<MeshGenerator>.Instance.curveDepth) + -vertexGroups[i].center.z * Singleton<MeshGenerator>.Instance.slopeAdjust);
+						modifiedVertices[vertexIndex].y -= (Utilities.EaseCurve(HillShape.CircIn, 0, Singleton<MeshGenerator>.Instance.curveDepth, -vertexGroups[i].center.z, Singleton<MeshGenerator>.Instance.curveDepth) + -vertexGroups[i].center.z * Singleton<MeshGenerator>.Instance.slopeAdjust);
 					}
 					
-					modifiedVertices[vertInGroup] += offset;
+					modifiedVertices[vertexIndex] += offset;
 					
 				}
 			}

@@ -313,12 +313,12 @@ public class iCloudSyncManager : Singleton<iCloudSyncManager>
 		
 		try
 		{
-			using(FileStream sw = new FileStream(path, FileMode.OpenOrCreate))
+			using(FileStream fs = new FileStream(path, FileMode.OpenOrCreate))
 			{	
 				// OpenOrCreate does not truncate an existing file, so it is cut to zero length
 				// first; otherwise a shorter new payload would leave old trailing bytes behind.
-				sw.SetLength(0);		
-				protoSerializer.Serialize(sw, profile);				
+				fs.SetLength(0);		
+				protoSerializer.Serialize(fs, profile);				
 			}
 		}
 		catch(IOException e)
@@ -447,7 +447,7 @@ public class iCloudSyncManager : Singleton<iCloudSyncManager>
 	public List<FileInfo> FindFilesInDirectory(string directory, bool forThisDevice)
 	{
 		log = string.Format("Searching {1} files for {0}: ", forThisDevice ? "this device" : "other devices",  directory == Application.persistentDataPath ? "local" : "cloud");
-		List<FileInfo> localFiles = new List<FileInfo>();
+		List<FileInfo> foundFiles = new List<FileInfo>();
 		
 		string[] files = Directory.GetFiles(directory);
     	for (int i = 0; i < files.Length; i++)
@@ -459,16 +459,16 @@ public class iCloudSyncManager : Singleton<iCloudSyncManager>
 				// format hides files saved in the other one.
 				if(forThisDevice && f.Name == thisDeviceFileName)
 				{
-					localFiles.Add(f);
+					foundFiles.Add(f);
 				}
 				else if(!forThisDevice && f.Name != thisDeviceFileName && !IsDownloadingCloudFile(directory, f.Name))
 				{
-					localFiles.Add(f);
+					foundFiles.Add(f);
 				}
 			}
     	} 
-		log = string.Format("found {0}\n", localFiles.Count);
-		return localFiles;
+		log = string.Format("found {0}\n", foundFiles.Count);
+		return foundFiles;
 	}
 	
 	public List<FileInfo> MergeFileList(List<FileInfo> localFiles, List<FileInfo> cloudFiles, out int newFiles)
@@ -545,9 +545,8 @@ public class iCloudSyncManager : Singleton<iCloudSyncManager>
 		{
 			StatProfile profile = serializer == Serializer.XML ? DeserializeXML(fileList[i]) : DeserializeWithProtoBuf(fileList[i]);
 			
-			// The cast to object compares the reference directly and skips any == overload on
-			// StatProfile. A null result leaves the file in place for a later load.
-			if((object)profile == null)
+			// A null result leaves the file in place for a later load.
+			if(profile == null)
 			{
 				log = "Extracted profile was null - could be still downloading\n";
 				continue;
@@ -796,7 +795,7 @@ public class iCloudSyncManager : Singleton<iCloudSyncManager>
 	
 	public string GetFormattedFileList(bool local = false)
 	{
-		string files = string.Empty;
+		string listing = string.Empty;
 		string[] fileList = new string[0];
 		
 		if(local)
@@ -825,20 +824,20 @@ public class iCloudSyncManager : Singleton<iCloudSyncManager>
 			{
 				if(!iCloudBinding.isFileDownloaded(f.Name)) 
 				{
-					files += "*** ";
+					listing += "*** ";
 					length += 4;
 				}
 			}
-			files += f.Name;
+			listing += f.Name;
 			for(int s = 0; s < 30-length; s++)
 			{
-				files += " ";
+				listing += " ";
 			}
-		    files += File.GetLastWriteTime(f.FullName).ToString() + "\n";
+		    listing += File.GetLastWriteTime(f.FullName).ToString() + "\n";
     	} 
 		if(fileList.Length > 0)
 		{
-			return files;
+			return listing;
 		}
 		else
 		{
@@ -942,7 +941,7 @@ public class iCloudSyncManager : Singleton<iCloudSyncManager>
 						
 						// The profile is read from the cloud path, not from the local copy.
 						StatProfile newProfile = Deserialize(source);
-						if((object)newProfile != null)
+						if(newProfile != null)
 						{
 							OverwriteProfile(newProfile);
 						}

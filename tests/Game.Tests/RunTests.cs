@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 using static TestGame;
 
-// The first job from the start: the title, a ride down the hill with a backflip, the crash, the
+// A run from the start: the title, a ride down the hill with a backflip, the crash, the
 // end of the run and back to the title; then the rules it rests on.
 public class RunTests {
 	static GameState state { get { return Singleton<GameStateManager>.Instance.currentGameState; } }

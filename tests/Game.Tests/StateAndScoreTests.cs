@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 using static TestGame;
 
-// The rules the jobs rest on in the game's state, input, time, sound, score, stats, goals and
+// The rules the game rests on in its state, input, time, sound, score, stats, goals and
 // store scripts, each driven through Play's scene.
 public class StateAndScoreTests {
 	static GameStateManager states { get { return Singleton<GameStateManager>.Instance; } }

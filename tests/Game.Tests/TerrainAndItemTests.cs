@@ -290,12 +290,12 @@ public class TerrainAndItemTests {
 		Assert.False(magnet.isActive);
 		// Riding on through the first rock while it lasts
 		WaitFor(() => Placed("Rock").Count > 0, 12);
-		float rock = Placed("Rock")[0].x;
+		float rockX = Placed("Rock")[0].x;
 		WaitFor(() => !player.invincible, 15);
 		// (to the tenth of a second that the wait steps by)
 		Assert.Equal(hover.baseTime + 2 * hover.timePerLevel, Time.time - started, 0.11f);
 		Assert.False(hover.isActive);
-		Assert.True(player.transform.position.x > rock);
+		Assert.True(player.transform.position.x > rockX);
 		Assert.Equal(0, profile._rocksHit);
 	}
 
