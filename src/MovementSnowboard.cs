@@ -793,7 +793,7 @@ public class MovementSnowboard : MonoBehaviour
 		Vector3 rayStart = point + up * rayHeightOffset + right * distance;
 		Vector3 rayDirection = -up;
 
-		RaycastHit2D hit = Physics2D.Raycast (rayStart, rayDirection, rayLength, (int) useMask);
+		RaycastHit2D hit = Physics2D.Raycast (rayStart, rayDirection, rayLength, useMask);
 		
 		if (hit.collider == null) {
 			terrainInfo.found = false;
@@ -830,7 +830,7 @@ public class MovementSnowboard : MonoBehaviour
 		
 		Vector3 rayStart = point + Vector3.up * rayHeightOffset;
 		
-		RaycastHit2D hit = Physics2D.Raycast (rayStart, -Vector3.up, 1000, (int) layerMask);
+		RaycastHit2D hit = Physics2D.Raycast (rayStart, -Vector3.up, 1000, layerMask);
 		
 		if (hit.collider != null) {
 			terrainInfo.found = true;
@@ -860,7 +860,7 @@ public class MovementSnowboard : MonoBehaviour
 	IEnumerator JumpOnFixedUpdate (Vector3 strength, Player.PlayerState nextState)
 	{
 		// jump
-		thisRigidbody.velocity = (Vector2) (player.currentVelocity + strength);
+		thisRigidbody.velocity = player.currentVelocity + strength;
 		
 		waitingToJump = true;		
 		yield return new WaitForFixedUpdate ();
@@ -1257,7 +1257,7 @@ public class MovementSnowboard : MonoBehaviour
 				Singleton<StatsManager>.Instance.currentRun.chasmsFallenIn ++;
 				Singleton<StatsManager>.Instance.statsProfile._chasmsFallenIn ++;
 				
-				bool canRescue = false;
+				bool rescued = false;
 				// A rescue uses one charge and teleports the rider five units past the chasm's end
 				// point, onto terrain when found. The debug disable also counts as a rescue but
 				// uses a charge too.
@@ -1275,7 +1275,7 @@ public class MovementSnowboard : MonoBehaviour
 							rescuePoint = terrain.position;
 											
 						chasmRescues --;
-						canRescue = true;
+						rescued = true;
 						
 						player.TeleportToPoint (rescuePoint);
 					}
@@ -1283,7 +1283,7 @@ public class MovementSnowboard : MonoBehaviour
 						Debug.LogError ("Keypoint not found - chasm rescue failed");
 				}
 				
-				if (!canRescue) {
+				if (!rescued) {
 					Singleton<GameStateManager>.Instance.ChangeGameState (GameState.GameOver);
 					
 					if (Singleton<GuiGameOver>.Instance != null)

@@ -18,12 +18,12 @@ public class PlayerScarfs : Singleton<PlayerScarfs>
 
 	private bool scarfGrowing;
 
-	private MovementSnowboard player;
+	private MovementSnowboard snowboard;
 	private PlayerColor.ColorRequest colorRequest;
 
     private void Start()
 	{
-		player = Singleton<Player>.Instance.snowboard;
+		snowboard = Singleton<Player>.Instance.snowboard;
 
 		// Slot 3 of the player glow belongs to the scarves.
 		colorRequest = Singleton<PlayerColor>.Instance.MakeRequest(gameObject, 3);
@@ -41,18 +41,18 @@ public class PlayerScarfs : Singleton<PlayerScarfs>
 			return;
 		}
 
-		if(player.currentBoostLevel != scarfPrevBoostLevel)
+		if(snowboard.currentBoostLevel != scarfPrevBoostLevel)
 		{
-			if(player.currentBoostLevel > scarfPrevBoostLevel)
+			if(snowboard.currentBoostLevel > scarfPrevBoostLevel)
 			{
 				scarfGrowing = true;
 			}
 			// Target length is the boost fraction: level 2 of 4 gives 0.5.
-			scarfTargetLength = (float)player.currentBoostLevel / player.boostLevelsTotal;
-			scarfPrevBoostLevel = player.currentBoostLevel;
+			scarfTargetLength = (float)snowboard.currentBoostLevel / snowboard.boostLevelsTotal;
+			scarfPrevBoostLevel = snowboard.currentBoostLevel;
 			// Dropping below the previous level's fraction costs one boost level: at 2 of 4 the
 			// threshold is 0.25.
-			scarfNextDropLength = (player.currentBoostLevel - 1f) / player.boostLevelsTotal;
+			scarfNextDropLength = (snowboard.currentBoostLevel - 1f) / snowboard.boostLevelsTotal;
 		}
 
 		// Only growth eases in, with a timer that speeds the lerp until the target is reached.
@@ -72,7 +72,7 @@ public class PlayerScarfs : Singleton<PlayerScarfs>
 				scarfTargetLength -= Time.deltaTime * scarfDepletionSpeed * (1f + scarfLengthScale * 2f);
 				if (scarfTargetLength < scarfNextDropLength)
 				{
-					player.DecreaseBoostLevel(1);
+					snowboard.DecreaseBoostLevel(1);
 				}
 			}
 			scarfLengthScale = Mathf.Lerp(scarfLengthScale, scarfTargetLength, Time.deltaTime * 3);

@@ -42,10 +42,6 @@ public class ScarfCustomLine : MonoBehaviour
 	//flutter
 	private float angle;
 	private float flutterValue;
-	/// <summary>
-	/// Despite its name this converts degrees to radians.
-	/// </summary>
-	private float toDegrees = Mathf.PI / 180;
 
 	//physics
 	private float playerVelocity;
@@ -90,7 +86,7 @@ public class ScarfCustomLine : MonoBehaviour
 		// Joint count is length times resolution: 3 × 4 gives 12 points.
 		numberOfJoints = scarfLength * scarfJointResolution;
 		// Segment length shrinks with resolution so the full scarf keeps the same length.
-		segmentLengthStart = 0.8f / (scarfJointResolution * 1f);
+		segmentLengthStart = 0.8f / scarfJointResolution;
 		// The inspector value is scaled down here once; Start must run only once or it shrinks
 		// again.
 		flutterHeight = flutterHeight / 300;
@@ -176,7 +172,7 @@ public class ScarfCustomLine : MonoBehaviour
 		if (angle > 360) { angle -= 360; }
 		
 		// Amplitude rises from half flutterHeight at rest to full at top speed.
-		flutterValue = Mathf.Sin(angle * toDegrees) * ((flutterHeight / 2) + (flutterHeight / 2) * player.speedScale);
+		flutterValue = Mathf.Sin(angle * Mathf.Deg2Rad) * ((flutterHeight / 2) + (flutterHeight / 2) * player.speedScale);
 
 		// The root joint is pinned to this transform; each later joint is dragged to sit
 		// segmentLength behind the one before it.

@@ -247,13 +247,13 @@ public class ScriptedEventManager : Singleton<ScriptedEventManager> {
 				
 			case Type.CameraTrack:
 
-				Follow f = GameObject.Find("Background").GetComponent<Follow>();
-				Transform obj = GameObject.Find ("Tracking Sphere").transform;
+				Follow background = GameObject.Find("Background").GetComponent<Follow>();
+				Transform trackingSphere = GameObject.Find ("Tracking Sphere").transform;
 				
-				f.enabled = backgroundFollow;
+				background.enabled = backgroundFollow;
 				
-				LeanTween.moveX(obj.gameObject, targetPosition.x, animationTimeX).setEase(easeTypeX);
-				LeanTween.moveY(obj.gameObject, targetPosition.y, animationTimeY).setEase(easeTypeY);
+				LeanTween.moveX(trackingSphere.gameObject, targetPosition.x, animationTimeX).setEase(easeTypeX);
+				LeanTween.moveY(trackingSphere.gameObject, targetPosition.y, animationTimeY).setEase(easeTypeY);
 				LeanTween.rotateX(Camera.main.gameObject, targetRotation.x, animationTimeRotationX).setEase(easeTypeRotateX);
 				LeanTween.rotateY(Camera.main.gameObject, targetRotation.y, animationTimeRotationY).setEase(easeTypeRotateY);
 				// The tween drives camFov, which LateUpdate writes to the camera every frame,

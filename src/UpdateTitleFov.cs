@@ -24,7 +24,7 @@ public class UpdateTitleFov : MonoBehaviour {
 	
 	void UpdateFOV(float previousRatio)
 	{
-		float oldDeFOV = Singleton<CameraScript>.Instance.CalculateInverseFOV(camera.fieldOfView, previousRatio);
+		float oldDesignFov = Singleton<CameraScript>.Instance.CalculateInverseFOV(camera.fieldOfView, previousRatio);
 		Singleton<CameraScript>.Instance.ScaleFOV();
 		camera.fieldOfView = Singleton<CameraScript>.Instance.CalculateFOV(Singleton<CameraScript>.Instance.titleScreenFOV);
 	}
