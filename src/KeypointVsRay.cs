@@ -48,7 +48,7 @@ public class KeypointVsRay : MonoBehaviour {
 				}
 				else
 				{
-					terrainHeight = Mathf.NaN;
+					terrainHeight = float.NaN;
 				}
 			}
 		}
